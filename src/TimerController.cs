@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class TimerController : MonoBehaviour 
+{
+	public tk2dTextMesh timerLable;
+	// Use this for initialization
+	void Start () 
+	{
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Seconds are not zero-padded, so 1:05 shows as "1:5".
+		timerLable.text = GameManager.Instance.GameStats.MinutesLeft +":"+ GameManager.Instance.GameStats.SecondsLeft ;
+		// Red is set once at ten seconds or less and is never reset here.
+		if(GameManager.Instance.GameStats.MinutesLeft == 0 && GameManager.Instance.GameStats.SecondsLeft <= 10)
+		{
+			timerLable.color = new Color(1.0f,0.0f,0.0f);
+		}
+	}
+}
