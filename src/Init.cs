@@ -68,12 +68,12 @@ public class Init : MonoBehaviour {
 					if (type.GetInterface("tk2dRuntime.ISpriteCollectionForceBuild") != null) 
 					{
 						var objectsOfType = Resources.FindObjectsOfTypeAll(type);
-						foreach (var collectionData in spriteCollections) 
+						foreach (var spriteCollection in spriteCollections) 
 						{
 							foreach (var _obj in objectsOfType) 
 							{
 								var obj = _obj as tk2dRuntime.ISpriteCollectionForceBuild;
-								if (obj.UsesSpriteCollection(collectionData))
+								if (obj.UsesSpriteCollection(spriteCollection))
 									obj.ForceBuild();
 							}
 						}
