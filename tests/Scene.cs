@@ -29,4 +29,68 @@ public static class Scene
 	{
 		return Make(name, parent, typeof(T)).GetComponent<T>();
 	}
+
+	/// <summary>
+	/// A level scene as its file would hold it, named like "0_5_level": the GUI camera with the win,
+	/// lose and pause panels, the main camera, the green floor, and the GameManager object (GameManager,
+	/// SoundManager, LoadScene). The objects wake when the first frame runs (or at Host.EndScene).
+	/// </summary>
+	public static GameManager Level(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3)
+	{
+		Clean(name);
+		var gui = Make("GUICameraCampaign", null, typeof(Camera), typeof(tk2dCamera), typeof(AudioSource), typeof(GUICamera));
+		var win = gui.AddComponent<WinPanelController>();
+		win.panel = Make("winPanel", gui.transform);
+		win.goldeStars = Make("goldStars", win.panel.transform);
+		win.silverStars = Make("silverStars", win.panel.transform);
+		win.bronzeStars = Make("bronzeStars", win.panel.transform);
+		win.zombies = Add<tk2dTextMesh>("zombies", win.panel.transform);
+		win.maxZombies = Add<tk2dTextMesh>("maxZombies", win.panel.transform);
+		win.coins = Add<tk2dTextMesh>("coins", win.panel.transform);
+		win.panel.SetActive(false);
+		var lose = gui.AddComponent<LosePanelController>();
+		lose.panel = Make("losePanel", gui.transform);
+		lose.loseText = Make("loseText", lose.panel.transform);
+		lose.timeOutText = Make("timeOutText", lose.panel.transform);
+		lose.panel.SetActive(false);
+		Make("pausePanel", Make("Anchor (MiddleCenter)", gui.transform).transform).SetActive(false);
+
+		var camera = Make("Main Camera", null, typeof(Camera), typeof(tk2dCamera));
+		camera.tag = "MainCamera";
+		var floor = Add<tk2dSlicedSprite>("GreenFloor");
+
+		var manager = Make("GameManager", null, typeof(GameManager), typeof(SoundManager), typeof(LoadScene)).GetComponent<GameManager>();
+		manager.SetupPrefabs.GreenFloor = floor.transform;
+		manager.SetupPrefabs.LeftBoundary = Make("LeftBoundary");
+		manager.SetupPrefabs.LeftBoundary.transform.position = new Vector3(-1000, 0, 0);
+		manager.SetupPrefabs.RightBoundary = Make("RightBoundary");
+		manager.SetupPrefabs.RightBoundary.transform.position = new Vector3(1000, 0, 0);
+		manager.SetupInitLevel.NumberBronzeInfected = bronze;
+		manager.SetupInitLevel.NumberSilverInfected = silver;
+		manager.SetupInitLevel.NumberGoldInfected = gold;
+		manager.SetupInitLevel.MusicLevel = new AudioClip();
+		return manager;
+	}
+
+	/// <summary>A sim tagged "Sim" as the level's prefab holds it: body, shadow, warning circle and the coin it drops.</summary>
+	public static SimController Sim(float x, float y = 0, SimController.State state = SimController.State.C_IDLE)
+	{
+		var go = Make("Sim", null, typeof(CharacterController), typeof(SkeletonAnimation), typeof(CatAttacher), typeof(SimController));
+		go.tag = "Sim";
+		go.transform.position = new Vector3(x, y, -20);
+		var cc = go.GetComponent<CharacterController>();
+		cc.radius = 20; cc.height = 100; cc.center = new Vector3(0, 50, 0);
+		var body = Make("bodyCollider", go.transform, typeof(BoxCollider));
+		body.layer = LayerMask.NameToLayer("bodyCollider");
+		body.GetComponent<BoxCollider>().size = new Vector3(40, 100, 40);
+		body.GetComponent<BoxCollider>().center = new Vector3(0, 50, 0);
+		body.GetComponent<BoxCollider>().isTrigger = true;
+		Make("bodyColliderShadow", go.transform);
+		var circle = Make("helperCircle", go.transform, typeof(tk2dSprite), typeof(Animation));
+		Make("circleChild", circle.transform, typeof(tk2dSprite));
+		var sim = go.GetComponent<SimController>();
+		sim.Settings.HelperCircleWarn = circle.AddComponent<HelperCircleWarning>();
+		sim.SetupInitSim.IntialState = state;
+		return sim;
+	}
 }

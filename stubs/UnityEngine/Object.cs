@@ -145,6 +145,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
+			FillSerialized(c);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(req.m_Type0) == null) AddComponentInternal(req.m_Type0);
 			return c;
@@ -193,6 +194,28 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return scene.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+		}
+
+		// As the engine's serializer does, a new script's serialized fields hold no null: an empty
+		// string, array or list, or a new instance of a serializable class.
+		internal static void FillSerialized(object target)
+		{
+			if (target.GetType().Assembly == typeof(Object).Assembly) return;
+			foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.GetValue(target) != null) continue;
+				Type t = f.FieldType;
+				object value = null;
+				if (t == typeof(string)) value = "";
+				else if (t.IsArray) value = Array.CreateInstance(t.GetElementType(), 0);
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(t);
+				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t))
+				{
+					value = Activator.CreateInstance(t, true);
+					FillSerialized(value);
+				}
+				if (value != null) f.SetValue(target, value);
+			}
 		}
 
 		internal static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
