@@ -82,7 +82,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<GameObject> prefabs = new List<GameObject>();
 		internal readonly List<Component> components = new List<Component>();
-		internal bool active = true, awakened, keepOnLoad, isPrefab;
+		internal bool active = true, keepOnLoad, isPrefab;
 
 		public string tag = "Untagged";
 		public int layer;
