@@ -93,4 +93,95 @@ public static class Scene
 		sim.SetupInitSim.IntialState = state;
 		return sim;
 	}
+
+	/// <summary>A prefab (outside the scene, for Instantiate) with these components, under the parent prefab if one is given.</summary>
+	public static GameObject Prefab(string name, Transform parent = null, params Type[] components)
+	{
+		var go = Host.Prefab(name);
+		if (parent != null) go.transform.parent = parent;
+		foreach (var type in components) go.AddComponent(type);
+		return go;
+	}
+
+	/// <summary>
+	/// Level with what play needs on top: CameraController on the main camera, the coin counter
+	/// (CoinGUI) on the GUI camera, and the gesture detector.
+	/// </summary>
+	public static GameManager Play(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3)
+	{
+		var manager = Level(name, bronze, silver, gold);
+		GameObject.Find("Main Camera").AddComponent<CameraController>();
+		Make("CoinGUI", GameObject.Find("GUICameraCampaign").transform, typeof(CoinGUI));
+		Make("Gestures", null, typeof(BasicDetector));
+		return manager;
+	}
+
+	/// <summary>A coin prefab (Coin or CoinInteractiveCity): the coin, its animated sprite and its effects.</summary>
+	public static GameObject CoinPrefab<T>() where T : MonoBehaviour
+	{
+		var coin = Prefab("Coin", null, typeof(ConfigZ), typeof(T));
+		Prefab("coinSprite", coin.transform, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+		foreach (var name in new[] { "shinyEffectPrefab01", "shinyEffectPrefab02" })
+			typeof(T).GetField(name).SetValue(coin.GetComponent<T>(), Prefab(name));
+		return coin;
+	}
+
+	/// <summary>A sim (Sim) as the level holds it, with its infection bar and coin prefabs.</summary>
+	public static SimController Infectable(float x, float y = 0)
+	{
+		var sim = Sim(x, y);
+		var bar = Prefab("InfectedBarSim");
+		Prefab("InfectedBar", bar.transform, typeof(tk2dClippedSprite));
+		sim.SetupBarInfectedSim.InfectedBar = bar;
+		sim.SetupCoinsSim.PrefabCoin = CoinPrefab<Coin>();
+		sim.SetupIconSim.PrefabIconSim = Prefab("iconSim", null, typeof(tk2dSprite));
+		return sim;
+	}
+
+	/// <summary>
+	/// A sim of the given skin placed in a state, facing a side, with all its prefabs (bar, coins,
+	/// icon, stun stars, death cloud); the body collider (hit by bullets, bricks and cats) stands
+	/// above the controller.
+	/// </summary>
+	public static SimController Person(float x, float y, SimController.State state, SimController.DirectionType facing = SimController.DirectionType.RIGHT, SimController.Skin skin = SimController.Skin.NONE_SKIN)
+	{
+		var sim = Infectable(x, y);
+		sim.SetupInitSim.IntialState = state;
+		sim.SetupInitSim.InitialDirection = facing;
+		sim.Stats.TSkin = skin;
+		sim.SetupStunnedSim.GameObjectStarParticle = Prefab("stars");
+		sim.SetupZombieSim.ZombieCloudPrefab = Prefab("zombieCloud");
+		var body = sim.transform.Find("bodyCollider");
+		body.gameObject.AddComponent<TriggerBodyCollider>();
+		body.GetComponent<BoxCollider>().size = new Vector3(40, 120, 40);
+		body.GetComponent<BoxCollider>().center = new Vector3(0, 60, 0);
+		return sim;
+	}
+
+	/// <summary>A trigger box of that size at (x, y) carrying the component, as a level object (bin, wall, barrier...).</summary>
+	public static T Trigger<T>(float x, float y, float width = 20, float height = 300) where T : MonoBehaviour
+	{
+		var go = Make(typeof(T).Name, null, typeof(BoxCollider), typeof(T));
+		go.transform.position = new Vector3(x, y, -20);
+		var box = go.GetComponent<BoxCollider>();
+		box.size = new Vector3(width, height, 400);
+		box.isTrigger = true;
+		return go.GetComponent<T>();
+	}
+
+	/// <summary>A crack of that type at (x, y), tagged "Crack", with its trigger box and the children its type looks up.</summary>
+	public static Crack Crack(Crack.TCrack type, float x, float y)
+	{
+		var go = Make("Crack", null, typeof(BoxCollider), typeof(SkeletonAnimation));
+		go.tag = "Crack";
+		go.transform.position = new Vector3(x, y, -20);
+		var box = go.GetComponent<BoxCollider>();
+		box.size = new Vector3(60, 60, 400);
+		box.isTrigger = true;
+		Add<SkeletonAnimation>("sewerObject", go.transform);
+		Add<SkeletonAnimation>("IntercativeIcon", go.transform);
+		var crack = go.AddComponent<Crack>();
+		crack.TypeCrack = type;
+		return crack;
+	}
 }

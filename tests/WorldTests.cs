@@ -1,0 +1,124 @@
+using System;
+using UnityEngine;
+using Xunit;
+using S = SimController.State;
+using D = SimController.DirectionType;
+using Skin = SimController.Skin;
+
+public class WorldTests
+{
+	/// <summary>A level in play with a cat still in the machine, so it is not lost at once with nobody infected.</summary>
+	static GameManager Street(bool variousHeights = false)
+	{
+		var manager = Scene.Play();
+		manager.SettingCats.CatCampaingLevel[0] = GameManager.Cats.TypeCat.BASE_CAT;
+		manager.SetupInitLevel.VariousHeights = variousHeights;
+		return manager;
+	}
+
+	/// <summary>Runs frames until the condition holds (true) or the time is up (false).</summary>
+	static bool Until(Func<bool> done, float seconds = 5)
+	{
+		for (float t = 0; t < seconds; t += 0.02f)
+		{
+			Host.Step();
+			if (done()) return true;
+		}
+		return false;
+	}
+
+	[Fact]
+	public void CiviliansPatrolAndFleeFromAZombieAheadIntoABin()
+	{
+		var manager = Street();
+		var walker = Scene.Person(600, 100, S.C_PATROL_DISTANCE);
+		walker.SetupSimPatrol.DistancePatrol = 60;
+		walker.SetupSimPatrol.TimeWaitPatrol = 0.3f;
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT, Skin.BUSINESS_SKIN);
+		Scene.Person(-100, 100, S.Z_IDLE, D.LEFT);
+		var bin = Scene.Trigger<Bin>(200, 100);
+		bin.NameAnim = "eat";
+		var binAnimation = Scene.Add<SkeletonAnimation>("binAnimation", bin.transform);
+
+		Host.Step();
+		Assert.Equal(S.C_WARN, civil.Stats.CurrentState);
+		Assert.Equal(D.RIGHT, civil.Stats.Direction);
+		Host.Run(1.5f);
+		Assert.Equal(D.LEFT, walker.Stats.Direction);
+		Assert.InRange(walker.transform.position.x, 600, 661);
+		Assert.Equal(S.INACTIVE, civil.Stats.CurrentState);
+		Assert.True(civil.Stats.OutsideScenery);
+		Assert.Equal(1, manager.NumberLostSims);
+		Assert.Equal("eat", binAnimation.animationName);
+	}
+
+	[Theory]
+	[InlineData(150, 1)]
+	[InlineData(-400, 0)]
+	public void AFleeingCivilianTakesAnExitCrackAheadOnItsFloor(float crackX, int lost)
+	{
+		var manager = Street(variousHeights: true);
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT, Skin.GEEK_SKIN);
+		Scene.Person(-100, 100, S.Z_IDLE, D.LEFT);
+		var exit = Scene.Crack(Crack.TCrack.EXIT_CRACK, crackX, 40);
+		exit.OffsetUpHeight = 30;
+		exit.OffsetDownHeight = -30;
+		exit.TransformExit = exit.transform;
+
+		Host.Run(3f);
+		Assert.Equal(lost, manager.NumberLostSims);
+		Assert.Equal(lost == 1 ? S.SIM_FALL : S.C_WARN, civil.Stats.CurrentState);
+	}
+
+	[Theory]
+	[InlineData(S.C_WARN)]
+	[InlineData(S.C_PATROL_DISTANCE)]
+	[InlineData(S.Z_HUNT)]
+	public void AWallTurnsBackASimWalkingIntoIt(S state)
+	{
+		Street();
+		var sim = Scene.Person(0, 100, state);
+		sim.SetupSimPatrol.DistancePatrol = 300;
+		sim.SetupSimPatrol.TimeWaitPatrol = 0.2f;
+		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
+		Scene.Person(-900, 100, S.C_IDLE, D.LEFT);
+		Scene.Trigger<wall>(100, 100);
+
+		Host.Run(1.5f);
+		Assert.Equal(D.LEFT, sim.Stats.Direction);
+		Assert.True(sim.transform.position.x < 80);
+	}
+
+	[Fact]
+	public void ABarrierSendsASimOverItThroughBothTargets()
+	{
+		Street();
+		var sim = Scene.Person(0, 100, S.C_PATROL_DISTANCE);
+		sim.SetupSimPatrol.DistancePatrol = 400;
+		var barrier = Scene.Trigger<Barrier>(100, 100, 80);
+		barrier.TargetLeft = Scene.Trigger<TargetBarrier>(90, 160, 10, 10).gameObject;
+		barrier.TargetRight = Scene.Trigger<TargetBarrier>(150, 160, 10, 10).gameObject;
+		barrier.TargetLeft.AddComponent<MeshRenderer>();
+		barrier.TargetRight.AddComponent<MeshRenderer>();
+
+		Host.Run(3f);
+		Assert.True(sim.SetupBarrierSim.IsReachSecondTargetBar);
+		Assert.False(sim.SetupBarrierSim.IsSimCrossBar);
+		Assert.True(sim.transform.position.y > 150);
+	}
+
+	[Fact]
+	public void ASimWalkingOutOfTheBunkerFallsAFloorAndDies()
+	{
+		var manager = Street(variousHeights: true);
+		var sim = Scene.Person(0, 400, S.C_PATROL_DISTANCE);
+		sim.SetupSimPatrol.DistancePatrol = 400;
+		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
+		Scene.Trigger<OutsideBunker>(100, 400);
+
+		Assert.True(Until(() => sim.Stats.CurrentState == S.Z_DEATH));
+		Assert.True(sim.transform.position.y < 100);
+		Host.Run(1.1f);
+		Assert.Equal(1, manager.NumberDeathZombies);
+	}
+}
