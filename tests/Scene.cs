@@ -16,11 +16,11 @@ public static class Scene
 		GameSettings.isMuteSoundEffects = false;
 	}
 
-	/// <summary>A GameObject with these components, under the parent if one is given.</summary>
+	/// <summary>A GameObject with these components, at the origin of the parent if one is given.</summary>
 	public static GameObject Make(string name, Transform parent = null, params Type[] components)
 	{
 		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
+		if (parent != null) go.transform.SetParent(parent, false);
 		foreach (var type in components) go.AddComponent(type);
 		return go;
 	}
@@ -183,5 +183,22 @@ public static class Scene
 		var crack = go.AddComponent<Crack>();
 		crack.TypeCrack = type;
 		return crack;
+	}
+
+	/// <summary>An officer (police skin) of that type as the level holds it, with its bullet and rope prefabs.</summary>
+	public static SimController Officer(float x, float y, SimController.TOfficer type, SimController.DirectionType facing, SimController.State state = SimController.State.C_IDLE)
+	{
+		var officer = Person(x, y, state, facing, SimController.Skin.POLY_SKIN);
+		officer.Stats.TypeOfficer = type;
+		var enforce = officer.SetupPolyEnforce;
+		enforce.DistanceSearch = 200;
+		enforce.TimeToWaitShoot = 0.3f;
+		enforce.TimeInAlertState = 1;
+		enforce.DelayAnimRope = 1;
+		enforce.PrefabSpecialAnimationOfficer = Prefab("officerRope");
+		enforce.PrefabBullet = Prefab("Bullet", null, typeof(CharacterController), typeof(tk2dSprite), typeof(Bullet));
+		enforce.PrefabBullet.tag = "Bullet";
+		enforce.PrefabBullet.GetComponent<CharacterController>().radius = 5;
+		return officer;
 	}
 }

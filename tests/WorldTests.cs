@@ -121,4 +121,60 @@ public class WorldTests
 		Host.Run(1.1f);
 		Assert.Equal(1, manager.NumberDeathZombies);
 	}
+
+
+	[Fact]
+	public void AnOfficerSpotsAZombieAndShootsItOffItsVictim()
+	{
+		Street();
+		var officer = Scene.Officer(-150, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT);
+		var zombie = Scene.Person(60, 100, S.Z_HUNT, D.LEFT);
+
+		Assert.True(Until(() => officer.Stats.CurrentState == S.C_ALERT));
+		Assert.Same(zombie, officer.Stats.SimZombie);
+		Assert.True(Until(() => officer.Stats.CurrentState == S.C_SHOOT));
+		Assert.True(Until(() => zombie.Stats.Lives == 1, 2));
+		Assert.Equal((int)S.Z_HURT, zombie.FSMSim.CurrentStateID);
+		Assert.Equal(S.C_IDLE, civil.Stats.CurrentState);
+		Assert.False(civil.Stats.IsInfecting);
+		Assert.False(civil.SetupBarInfectedSim.IsInstanceInfectedBar);
+	}
+
+	[Fact]
+	public void AZombieChasesACivilianAheadAndInfectsItIntoANewZombie()
+	{
+		var manager = Street();
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT);
+		var zombie = Scene.Person(140, 100, S.Z_HUNT, D.LEFT);
+		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
+
+		Host.Step();
+		Assert.Equal(S.Z_CHASE, zombie.Stats.CurrentState);
+		Assert.Same(civil, zombie.Stats.SimChase);
+		Assert.True(Until(() => zombie.Stats.CurrentState == S.Z_ATTACK, 1));
+		Assert.Equal(S.INFECT_ZOMBIE, civil.Stats.CurrentState);
+		Assert.True(Until(() => civil.Stats.Infected, 3));
+		Assert.Equal(S.Z_HUNT, civil.Stats.CurrentState);
+		Assert.Equal(2, manager.NumberInfected);
+		Assert.Equal(3, GameObject.FindObjectsOfType(typeof(Coin)).Length);
+	}
+
+	[Fact]
+	public void AZombieShotAtItsLastLifeDiesInACloud()
+	{
+		var manager = Street();
+		Scene.Officer(0, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
+		var zombie = Scene.Person(150, 100, S.Z_IDLE, D.RIGHT);
+		zombie.Stats.Lives = 1;
+		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
+
+		Assert.True(Until(() => zombie.Stats.CurrentState == S.Z_DEATH, 3));
+		Assert.Equal(0, manager.NumberInfected);
+		Host.Step();
+		Assert.NotNull(GameObject.Find("zombieCloud(Clone)"));
+		Host.Run(1.1f);
+		Assert.Null(GameObject.Find("zombieCloud(Clone)"));
+		Assert.Equal(1, manager.NumberDeathZombies);
+	}
 }
