@@ -201,4 +201,54 @@ public static class Scene
 		enforce.PrefabBullet.GetComponent<CharacterController>().radius = 5;
 		return officer;
 	}
+
+	/// <summary>
+	/// A cat with that controller as its prefab holds it: controller, shadow, helper circle, the aim
+	/// point of bullets, a body hit by bullets, and its death particles. Placed in the level (it
+	/// starts in game) or, if not placed, a prefab to drop.
+	/// </summary>
+	public static T Cat<T>(float x, float y, bool placed = true) where T : CatController
+	{
+		Func<string, Transform, Type[], GameObject> part = (name, parent, types) => placed ? Make(name, parent, types) : Prefab(name, parent, types);
+		var go = part("Cat", null, new[] { typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ) });
+		go.tag = "Cat";
+		var cc = go.GetComponent<CharacterController>();
+		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
+		var body = part("catBody", go.transform, new[] { typeof(BoxCollider), typeof(TriggerCatBoddyCollider) }).GetComponent<BoxCollider>();
+		body.size = new Vector3(40, 40, 40); body.center = new Vector3(0, 20, 0); body.isTrigger = true;
+		part("pointBullet", go.transform, new Type[0]).transform.localPosition = new Vector3(0, 20, 0);
+		var cat = go.AddComponent<T>();
+		cat.startInGame = placed;
+		cat.shadow = part("shadow", go.transform, new Type[0]);
+		cat.helperCircle = part("helperCircle", go.transform, new Type[0]);
+		cat.helperCircle.SetActive(false);
+		cat.deadParticles = Prefab("deadCat");
+		if (cat is LoveCatController love) { love.sleepEffect = part("sleepEffect", go.transform, new Type[0]); love.sleepEffect.SetActive(false); }
+		if (cat is BombCatController bomb) bomb.bombCatEffect = Prefab("bombEffect");
+		if (cat is DuplicatorCatController duplicator) duplicator.duplicatedCat = Cat<DuplicatedCatController>(0, 0, false).gameObject;
+		go.transform.position = new Vector3(x, y, -20);
+		return cat;
+	}
+
+	/// <summary>A brick (or a plain falling object) at (x, y) that falls down to yMax when clicked, with its icon and dust cloud.</summary>
+	public static GameObject Faller(bool brick, float x, float y, float yMax)
+	{
+		var go = Make(brick ? "Brick" : "FallObject", null, typeof(MeshRenderer));
+		go.transform.position = new Vector3(x, y, -20);
+		if (brick)
+		{
+			var b = go.AddComponent<Brick>();
+			b.ObjectToFall = Make("brickObject");
+			b.ObjectToFall.transform.position = go.transform.position;
+			b.Speed = 100; b.YMax = yMax; b.ZPosition = -20; b.DelayParticle = 0.5f;
+			b.InteractiveIcon = Make("icon"); b.ParticleCloud = Prefab("dustCloud");
+		}
+		else
+		{
+			var f = go.AddComponent<FallObject>();
+			f.Speed = 100; f.YMax = yMax; f.ZPosition = -20; f.DelayParticle = 0.5f;
+			f.InteractiveIcon = Make("icon"); f.ParticleCloud = Prefab("dustCloud");
+		}
+		return go;
+	}
 }

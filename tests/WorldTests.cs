@@ -177,4 +177,97 @@ public class WorldTests
 		Assert.Null(GameObject.Find("zombieCloud(Clone)"));
 		Assert.Equal(1, manager.NumberDeathZombies);
 	}
+
+
+	[Fact]
+	public void ASpecialOfficerShootsACatDead()
+	{
+		var manager = Street();
+		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_SPECIAL_ENFORCEMENT, D.RIGHT);
+		var cat = Scene.Cat<CatController>(150, 100);
+
+		Assert.True(Until(() => officer.Stats.CurrentState == S.C_ALERT));
+		Assert.Same(cat.transform, officer.Stats.CatChasePoly);
+		Assert.True(Until(() => cat == null, 2));
+		Assert.Equal(1, manager.SettingCats.NumberDeathCats);
+		Assert.Null(officer.Stats.CatChasePoly);
+	}
+
+	[Fact]
+	public void AFallingOfficerComesDownItsRopeAndBecomesACommonOne()
+	{
+		Street();
+		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_FALL, D.RIGHT, S.INACTIVE);
+
+		Host.Run(0.5f);
+		Assert.NotNull(GameObject.Find("officerRope(Clone)"));
+		Assert.Equal(S.INACTIVE, officer.Stats.CurrentState);
+		Host.Run(0.6f);
+		Assert.Equal(SimController.TOfficer.OFFICER_COMMON, officer.Stats.TypeOfficer);
+		Assert.Equal(S.C_IDLE, officer.Stats.CurrentState);
+		Assert.Null(GameObject.Find("officerRope(Clone)"));
+	}
+
+	[Theory]
+	[InlineData(Crack.TCrack.SEWER_CRACK, 100, false, 1, S.SIM_FALL)]
+	[InlineData(Crack.TCrack.TRAPDOOR_CRACK, 400, true, 0, S.C_IDLE)]
+	public void ClickingASewerOrATrapdoorOpensItUnderASim(Crack.TCrack type, float y, bool variousHeights, int lost, S landed)
+	{
+		var manager = Street(variousHeights);
+		var sim = Scene.Person(100, y, S.C_IDLE);
+		var crack = Scene.Crack(type, 100, y + 20);
+		crack.OffsetUpHeight = 0;
+		crack.OffsetDownHeight = -40;
+
+		Host.Run(0.5f);
+		Assert.Equal(S.C_IDLE, sim.Stats.CurrentState);
+		crack.SendMessage("OnItemClick");
+		Assert.Equal("activate", crack.transform.Find("IntercativeIcon").GetComponent<SkeletonAnimation>().animationName);
+		Assert.True(Until(() => sim.Stats.CurrentState == S.SIM_FALL, 0.4f));
+		Assert.True(crack.IsOpen);
+		Host.Run(2.5f);
+		Assert.Equal(landed, sim.Stats.CurrentState);
+		Assert.Equal(0, sim.Stats.Number_Floor);
+		Assert.Equal(lost, manager.NumberLostSims);
+	}
+
+	[Theory]
+	[InlineData(Crack.TCrack.SEWER_CRACK, 150, 100, 200)]
+	[InlineData(Crack.TCrack.SEWER_CRACK, 150, 60, 0)]
+	[InlineData(Crack.TCrack.SEWER_CRACK, 100, 115, 0)]
+	[InlineData(Crack.TCrack.AIR_CRACK, 100, 115, 325)]
+	[InlineData(Crack.TCrack.HOLE_BUNKER_CRACK, 150, 60, 325)]
+	public void AnOpenCrackDropsOnlySimsInsideItsBand(Crack.TCrack type, float crackY, float simY, float fall)
+	{
+		Street();
+		var sim = Scene.Person(0, simY, S.C_IDLE);
+		Scene.Crack(type, 0, crackY).StartOpen = true;
+
+		Host.Run(0.1f);
+		Assert.Equal(fall > 0 ? S.SIM_FALL : S.C_IDLE, sim.Stats.CurrentState);
+		if (fall > 0) Assert.Equal(fall, sim.SetupSimFall.DistanceFall);
+	}
+
+	[Theory]
+	[InlineData(false, false, S.STUNNED)]
+	[InlineData(false, true, S.C_IDLE)]
+	[InlineData(true, false, S.STUNNED)]
+	public void AClickedBrickOrObjectFallsAndStunsTheSimItHitsUnlessAShieldTakesIt(bool brick, bool shield, S hit)
+	{
+		Street();
+		var sim = Scene.Person(0, 150, S.C_PATROL_DISTANCE);
+		sim.SetupSimPatrol.DistancePatrol = 5;
+		sim.SetupSimPatrol.TimeWaitPatrol = 5;
+		sim.Stats.HasShield = shield;
+		var faller = Scene.Faller(brick, 0, 400, 100);
+
+		Host.Step();
+		faller.SendMessage("OnItemClick");
+		Host.Run(0.5f);
+		Assert.Equal(hit, sim.Stats.CurrentState);
+		Assert.False(sim.Stats.HasShield);
+		Assert.NotNull(GameObject.Find("dustCloud(Clone)"));
+		Assert.True(faller.transform.position.y > 200);
+	}
 }
+
