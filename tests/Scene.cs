@@ -93,4 +93,71 @@ public static class Scene
 		sim.SetupInitSim.IntialState = state;
 		return sim;
 	}
+	/// <summary>A prefab (outside the scene, for Instantiate) with these components, under the parent prefab if one is given.</summary>
+	public static GameObject Prefab(string name, Transform parent = null, params Type[] components)
+	{
+		var go = Host.Prefab(name);
+		if (parent != null) go.transform.parent = parent;
+		foreach (var type in components) go.AddComponent(type);
+		return go;
+	}
+
+	/// <summary>
+	/// Level with what play needs on top: the level's cats (one base cat if none is given),
+	/// CameraController on the main camera, the coin counter (CoinGUI) on the GUI camera, and the
+	/// gesture detector.
+	/// </summary>
+	public static GameManager Play(params GameManager.Cats.TypeCat[] cats)
+	{
+		var manager = Level();
+		manager.SettingCats.CatCampaingLevel = cats.Length > 0 ? cats : new[] { GameManager.Cats.TypeCat.BASE_CAT };
+		GameObject.Find("Main Camera").AddComponent<CameraController>();
+		Make("CoinGUI", GameObject.Find("GUICameraCampaign").transform, typeof(CoinGUI));
+		Make("Gestures", null, typeof(BasicDetector));
+		return manager;
+	}
+
+	/// <summary>A coin prefab (Coin or CoinInteractiveCity): the coin, its animated sprite and its effects.</summary>
+	public static GameObject CoinPrefab<T>() where T : MonoBehaviour
+	{
+		var coin = Prefab("Coin", null, typeof(ConfigZ), typeof(T));
+		Prefab("coinSprite", coin.transform, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+		foreach (var name in new[] { "shinyEffectPrefab01", "shinyEffectPrefab02" })
+			typeof(T).GetField(name).SetValue(coin.GetComponent<T>(), Prefab(name));
+		return coin;
+	}
+
+	/// <summary>A sim (Sim) as the level holds it, with its infection bar and coin prefabs.</summary>
+	public static SimController Infectable(float x, float y = 0)
+	{
+		var sim = Sim(x, y);
+		var bar = Prefab("InfectedBarSim");
+		Prefab("InfectedBar", bar.transform, typeof(tk2dClippedSprite));
+		sim.SetupBarInfectedSim.InfectedBar = bar;
+		sim.SetupCoinsSim.PrefabCoin = CoinPrefab<Coin>();
+		sim.SetupIconSim.PrefabIconSim = Prefab("iconSim", null, typeof(tk2dSprite));
+		return sim;
+	}
+	/// <summary>A base cat prefab: body, skeleton, depth, CatController with its shadow, helper circle and death particles.</summary>
+	public static GameObject CatPrefab()
+	{
+		var cat = Prefab("BaseCat", null, typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController));
+		cat.tag = "Cat";
+		var cc = cat.GetComponent<CharacterController>();
+		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
+		var controller = cat.GetComponent<CatController>();
+		controller.shadow = Prefab("shadow", cat.transform, typeof(tk2dSprite));
+		controller.helperCircle = Prefab("helperCircle", cat.transform, typeof(tk2dSprite));
+		controller.helperCircle.SetActive(false);
+		controller.deadParticles = Prefab("deadParticles");
+		return cat;
+	}
+
+	/// <summary>A cat dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
+	public static CatController FallingCat(float x, float y, float from = 600)
+	{
+		var cat = ((GameObject)UnityEngine.Object.Instantiate(CatPrefab(), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
+		cat.targetPosition = new Vector3(x, y - 10, -9);
+		return cat;
+	}
 }

@@ -17,10 +17,12 @@ namespace UnityEngine
 		/// <summary>Builds the scene of that name after Application.LoadLevel, as the engine loads a scene file.</summary>
 		public static Action<string> sceneLoader;
 
-		/// <summary>A clean engine: no objects, prefs, time, input or pending load; the loaded level is named so.</summary>
+		/// <summary>A clean engine: no objects, prefs, time, input or pending load; the loaded level is named so.
+		/// The old scene is unloaded as the engine does (OnDisable, OnDestroy; its objects and components compare equal to null).</summary>
 		public static void Reset(string levelName = "")
 		{
-			foreach (var go in GameObject.scene.Concat(GameObject.prefabs)) go.destroyed = true;
+			foreach (var go in GameObject.scene.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+			foreach (var go in GameObject.scene.Concat(GameObject.prefabs).SelectMany(g => g.components.Cast<Object>().Prepend(g))) go.destroyed = true;
 			GameObject.scene.Clear(); GameObject.prefabs.Clear();
 			destroyQueue.Clear(); timers.Clear(); touching.Clear();
 			PlayerPrefs.values.Clear();
