@@ -9,7 +9,6 @@ public class PlayTests
 	{
 		var manager = Scene.Play();
 		var sim = Scene.Infectable(0);
-		Scene.Infectable(300);
 		Host.Step();
 		Assert.True(sim.InfectedSimByCat(false));
 		Host.Run(1f);
@@ -36,5 +35,139 @@ public class PlayTests
 		Assert.Equal((int)CatController.State.ZOMBIE, cat.currentState);
 		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
 		Assert.Equal(sim.transform.position + Vector3.up * 100, cat.transform.position);
+	}
+	[Fact]
+	public void TheCampaignMachineLoadsTheLevelCatsAndBringsTheNextOneWithItsHint()
+	{
+		Scene.Play(GameManager.Cats.TypeCat.BASE_CAT, GameManager.Cats.TypeCat.LOVE_CAT, GameManager.Cats.TypeCat.BOMB_CAT);
+		var machine = Scene.Machine();
+		var helper = machine.GetComponent<CatHelper>();
+		Host.Run(0.3f);
+		var first = machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
+		Assert.IsType<DroppableBaseCat>(first);
+		Assert.False(first.isInTube);
+		Assert.IsType<DroppableLoveCat>(machine.tubePoints[0].GetChild(0).GetComponent<DroppableBaseCat>());
+		Assert.True(machine.tubePoints[1].GetChild(0).GetComponent<DroppableBombCat>().isInTube);
+		Assert.Equal(new[] { true, false, false, false, false, false }, helper.tutorials.Select(t => t.activeSelf));
+
+		Object.Destroy(first.gameObject);
+		machine.MoveNextCat();
+		Host.Run(0.6f);
+		var next = machine.dragPoint.GetChild(0).GetComponent<DroppableLoveCat>();
+		Assert.False(next.isInTube);
+		Assert.IsType<DroppableBombCat>(machine.tubePoints[0].GetChild(0).GetComponent<DroppableBaseCat>());
+		Assert.Equal(new[] { false, true, false, false, false, false }, helper.tutorials.Select(t => t.activeSelf));
+	}
+	// The player holds the cat (the UI item sends OnDown) and drags it to the GUI point; then lets go.
+	static void Drag(DroppableBaseCat cat, Vector3 to)
+	{
+		cat.SendMessage("OnDown");
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = true;
+		cat.transform.position = to;
+		Host.Step();
+	}
+
+	static void Release(DroppableBaseCat cat)
+	{
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = false;
+		Host.Step();
+	}
+
+	static void DragAndDrop(DroppableBaseCat cat, Vector3 to)
+	{
+		Drag(cat, to);
+		Release(cat);
+	}
+
+	// Where a cat dropped high lands: ClampPosition keeps the drop point 10 screen pixels above the
+	// floor's top (GreenFloor's y -23.36 + heightFloor 180), and the cat aims 10 units below it.
+	static float DropY { get { return 156.64f + 10 * 2 * Camera.main.orthographicSize / Screen.height - 10; } }
+
+	[Fact]
+	public void DraggingACatShowsTheFloorAndReleasingItDropsTheCatOnTheClampedPoint()
+	{
+		Scene.Play(GameManager.Cats.TypeCat.BASE_CAT, GameManager.Cats.TypeCat.LOVE_CAT);
+		var machine = Scene.Machine();
+		Host.Run(1f);
+		var cat = machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
+		Drag(cat, new Vector3(0, 300, 0));
+		Assert.True(DroppableBaseCat.IS_DRAGGING);
+		Assert.True(machine.dragCatIconHelper.activeSelf);
+		Assert.True(DroppableBaseCat.greenFloor.activeSelf);
+
+		Release(cat);
+		var dropped = Object.FindObjectOfType<CatController>();
+		var camera = Camera.main.transform.position;
+		Assert.Equal(camera.y + Camera.main.orthographicSize + 40, dropped.transform.position.y, 2);
+		Assert.Equal(camera.x, dropped.targetPosition.x, 2);
+		Assert.Equal(DropY, dropped.targetPosition.y, 2);
+		Assert.Contains(dropped.dir, new[] { -1, 1 });
+		Assert.False(DroppableBaseCat.IS_DRAGGING);
+		Assert.False(DroppableBaseCat.greenFloor.activeSelf);
+		Host.Run(0.4f);
+		Assert.IsType<DroppableLoveCat>(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>());
+	}
+
+	[Theory]
+	[InlineData(GameManager.Cats.TypeCat.LOVE_CAT, "loveArrows", 1)]
+	[InlineData(GameManager.Cats.TypeCat.BOMB_CAT, "explosion", 1)]
+	[InlineData(GameManager.Cats.TypeCat.TRIPLE_CAT, "catLeft", 3)]
+	[InlineData(GameManager.Cats.TypeCat.SPEED_CAT, null, 1)]
+	public void TheOtherDroppablesShowTheirPreviewWhileDraggedAndDropTheirCats(GameManager.Cats.TypeCat type, string preview, int cats)
+	{
+		Scene.Play(type);
+		var machine = Scene.Machine();
+		Host.Run(1f);
+		var cat = machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
+		Drag(cat, new Vector3(0, 300, 0));
+		Drag(cat, new Vector3(0, 300, 0));
+		if (preview != null) Assert.True(cat.transform.Find(preview).gameObject.activeSelf);
+		Release(cat);
+		var dropped = Object.FindObjectsOfType(typeof(CatController)).Cast<CatController>();
+		Assert.Equal(cats, dropped.Count());
+		Assert.All(dropped, c => Assert.Equal(DropY, c.targetPosition.y, 2));
+		Assert.False(DroppableBaseCat.IS_DRAGGING);
+	}
+
+	[Fact]
+	public void InHelpModeTheDotsShowUnderTheDraggedCatAndMarkTheSimItWouldHit()
+	{
+		Scene.Play();
+		PlayerPrefs.SetInt("tries", 2);
+		var sim = Scene.Infectable(-200);
+		var machine = Scene.Machine();
+		var dots = Scene.FallingDots();
+		Host.Run(1f);
+		var node = dots.nodes[0];
+		Assert.False(node.renderer.enabled);
+		var overSim = GUICamera.instanceCamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(sim.transform.position));
+		Drag(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>(), overSim);
+		Host.Step();
+		Assert.True(node.renderer.enabled);
+		Assert.True(dots.hitSim);
+		Assert.Equal("tutorial_hit", node.GetComponent<tk2dSprite>().spriteName);
+	}
+
+	[Fact]
+	public void TheArcadeMachineMakesAColumnPerCountedTypeAndLowersItsCountAtEachDrop()
+	{
+		var manager = Scene.Play();
+		manager.SettingCats.BaseCat = 1;
+		manager.SettingCats.LoveCat = 3;
+		var machine = Scene.ArcadeMachine();
+		Host.Run(1f);
+		var baseCat = machine.catList[0].GetComponentInChildren<DroppableBaseCat>();
+		var loveCat = machine.catList[1].GetComponentInChildren<DroppableLoveCat>();
+		Assert.IsType<DroppableBaseCat>(baseCat);
+		Assert.Equal(new[] { "1", "3" }, machine.textCountCatList.Take(2).Select(t => t.text));
+		Assert.Equal(new[] { true, true, false }, machine.catListForniture.Skip(4).Take(3).Select(p => p.activeSelf));
+		Assert.False(machine.catListForniture[0].activeSelf);
+
+		DragAndDrop(loveCat, Vector3.zero);
+		Assert.Equal("2", machine.textCountCatList[1].text);
+		Assert.True(loveCat.gameObject.activeSelf);
+		DragAndDrop(baseCat, Vector3.zero);
+		Assert.Equal("0", machine.textCountCatList[0].text);
+		Assert.False(baseCat.gameObject.activeSelf);
 	}
 }

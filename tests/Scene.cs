@@ -12,6 +12,7 @@ public static class Scene
 	{
 		Host.Reset(level);
 		PowerUpNinja.powerUpNinjaActived = false;
+		DroppableBaseCat.IS_DRAGGING = false;
 		GameSettings.MuteMusic = false;
 		GameSettings.isMuteSoundEffects = false;
 	}
@@ -20,7 +21,7 @@ public static class Scene
 	public static GameObject Make(string name, Transform parent = null, params Type[] components)
 	{
 		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
+		if (parent != null) go.transform.SetParent(parent, false);
 		foreach (var type in components) go.AddComponent(type);
 		return go;
 	}
@@ -97,15 +98,15 @@ public static class Scene
 	public static GameObject Prefab(string name, Transform parent = null, params Type[] components)
 	{
 		var go = Host.Prefab(name);
-		if (parent != null) go.transform.parent = parent;
+		if (parent != null) go.transform.SetParent(parent, false);
 		foreach (var type in components) go.AddComponent(type);
 		return go;
 	}
 
 	/// <summary>
-	/// Level with what play needs on top: the level's cats (one base cat if none is given),
-	/// CameraController on the main camera, the coin counter (CoinGUI) on the GUI camera, and the
-	/// gesture detector.
+	/// Level with what play needs on top: the level's cats (one base cat if none is given), a clean
+	/// sim at x = 600 (a level with no cat or no sim left ends at once), CameraController on the main
+	/// camera, the coin counter (CoinGUI) on the GUI camera, and the gesture detector.
 	/// </summary>
 	public static GameManager Play(params GameManager.Cats.TypeCat[] cats)
 	{
@@ -114,6 +115,7 @@ public static class Scene
 		GameObject.Find("Main Camera").AddComponent<CameraController>();
 		Make("CoinGUI", GameObject.Find("GUICameraCampaign").transform, typeof(CoinGUI));
 		Make("Gestures", null, typeof(BasicDetector));
+		Infectable(600);
 		return manager;
 	}
 
@@ -127,10 +129,14 @@ public static class Scene
 		return coin;
 	}
 
-	/// <summary>A sim (Sim) as the level holds it, with its infection bar and coin prefabs.</summary>
+	/// <summary>
+	/// A sim (Sim) with its infection bar, coin and icon prefabs, and a body collider deep enough
+	/// for the rays cast down from a cat, whose depth is not the sim's (sims sort by z on their floor).
+	/// </summary>
 	public static SimController Infectable(float x, float y = 0)
 	{
 		var sim = Sim(x, y);
+		sim.transform.Find("bodyCollider").GetComponent<BoxCollider>().size = new Vector3(40, 100, 1000);
 		var bar = Prefab("InfectedBarSim");
 		Prefab("InfectedBar", bar.transform, typeof(tk2dClippedSprite));
 		sim.SetupBarInfectedSim.InfectedBar = bar;
@@ -159,5 +165,106 @@ public static class Scene
 		var cat = ((GameObject)UnityEngine.Object.Instantiate(CatPrefab(), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
 		cat.targetPosition = new Vector3(x, y - 10, -9);
 		return cat;
+	}
+	/// <summary>
+	/// A droppable cat of the machine of type T, whose release drops the given falling-cat prefab
+	/// (a base cat if none). Its first child is the drop marker; then come its previews.
+	/// </summary>
+	public static GameObject DroppablePrefab<T>(GameObject falling = null) where T : DroppableBaseCat
+	{
+		var go = Prefab(typeof(T).Name, null, typeof(BoxCollider), typeof(tk2dUIDragItem), typeof(tk2dSprite), typeof(T));
+		Prefab("target", go.transform);
+		var cat = go.GetComponent<T>();
+		cat.prefab = falling ?? CatPrefab();
+		GameObject Preview(string name) { var p = Prefab(name, go.transform); p.SetActive(false); return p; }
+		if (cat is DroppableLoveCat love) love.loveArrowHelper = Preview("loveArrows");
+		if (cat is DroppableBombCat bomb) bomb.explosionHelper = Preview("explosion");
+		if (cat is DroppableDropTripleCat triple) { triple.catLeft = Preview("catLeft"); triple.catRight = Preview("catRight"); }
+		return go;
+	}
+
+	/// <summary>A falling triple cat prefab: three base cats side by side.</summary>
+	public static GameObject TripleCatPrefab()
+	{
+		var triple = Prefab("TripleCat");
+		for (int i = -1; i <= 1; i++)
+		{
+			var cat = CatPrefab();
+			cat.transform.parent = triple.transform;
+			cat.transform.localPosition = new Vector3(100 * i, 0, 0);
+		}
+		return triple;
+	}
+
+	// What both machines hold: a droppable prefab per cat type and the helper icon.
+	static T MachineParts<T>(GameObject go) where T : CatMachineController
+	{
+		var machine = go.GetComponent<T>();
+		machine.catTypePrefab.baseCat = DroppablePrefab<DroppableBaseCat>();
+		machine.catTypePrefab.loveCat = DroppablePrefab<DroppableLoveCat>();
+		machine.catTypePrefab.bombCat = DroppablePrefab<DroppableBombCat>();
+		machine.catTypePrefab.speedCat = DroppablePrefab<DroppableSpeedCat>();
+		machine.catTypePrefab.tripleCat = DroppablePrefab<DroppableDropTripleCat>(TripleCatPrefab());
+		machine.dragCatIconHelper = Make("dragCatIconHelper", go.transform);
+		machine.dragCatIconHelper.SetActive(false);
+		return machine;
+	}
+
+	/// <summary>The arcade cat machine on the GUI camera: five columns, each with its count label and four portrait slots.</summary>
+	public static CatMachineControllerArcade ArcadeMachine()
+	{
+		var go = Make("CatMachineArcade", GameObject.Find("GUICameraCampaign").transform, typeof(CatMachineControllerArcade));
+		go.transform.position = new Vector3(-400, 250, 0);
+		var machine = MachineParts<CatMachineControllerArcade>(go);
+		machine.catListForniture = new GameObject[20];
+		for (int i = 0; i < 5; i++)
+		{
+			var column = Make("column" + i, go.transform);
+			column.transform.localPosition = new Vector3(80 * i, 0, 0);
+			machine.catList.Add(column);
+			machine.textCountCatList.Add(Add<tk2dTextMesh>("count" + i, column.transform));
+			machine.textCountCatList[i].gameObject.SetActive(false);
+			for (int j = 0; j < 4; j++)
+			{
+				machine.catListForniture[4 * i + j] = Make("portrait" + j, column.transform, typeof(tk2dSprite));
+				machine.catListForniture[4 * i + j].SetActive(false);
+			}
+		}
+		return machine;
+	}
+
+	/// <summary>
+	/// The campaign cat machine on the GUI camera: the drag point in its exit, the tube with five
+	/// slots, the helper icon, and the cat helper with one hint per cat type.
+	/// </summary>
+	public static CatMachineControllerCampaign Machine()
+	{
+		var go = Make("CatMachine", GameObject.Find("GUICameraCampaign").transform, typeof(CatMachineControllerCampaign), typeof(CatHelper));
+		go.transform.position = new Vector3(-400, 250, 0);
+		var machine = MachineParts<CatMachineControllerCampaign>(go);
+		machine.dragPoint = Make("dragPoint", Make("exitMachine", go.transform, typeof(Animation)).transform, typeof(Animation)).transform;
+		machine.tubeParent = Make("tubeParent", go.transform, typeof(Animation)).transform;
+		Make("tube", machine.tubeParent);
+		machine.tubePoints = new Transform[5];
+		for (int i = 0; i < 5; i++)
+		{
+			machine.tubePoints[i] = Make("tubePoint" + i, machine.tubeParent, typeof(Animation)).transform;
+			machine.tubePoints[i].localPosition = new Vector3(60 * (i + 1), 0, 0);
+		}
+		var helper = go.GetComponent<CatHelper>();
+		helper.spriteCatHelper = Add<tk2dSlicedSprite>("catHelper", go.transform);
+		helper.containter = Make("catHelperContainer", go.transform, typeof(Animation));
+		helper.tutorials = new GameObject[6];
+		for (int i = 0; i < 6; i++) helper.tutorials[i] = Make("tutorial" + i, helper.containter.transform, typeof(tk2dSprite));
+		return machine;
+	}
+	/// <summary>The help-mode trail of falling dots (HelperFallingCat with its FallingCatNode dots) in the level.</summary>
+	public static HelperFallingCat FallingDots(int count = 4)
+	{
+		var helper = Add<HelperFallingCat>("HelperFallingCat");
+		helper.nodes = new GameObject[count];
+		for (int i = 0; i < count; i++)
+			helper.nodes[i] = Make("dot" + i, helper.transform, typeof(tk2dSprite), typeof(MeshRenderer), typeof(FallingCatNode));
+		return helper;
 	}
 }
