@@ -5,19 +5,23 @@ using Xunit;
 public class PlayTests
 {
 	[Fact]
-	public void AnInfectedSimTurnsZombieCountsAndDropsThreeCoins()
+	public void ACatFallingOnASimInfectsItAndTheSimTurnsZombieWithThreeCoins()
 	{
 		var manager = Scene.Play();
 		var sim = Scene.Infectable(0);
 		Host.Step();
-		Assert.True(sim.InfectedSimByCat(false));
+		var cat = Scene.FallingCat(0, 0);
 		Host.Run(1f);
 		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
-		Host.Run(2f);
+		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
+		Assert.Contains(cat.transform, manager.SettingCats.ListCatsFloor);
+		Host.Run(3f);
 		Assert.Equal(SimController.State.Z_HUNT, sim.Stats.CurrentState);
 		Assert.Equal(1, manager.NumberInfected);
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(Coin)).Length);
+		Assert.DoesNotContain(cat.transform, manager.SettingCats.ListCatsFloor);
 	}
+
 	[Fact]
 	public void ADroppedCatLandsThenPouncesOnTheNearestCleanSimAndRidesIt()
 	{
@@ -169,5 +173,49 @@ public class PlayTests
 		DragAndDrop(baseCat, Vector3.zero);
 		Assert.Equal("0", machine.textCountCatList[0].text);
 		Assert.False(baseCat.gameObject.activeSelf);
+	}
+	[Fact]
+	public void AShieldAbsorbsOneFallingCatAndTheNextOneInfects()
+	{
+		Scene.Play();
+		var sim = Scene.Infectable(0);
+		sim.Stats.HasShield = true;
+		Host.Step();
+		var first = Scene.FallingCat(0, 0);
+		Host.Run(1f);
+		Assert.True(first == null);
+		Assert.False(sim.Stats.HasShield);
+		Assert.Equal(SimController.State.C_IDLE, sim.Stats.CurrentState);
+		Scene.FallingCat(0, 0);
+		Host.Run(1f);
+		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
+	}
+
+	[Fact]
+	public void AnOpenCrackUnderAFallingCatDropsItOneFloor()
+	{
+		var manager = Scene.Play();
+		manager.SetupInitLevel.VariousHeights = true;
+		Scene.Crack(0, 420);
+		Host.Step();
+		var cat = Scene.FallingCat(0, 400, 900);
+		Host.Run(1f);
+		Assert.Equal(0, cat.floor);
+		Assert.Equal(400 - 10 - 325, cat.targetPosition.y);
+		Host.Run(1f);
+		Assert.Equal((int)CatController.State.LAND, cat.currentState);
+		Assert.InRange(cat.transform.position.y, 65, 75);
+	}
+
+	[Fact]
+	public void ACatBeyondTheCameraLimitsIsDestroyed()
+	{
+		Scene.Play();
+		Host.Step();
+		var inside = Scene.FallingCat(CameraController.maxX + 170, 0);
+		var outside = Scene.FallingCat(CameraController.maxX + 180, 0);
+		Host.Step();
+		Assert.True(inside != null);
+		Assert.True(outside == null);
 	}
 }

@@ -267,4 +267,16 @@ public static class Scene
 			helper.nodes[i] = Make("dot" + i, helper.transform, typeof(tk2dSprite), typeof(MeshRenderer), typeof(FallingCatNode));
 		return helper;
 	}
+	/// <summary>A hole in the floor (open from the start), tagged "Crack".</summary>
+	public static Crack Crack(float x, float y)
+	{
+		var go = Make("Crack", null, typeof(BoxCollider), typeof(Crack));
+		go.tag = "Crack";
+		go.transform.position = new Vector3(x, y, -20);
+		go.GetComponent<BoxCollider>().size = new Vector3(80, 20, 1000);
+		go.GetComponent<BoxCollider>().isTrigger = true;
+		var crack = go.GetComponent<Crack>();
+		crack.TypeCrack = global::Crack.TCrack.HOLE_CRACK;
+		return crack;
+	}
 }

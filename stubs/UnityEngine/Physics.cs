@@ -76,7 +76,8 @@ namespace UnityEngine
 			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
 		}
 
-		// The nearest enabled collider whose box the ray enters within the distance.
+		// The nearest enabled collider whose box the ray enters within the distance; as in the engine,
+		// a collider the ray starts inside of is not hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit { distance = float.MaxValue };
@@ -102,6 +103,7 @@ namespace UnityEngine
 		{
 			float near = 0f, far = float.MaxValue;
 			float[] origin = { o.x, o.y, o.z }, dir = { d.x, d.y, d.z }, min = { b.min.x, b.min.y, b.min.z }, max = { b.max.x, b.max.y, b.max.z };
+			if (Enumerable.Range(0, 3).All(i => min[i] <= origin[i] && origin[i] <= max[i])) return null;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Mathf.Abs(dir[i]) < 1e-8f)
