@@ -7,11 +7,10 @@ using Skin = SimController.Skin;
 
 public class WorldTests
 {
-	/// <summary>A level in play with a cat still in the machine, so it is not lost at once with nobody infected.</summary>
+	/// <summary>A level in play (Scene.Play), with floors of several heights or one.</summary>
 	static GameManager Street(bool variousHeights = false)
 	{
 		var manager = Scene.Play();
-		manager.SettingCats.CatCampaingLevel[0] = GameManager.Cats.TypeCat.BASE_CAT;
 		manager.SetupInitLevel.VariousHeights = variousHeights;
 		return manager;
 	}
@@ -31,7 +30,7 @@ public class WorldTests
 	public void CiviliansPatrolAndFleeFromAZombieAheadIntoABin()
 	{
 		var manager = Street();
-		var walker = Scene.Person(600, 100, S.C_PATROL_DISTANCE);
+		var walker = Scene.Person(400, 100, S.C_PATROL_DISTANCE);
 		walker.SetupSimPatrol.DistancePatrol = 60;
 		walker.SetupSimPatrol.TimeWaitPatrol = 0.3f;
 		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT, Skin.BUSINESS_SKIN);
@@ -45,7 +44,7 @@ public class WorldTests
 		Assert.Equal(D.RIGHT, civil.Stats.Direction);
 		Host.Run(1.5f);
 		Assert.Equal(D.LEFT, walker.Stats.Direction);
-		Assert.InRange(walker.transform.position.x, 600, 661);
+		Assert.InRange(walker.transform.position.x, 400, 461);
 		Assert.Equal(S.INACTIVE, civil.Stats.CurrentState);
 		Assert.True(civil.Stats.OutsideScenery);
 		Assert.Equal(1, manager.NumberLostSims);
@@ -60,7 +59,7 @@ public class WorldTests
 		var manager = Street(variousHeights: true);
 		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT, Skin.GEEK_SKIN);
 		Scene.Person(-100, 100, S.Z_IDLE, D.LEFT);
-		var exit = Scene.Crack(Crack.TCrack.EXIT_CRACK, crackX, 40);
+		var exit = Scene.Crack(crackX, 40, Crack.TCrack.EXIT_CRACK);
 		exit.OffsetUpHeight = 30;
 		exit.OffsetDownHeight = -30;
 		exit.TransformExit = exit.transform;
@@ -215,7 +214,7 @@ public class WorldTests
 	{
 		var manager = Street(variousHeights);
 		var sim = Scene.Person(100, y, S.C_IDLE);
-		var crack = Scene.Crack(type, 100, y + 20);
+		var crack = Scene.Crack(100, y + 20, type);
 		crack.OffsetUpHeight = 0;
 		crack.OffsetDownHeight = -40;
 
@@ -234,14 +233,14 @@ public class WorldTests
 	[Theory]
 	[InlineData(Crack.TCrack.SEWER_CRACK, 150, 100, 200)]
 	[InlineData(Crack.TCrack.SEWER_CRACK, 150, 60, 0)]
-	[InlineData(Crack.TCrack.SEWER_CRACK, 100, 115, 0)]
-	[InlineData(Crack.TCrack.AIR_CRACK, 100, 115, 325)]
+	[InlineData(Crack.TCrack.SEWER_CRACK, 100, 108, 0)]
+	[InlineData(Crack.TCrack.AIR_CRACK, 100, 108, 325)]
 	[InlineData(Crack.TCrack.HOLE_BUNKER_CRACK, 150, 60, 325)]
 	public void AnOpenCrackDropsOnlySimsInsideItsBand(Crack.TCrack type, float crackY, float simY, float fall)
 	{
 		Street();
 		var sim = Scene.Person(0, simY, S.C_IDLE);
-		Scene.Crack(type, 0, crackY).StartOpen = true;
+		Scene.Crack(0, crackY, type).StartOpen = true;
 
 		Host.Run(0.1f);
 		Assert.Equal(fall > 0 ? S.SIM_FALL : S.C_IDLE, sim.Stats.CurrentState);
