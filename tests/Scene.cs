@@ -144,19 +144,10 @@ public static class Scene
 		sim.SetupIconSim.PrefabIconSim = Prefab("iconSim", null, typeof(tk2dSprite));
 		return sim;
 	}
-	/// <summary>A base cat prefab: body, skeleton, depth, CatController with its shadow, helper circle and death particles.</summary>
+	/// <summary>A base cat prefab (see Cat).</summary>
 	public static GameObject CatPrefab()
 	{
-		var cat = Prefab("BaseCat", null, typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController));
-		cat.tag = "Cat";
-		var cc = cat.GetComponent<CharacterController>();
-		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
-		var controller = cat.GetComponent<CatController>();
-		controller.shadow = Prefab("shadow", cat.transform, typeof(tk2dSprite));
-		controller.helperCircle = Prefab("helperCircle", cat.transform, typeof(tk2dSprite));
-		controller.helperCircle.SetActive(false);
-		controller.deadParticles = Prefab("deadParticles");
-		return cat;
+		return Cat<CatController>(0, 0, false).gameObject;
 	}
 
 	/// <summary>A cat dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
@@ -284,12 +275,13 @@ public static class Scene
 
 	/// <summary>
 	/// A sim of the given skin placed in a state, facing a side, with all its prefabs (bar, coins,
-	/// icon, stun stars, death cloud); the body collider (hit by bullets, bricks and cats) stands
+	/// icon, stun stars, death cloud, love arrow); the body collider (hit by bullets, bricks and cats) stands
 	/// above the controller.
 	/// </summary>
 	public static SimController Person(float x, float y, SimController.State state, SimController.DirectionType facing = SimController.DirectionType.RIGHT, SimController.Skin skin = SimController.Skin.NONE_SKIN)
 	{
 		var sim = Infectable(x, y);
+		sim.SetupLoveCatSim.PrefabArrowLoveCat = Prefab("loveArrow", null, typeof(tk2dSprite));
 		sim.SetupInitSim.IntialState = state;
 		sim.SetupInitSim.InitialDirection = facing;
 		sim.Stats.TSkin = skin;
