@@ -268,5 +268,34 @@ public class WorldTests
 		Assert.NotNull(GameObject.Find("dustCloud(Clone)"));
 		Assert.True(faller.transform.position.y > 200);
 	}
+
+	[Fact]
+	public void TheCameraZoomsOutToShowTheLevelBetweenItsBoundaries()
+	{
+		Street();
+		var camera = Camera.main.GetComponent<tk2dCamera>();
+
+		Host.Step();
+		float x = camera.transform.position.x, half = camera.ScreenExtents.width / 2;
+		Assert.True(x - half <= -1000 && 1000 <= x + half);
+		Assert.Equal(1000 - 33 - 33 + 100, x + half, 2);
+		Assert.Equal(CameraController.Instance.minZoom, camera.ZoomFactor);
+	}
+
+	[Fact]
+	public void WhenASimCrossesABoundaryTheLevelEndsAndTheCameraZoomsInOnIt()
+	{
+		var manager = Street();
+		var civil = Scene.Person(1040, 100, S.C_WARN);
+		var camera = Camera.main.GetComponent<tk2dCamera>();
+
+		Assert.True(Until(() => manager.GameStats.EndLevel, 0.5f));
+		float zoom = camera.ZoomFactor;
+		Host.Run(1f);
+		Assert.InRange(camera.transform.position.x, civil.transform.position.x - 50, civil.transform.position.x);
+		Assert.True(camera.ZoomFactor > zoom);
+		Host.Run(1.1f);
+		Assert.True(manager.SetupPrefabs.LosePanel.panel.activeSelf);
+	}
 }
 
