@@ -12,6 +12,7 @@ public class Idle_BombCatState : CatStates
     public override void Enter()
     {
         SetAnimation(CatController.Animations.idle);
+        bombCatController.startTime_StartCountDown = Time.time;
     }
 
     public override void UpdateState()

@@ -24,19 +24,24 @@ public class CatTypeTests
 	}
 
 	[Fact]
-	public void ABombCatCountsDownThenOpensCracksStunsSimsKillsCatsAndShakesTheCamera()
+	public void ADroppedBombCatCountsDownThenOpensCracksStunsSimsKillsCatsAndShakesTheCamera()
 	{
 		var manager = Scene.Play();
-		var bomb = Scene.Cat<BombCatController>(0, 100);
-		bomb.distanceExplosion = 150;
 		var crack = Scene.Crack(100, 100, Crack.TCrack.CRACK_CRACK);
 		var civil = Scene.Person(-100, 100, S.C_IDLE);
 		var cat = Scene.Cat<CatController>(-20, 100);
 		var camera = Camera.main.transform;
+		Host.Step();
+		var bomb = (BombCatController)Scene.FallingCat(0, 100, 600, Scene.Cat<BombCatController>(0, 0, false).gameObject);
+		bomb.distanceExplosion = 150;
 
-		Host.Run(1.9f);
+		Assert.True(Until(() => bomb.currentState == (int)FSM_State.IDLE, 3));
+		Host.Run(0.4f);
+		Assert.Equal((int)FSM_State.IDLE, bomb.currentState);
+		Host.Run(0.2f);
 		Assert.Equal((int)FSM_State.BOMB, bomb.currentState);
 		Assert.Equal("bomb", bomb.GetComponent<SkeletonAnimation>().animationName);
+		Host.Run(1.9f);
 		Assert.Equal(S.C_IDLE, civil.Stats.CurrentState);
 		float still = camera.position.x;
 		Host.Run(0.2f);

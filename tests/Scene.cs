@@ -150,10 +150,10 @@ public static class Scene
 		return Cat<CatController>(0, 0, false).gameObject;
 	}
 
-	/// <summary>A cat dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
-	public static CatController FallingCat(float x, float y, float from = 600)
+	/// <summary>A cat (of the prefab given, a base cat if none) dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
+	public static CatController FallingCat(float x, float y, float from = 600, GameObject prefab = null)
 	{
-		var cat = ((GameObject)UnityEngine.Object.Instantiate(CatPrefab(), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
+		var cat = ((GameObject)UnityEngine.Object.Instantiate(prefab ?? CatPrefab(), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
 		cat.targetPosition = new Vector3(x, y - 10, -9);
 		return cat;
 	}
