@@ -275,7 +275,7 @@ public static class Scene
 
 	/// <summary>
 	/// A sim of the given skin placed in a state, facing a side, with all its prefabs (bar, coins,
-	/// icon, stun stars, death cloud, love arrow); the body collider (hit by bullets, bricks and cats) stands
+	/// icon, stun stars, death cloud, love arrow, the icons of mobile and music skins); the body collider (hit by bullets, bricks and cats) stands
 	/// above the controller.
 	/// </summary>
 	public static SimController Person(float x, float y, SimController.State state, SimController.DirectionType facing = SimController.DirectionType.RIGHT, SimController.Skin skin = SimController.Skin.NONE_SKIN)
@@ -285,6 +285,12 @@ public static class Scene
 		sim.SetupInitSim.IntialState = state;
 		sim.SetupInitSim.InitialDirection = facing;
 		sim.Stats.TSkin = skin;
+		if (skin == SimController.Skin.MOBILE_SKIN || skin == SimController.Skin.MUSIC_SKIN)
+		{
+			var icons = Make("icons", sim.transform);
+			Make("noListenIconSprite", icons.transform);
+			Make("noSeeIconSprite", icons.transform);
+		}
 		sim.SetupStunnedSim.GameObjectStarParticle = Prefab("stars");
 		sim.SetupZombieSim.ZombieCloudPrefab = Prefab("zombieCloud");
 		var body = sim.transform.Find("bodyCollider");

@@ -160,10 +160,10 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void AZombieShotAtItsLastLifeDiesInACloud()
+	public void AZombieShotAtItsLastLifeDiesInACloudAndTheOfficerStandsDown()
 	{
 		var manager = Street();
-		Scene.Officer(0, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
+		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
 		var zombie = Scene.Person(150, 100, S.Z_IDLE, D.RIGHT);
 		zombie.Stats.Lives = 1;
 		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
@@ -175,6 +175,7 @@ public class WorldTests
 		Host.Run(1.1f);
 		Assert.Null(GameObject.Find("zombieCloud(Clone)"));
 		Assert.Equal(1, manager.NumberDeathZombies);
+		Assert.Equal(S.C_IDLE, officer.Stats.CurrentState);
 	}
 
 
@@ -296,6 +297,99 @@ public class WorldTests
 		Assert.True(camera.ZoomFactor > zoom);
 		Host.Run(1.1f);
 		Assert.True(manager.SetupPrefabs.LosePanel.panel.activeSelf);
+	}
+
+	[Fact]
+	public void AZombieFallingThroughACrackWhileAttackingLetsItsVictimGo()
+	{
+		Street();
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT);
+		var zombie = Scene.Person(140, 100, S.Z_HUNT, D.LEFT);
+		var sewer = Scene.Crack(65, 120, Crack.TCrack.SEWER_CRACK);
+
+		Assert.True(Until(() => zombie.Stats.CurrentState == S.Z_ATTACK, 1));
+		sewer.SendMessage("OnItemClick");
+		Assert.True(Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.5f));
+		Assert.Equal(S.C_IDLE, civil.Stats.CurrentState);
+		Assert.False(civil.Stats.IsInfecting);
+		Assert.Null(zombie.Stats.SimChase);
+	}
+
+	[Fact]
+	public void AZombieFallingAFloorLandsIdleBelowAndIsNotLost()
+	{
+		var manager = Street(variousHeights: true);
+		var zombie = Scene.Person(0, 400, S.Z_IDLE);
+		Scene.Person(-800, 100, S.C_IDLE);
+		Scene.Crack(0, 400, Crack.TCrack.HOLE_BUNKER_CRACK);
+
+		Assert.True(Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.1f));
+		Assert.True(Until(() => zombie.Stats.CurrentState != S.SIM_FALL, 3));
+		Assert.Equal(S.Z_IDLE, zombie.Stats.CurrentState);
+		Assert.Equal(0, zombie.Stats.Number_Floor);
+		Assert.Equal(0, manager.NumberLostSims);
+	}
+
+	[Theory]
+	[InlineData(S.C_ALERT, false, true)]
+	[InlineData(S.C_ALERT, true, false)]
+	[InlineData(S.C_IDLE, true, true)]
+	[InlineData(S.Z_HUNT, false, false)]
+	public void OnlyCiviliansCanBeStunnedAndAnAlertOneOnlyWhenNotBeingInfected(S state, bool infecting, bool stunned)
+	{
+		Street();
+		var sim = Scene.Person(0, 100, state);
+		sim.SetupPolyEnforce.TimeInAlertState = 1;
+		Host.Step();
+		sim.Stats.IsInfecting = infecting;
+		Assert.Equal(stunned, sim.Stunned());
+		Assert.Equal(stunned ? S.STUNNED : state, sim.Stats.CurrentState);
+	}
+
+	[Fact]
+	public void ACloserZombieTakesOverACivilianAndTheOtherGoesBackToHunting()
+	{
+		Street();
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT, Skin.MOBILE_SKIN);
+		var far = Scene.Person(140, 100, S.Z_HUNT, D.LEFT);
+		var near = Scene.Person(-100, 100, S.Z_HUNT, D.RIGHT);
+
+		Host.Step();
+		Assert.Same(near, civil.Stats.SimHunted);
+		Assert.Same(civil, near.Stats.SimChase);
+		Assert.Equal(S.Z_CHASE, near.Stats.CurrentState);
+		Assert.Null(far.Stats.SimChase);
+		Assert.Equal(S.Z_HUNT, far.Stats.CurrentState);
+	}
+
+	[Fact]
+	public void AChasingZombieLetsGoOfACivilianThatFalls()
+	{
+		Street();
+		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT);
+		var zombie = Scene.Person(150, 100, S.Z_HUNT, D.LEFT);
+		var sewer = Scene.Crack(0, 120, Crack.TCrack.SEWER_CRACK);
+
+		Host.Step();
+		Assert.Equal(S.Z_CHASE, zombie.Stats.CurrentState);
+		sewer.SendMessage("OnItemClick");
+		Assert.True(Until(() => civil.Stats.CurrentState == S.SIM_FALL, 0.5f));
+		Host.Step();
+		Assert.Equal(S.Z_HUNT, zombie.Stats.CurrentState);
+		Assert.Null(zombie.Stats.SimChase);
+		Assert.Null(civil.Stats.SimHunted);
+	}
+
+	[Fact]
+	public void ACommonOfficersBulletPassesThroughACat()
+	{
+		Street();
+		Scene.Officer(0, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
+		var cat = Scene.Cat<CatController>(100, 100);
+		var zombie = Scene.Person(180, 100, S.Z_IDLE, D.RIGHT);
+
+		Assert.True(Until(() => zombie.Stats.Lives == 1, 2));
+		Assert.True(cat != null);
 	}
 }
 
