@@ -14,12 +14,12 @@ public class PlayTests
 		Host.Run(1f);
 		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
 		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
-		Assert.Contains(cat.transform, manager.SettingCats.ListCatsFloor);
+		Assert.True(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
 		Host.Run(3f);
 		Assert.Equal(SimController.State.Z_HUNT, sim.Stats.CurrentState);
 		Assert.Equal(1, manager.NumberInfected);
 		Assert.Equal(3, Object.FindObjectsOfType(typeof(Coin)).Length);
-		Assert.DoesNotContain(cat.transform, manager.SettingCats.ListCatsFloor);
+		Assert.False(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
 	}
 
 	[Fact]
@@ -31,7 +31,7 @@ public class PlayTests
 		var cat = Scene.FallingCat(0, 14);
 		Host.Run(1f);
 		Assert.Equal((int)CatController.State.LAND, cat.currentState);
-		Assert.Contains(cat.transform, manager.SettingCats.ListCatsFloor);
+		Assert.True(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
 		Host.Run(1.5f);
 		Assert.Equal(sim.gameObject, cat.targetSim);
 		Host.Run(0.5f);
@@ -217,5 +217,61 @@ public class PlayTests
 		Host.Step();
 		Assert.True(inside != null);
 		Assert.True(outside == null);
+	}
+	static T Spawn<T>(GameObject prefab, float x, float y) where T : Component
+	{
+		return ((GameObject)Object.Instantiate(prefab, new Vector3(x, y, -20), Quaternion.identity)).GetComponent<T>();
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ATapNearACoinCollectsItAfterHalfASecondAndAnUntappedCoinBreaks(bool touch)
+	{
+		var manager = Scene.Play();
+		Host.Step();
+		var tapped = Spawn<Coin>(Scene.CoinPrefab<Coin>(), -300, 100);
+		var left = Spawn<Coin>(Scene.CoinPrefab<Coin>(), 300, 100);
+		Host.Run(0.2f);
+		Vector2 at = Camera.main.WorldToScreenPoint(tapped.transform.position + Vector3.right * 50);
+		if (touch) Host.Touches(new Touch { position = at, phase = TouchPhase.Began });
+		else { Host.Mouse(at); Host.MouseButton(0, true); }
+		Host.Step();
+		Host.Touches();
+		Host.MouseButton(0, false);
+		Assert.Same(CoinGUI.instance, tapped.transform.parent);
+		Assert.False(CoinGUI.listCoins.Contains(tapped.transform));
+		Host.Run(1f);
+		Assert.Equal(0, manager.GameStats.LevelCoins);
+		Host.Run(1f);
+		Assert.True(tapped == null);
+		Assert.Equal(1, manager.GameStats.LevelCoins);
+		Host.Run(2f);
+		Assert.True(left == null);
+		Assert.Equal(6, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "shinyEffectPrefab02(Clone)"));
+		Assert.Equal(1, manager.GameStats.LevelCoins);
+	}
+	[Fact]
+	public void BirdsFlyInAndAHitBirdBurstsIntoFeathersAndTwoCityCoins()
+	{
+		Scene.Play();
+		Scene.Add<BirdsSpawner>("BirdsSpawner").birdsPrefab = new[] { Scene.BirdPrefab() };
+		Host.Run(4.9f);
+		Assert.True(Object.FindObjectOfType<Bird>() == null);
+		Host.Run(0.2f);
+		var bird = Object.FindObjectOfType<Bird>();
+		float x = bird.transform.position.x;
+		Assert.True(x < CameraController.minX || x > CameraController.maxX);
+		Host.Step();
+		Assert.True(Mathf.Abs(bird.transform.position.x) < Mathf.Abs(x));
+
+		bird.SendMessage("OnTouch");
+		Assert.Equal("explode", bird.GetComponentInChildren<SkeletonAnimation>().animationName);
+		Host.Run(0.6f);
+		Assert.True(bird == null);
+		Assert.Equal(4, Object.FindObjectsOfType(typeof(Feather)).Length);
+		var coins = Object.FindObjectsOfType(typeof(CoinInteractiveCity));
+		Assert.Equal(2, coins.Length);
+		Assert.All(coins, c => Assert.True(CoinGUI.listCoins.Contains(((Component)c).transform)));
 	}
 }

@@ -279,4 +279,14 @@ public static class Scene
 		crack.TypeCrack = global::Crack.TCrack.HOLE_CRACK;
 		return crack;
 	}
+	/// <summary>A bird prefab: its skeleton as first child, the feather it bursts into and the city coin it drops.</summary>
+	public static GameObject BirdPrefab()
+	{
+		var go = Prefab("Bird", null, typeof(Bird));
+		Prefab("skeleton", go.transform, typeof(SkeletonAnimation));
+		var bird = go.GetComponent<Bird>();
+		bird.fx_feather = Prefab("feather", null, typeof(tk2dSprite), typeof(Feather));
+		bird.coin = CoinPrefab<CoinInteractiveCity>();
+		return go;
+	}
 }
