@@ -274,4 +274,43 @@ public class PlayTests
 		Assert.Equal(2, coins.Length);
 		Assert.All(coins, c => Assert.True(CoinGUI.listCoins.Contains(((Component)c).transform)));
 	}
+	// The drop point of a dragged cat (GUI camera) is clamped to the floor band and the camera
+	// limits of the level (main camera), with margins counted in screen pixels: 15 from the sides,
+	// 20 above the floor. NaN: that coordinate stays where the cat was dragged.
+	[Theory]
+	[InlineData(-500, -300, -967f, 15, float.NaN, 0)]
+	[InlineData(500, -300, 967f, -15, float.NaN, 0)]
+	[InlineData(0, -380, float.NaN, 0, -23.36f, 20)]
+	[InlineData(0, -300, float.NaN, 0, float.NaN, 0)]
+	public void ClampPositionKeepsTheDropPointOnTheFloorWithinTheLimits(float guiX, float guiY, float edgeX, float pixelsX, float edgeY, float pixelsY)
+	{
+		Scene.Play();
+		var machine = Scene.Machine();
+		Host.Run(1f);
+		Drag(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>(), new Vector3(guiX, guiY, 0));
+		Vector3 drop = Camera.main.ScreenToWorldPoint(GUICamera.instanceCamera.WorldToScreenPoint(DroppableBaseCat.currentPosition));
+		Vector3 dragged = Camera.main.ScreenToWorldPoint(GUICamera.instanceCamera.WorldToScreenPoint(new Vector3(guiX, guiY, 0)));
+		float pixel = 2 * Camera.main.orthographicSize / Screen.height;
+		Assert.Equal(float.IsNaN(edgeX) ? dragged.x : edgeX + pixelsX * pixel, drop.x, 1);
+		Assert.Equal(float.IsNaN(edgeY) ? dragged.y : edgeY + pixelsY * pixel, drop.y, 1);
+	}
+
+	// A landed cat takes the nearest clean sim closer than distanceAttack (80); a sim another cat is
+	// already infecting is not clean. chosen: 0 none, 1 the near sim, 2 the far one.
+	[Theory]
+	[InlineData(-40, false, 70, 1)]
+	[InlineData(-40, true, 70, 2)]
+	[InlineData(90, false, 120, 0)]
+	public void LookForSimTakesTheNearestCleanSimWithinReach(float nearX, bool nearInfecting, float farX, int chosen)
+	{
+		Scene.Play();
+		var near = Scene.Infectable(nearX);
+		var far = Scene.Infectable(farX);
+		Host.Step();
+		near.Stats.IsInfecting = nearInfecting;
+		var cat = Scene.FallingCat(0, 14);
+		Host.Run(2.5f);
+		Assert.Equal(new[] { null, near.gameObject, far.gameObject }[chosen], cat.targetSim);
+		Assert.Equal(chosen != 0, (chosen == 1 ? near : far).Stats.IsInfecting);
+	}
 }
