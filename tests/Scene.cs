@@ -93,4 +93,116 @@ public static class Scene
 		sim.SetupInitSim.IntialState = state;
 		return sim;
 	}
+
+	/// <summary>A music or sound toggle as the menus hold it: the component and its button sprite.</summary>
+	public static ButtonMusicSoundEffect SoundButton(ButtonMusicSoundEffect.TypeButton type, bool isMainMenu, Camera guiCamera)
+	{
+		var button = Add<ButtonMusicSoundEffect>(type.ToString());
+		button.TButton = type;
+		button.IsMainMenu = isMainMenu;
+		button.GuiCamera = guiCamera;
+		button.SpriteButton = Add<tk2dSlicedSprite>("sprite", button.transform);
+		return button;
+	}
+
+	/// <summary>
+	/// The main menu scene: the GUI camera with the menu music, the big play button and the hidden
+	/// loading screen, the music and sound toggles, the credits button, the hidden credits panel with
+	/// its back button, and the Escape handler (returned; find the rest by name).
+	/// </summary>
+	public static MainMenuBack MainMenu()
+	{
+		Clean("MainMenu");
+		var gui = Make("GUICamera", null, typeof(Camera), typeof(AudioSource));
+		gui.GetComponent<AudioSource>().clip = new AudioClip();
+		var loading = Make("loadingScreen", null, typeof(LoadingScreen));
+		loading.SetActive(false);
+		var big = Make("bigButton", null, typeof(Animation), typeof(BigButtonMainMenu)).GetComponent<BigButtonMainMenu>();
+		big.loadingScreen = loading;
+		SoundButton(ButtonMusicSoundEffect.TypeButton.MUSIC_BUTTON, true, gui.GetComponent<Camera>());
+		SoundButton(ButtonMusicSoundEffect.TypeButton.SOUNDEFFECT_BUTTON, true, gui.GetComponent<Camera>());
+		var back = Add<MainMenuBack>("mainMenuBack");
+		back.creditPanel = Make("creditsPanel");
+		Make("backButton", back.creditPanel.transform, typeof(BackButton));
+		back.creditPanel.SetActive(false);
+		Add<CreditButton>("creditButton").CreditPanel = back.creditPanel;
+		return back;
+	}
+
+	/// <summary>
+	/// The level-select scene: three world frames one step left of their places (world 1 needs 20
+	/// stars, world 2 needs 40; world 0 is open), the select-world collider, the total-stars text,
+	/// the hidden loading screen and the group of level buttons, each with its sprite, its stars
+	/// (all three shown) and the stars' animation.
+	/// </summary>
+	public static SelectLevelFrameController WorldSelect(int buttons = 15)
+	{
+		Clean("SelectLevel");
+		var loading = Make("loadingScreen", null, typeof(LoadingScreen));
+		loading.SetActive(false);
+		var select = Add<SelectLevelFrameController>("selectLevel");
+		select.selectWorldCollider = Add<BoxCollider>("selectWorld");
+		select.buttonsGroup = Make("buttonsGroup", null, typeof(Animation));
+		select.frames = new FrameController[3];
+		for (int w = 0; w < 3; w++)
+		{
+			var frame = select.frames[w] = Make("frame" + w, null, typeof(Animation), typeof(FrameController)).GetComponent<FrameController>();
+			frame.IndexWorld = w;
+			frame.positionScreen = 2 + w;
+			frame.canBeLocked = frame.isLock = w > 0;
+			frame.totalStarsNeeded = 20 * w;
+			frame.lockContainter = Make("lock", frame.transform);
+			frame.currentStarsText = Add<tk2dTextMesh>("stars", frame.transform);
+		}
+		var total = Add<SelectLevelTotalStar>("totalStars");
+		total.currentStarsText = new[] { Add<tk2dTextMesh>("text", total.transform) };
+		select.levelButtons = new ButtonLevel[buttons];
+		for (int i = 0; i < buttons; i++)
+		{
+			var button = select.levelButtons[i] = Add<ButtonLevel>("level" + i, select.buttonsGroup.transform);
+			Add<tk2dSlicedSprite>("sprite", button.transform);
+			button.IndexButton = i;
+			button.loadingScreen = loading;
+			button.levelStars = Make("stars", button.transform, typeof(Animation));
+			button.bronceStar = Make("bronze", button.levelStars.transform);
+			button.silverStars = Make("silver", button.levelStars.transform);
+			button.goldStars = Make("gold", button.levelStars.transform);
+		}
+		return select;
+	}
+
+	/// <summary>The paged level select: the three level groups, the title and the next and back arrows.</summary>
+	public static ManageLevelSelect LevelPages()
+	{
+		Clean("SelectLevel");
+		var manage = Add<ManageLevelSelect>("manageLevelSelect");
+		manage.PreApocalypseLevels = Make("pre");
+		manage.ApocalypseLevels = Make("apocalypse");
+		manage.PostApocalypseLevels = Make("post");
+		manage.Title = Add<tk2dTextMesh>("title");
+		manage.ButtonNextLevels = Make("next", null, typeof(ButtonChangeLevels));
+		manage.ButtonBackLevels = Make("back", null, typeof(ButtonChangeLevels));
+		manage.ButtonNextLevels.GetComponent<ButtonChangeLevels>().ManageLS = manage;
+		manage.ButtonNextLevels.GetComponent<ButtonChangeLevels>().IncreaseLevels = 1;
+		manage.ButtonBackLevels.GetComponent<ButtonChangeLevels>().ManageLS = manage;
+		manage.ButtonBackLevels.GetComponent<ButtonChangeLevels>().IncreaseLevels = -1;
+		return manage;
+	}
+
+	/// <summary>
+	/// A menu's screen set-up on a screen of that size: the GUI camera, an anchor scaled by
+	/// GUIResolutionController ("anchor") and one by GUIResolutionMenus ("menus"), a text that may
+	/// switch to its x2 font ("text") and the debug resolution text ("debug").
+	/// </summary>
+	public static void ScreenSetUp(int width, int height)
+	{
+		Clean();
+		Screen.width = width; Screen.height = height;
+		Make("GUICamera", null, typeof(Camera), typeof(tk2dCamera), typeof(GUICamera));
+		Make("anchor", null, typeof(tk2dCameraAnchor), typeof(GUIResolutionController));
+		Make("menus", null, typeof(tk2dCameraAnchor), typeof(GUIResolutionMenus));
+		var text = Make("text", null, typeof(tk2dTextMesh), typeof(TextResolutionController));
+		text.GetComponent<TextResolutionController>().font_x2 = Add<tk2dFontData>("font_x2");
+		Make("debug", null, typeof(tk2dTextMesh), typeof(DebugScreenResolution));
+	}
 }
