@@ -33,20 +33,27 @@ public static class Scene
 	/// <summary>
 	/// A level scene as its file would hold it, named like "0_5_level": the GUI camera with the win,
 	/// lose and pause panels, the main camera, the green floor, and the GameManager object (GameManager,
-	/// SoundManager, LoadScene). The objects wake when the first frame runs (or at Host.EndScene).
+	/// SoundManager, LoadScene), with that many cats in the machine's slots. The objects wake when the
+	/// first frame runs (or at Host.EndScene).
 	/// </summary>
-	public static GameManager Level(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3)
+	public static GameManager Level(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3, int cats = 0)
 	{
 		Clean(name);
+		return LevelObjects(bronze, silver, gold, cats);
+	}
+
+	/// <summary>The objects of Level without cleaning the engine: a Host.sceneLoader reloading the level builds these.</summary>
+	public static GameManager LevelObjects(int bronze = 1, int silver = 2, int gold = 3, int cats = 0)
+	{
 		var gui = Make("GUICameraCampaign", null, typeof(Camera), typeof(tk2dCamera), typeof(AudioSource), typeof(GUICamera));
 		var win = gui.AddComponent<WinPanelController>();
 		win.panel = Make("winPanel", gui.transform);
 		win.goldeStars = Make("goldStars", win.panel.transform);
 		win.silverStars = Make("silverStars", win.panel.transform);
 		win.bronzeStars = Make("bronzeStars", win.panel.transform);
-		win.zombies = Add<tk2dTextMesh>("zombies", win.panel.transform);
+		win.zombies = Make("zombies", win.panel.transform, typeof(tk2dTextMesh), typeof(Animation)).GetComponent<tk2dTextMesh>();
 		win.maxZombies = Add<tk2dTextMesh>("maxZombies", win.panel.transform);
-		win.coins = Add<tk2dTextMesh>("coins", win.panel.transform);
+		win.coins = Make("coins", win.panel.transform, typeof(tk2dTextMesh), typeof(Animation)).GetComponent<tk2dTextMesh>();
 		win.panel.SetActive(false);
 		var lose = gui.AddComponent<LosePanelController>();
 		lose.panel = Make("losePanel", gui.transform);
@@ -69,6 +76,7 @@ public static class Scene
 		manager.SetupInitLevel.NumberSilverInfected = silver;
 		manager.SetupInitLevel.NumberGoldInfected = gold;
 		manager.SetupInitLevel.MusicLevel = new AudioClip();
+		for (int i = 0; i < cats; i++) manager.SettingCats.CatCampaingLevel[i] = GameManager.Cats.TypeCat.BASE_CAT;
 		return manager;
 	}
 
@@ -92,5 +100,47 @@ public static class Scene
 		sim.Settings.HelperCircleWarn = circle.AddComponent<HelperCircleWarning>();
 		sim.SetupInitSim.IntialState = state;
 		return sim;
+	}
+
+	/// <summary>A crack tagged "Crack" of that type, with the icon an interactive one looks up.</summary>
+	public static Crack Crack(Crack.TCrack type)
+	{
+		var crack = Add<Crack>("Crack");
+		crack.tag = "Crack";
+		crack.TypeCrack = type;
+		Make("IntercativeIcon", crack.transform);
+		return crack;
+	}
+
+	/// <summary>
+	/// The level's in-game GUI on the GUI camera: the pause button and the panels the pause shows, the
+	/// power-up panel, the Escape handler, the retry button, and the next button on the win panel.
+	/// </summary>
+	public static void LevelGui()
+	{
+		var gui = GameObject.Find("GUICameraCampaign");
+		var anchor = gui.transform.FindChild("Anchor (MiddleCenter)");
+		var loading = Make("loadingScreen", gui.transform);
+		loading.SetActive(false);
+		var pause = Add<PauseBotton>("pauseButton", anchor);
+		Add<RetryButton>("retryButton", anchor).loadingScreen = loading;
+		Add<NextLevel>("nextButton", gui.GetComponent<WinPanelController>().panel.transform).loadingScreen = loading;
+
+		var powerups = gui.AddComponent<PowerupPanelController>();
+		powerups.powerupPanel = Make("powerupButtons", anchor);
+		powerups.buttonNinja = Make("ninjaButton", powerups.powerupPanel.transform, typeof(BoxCollider));
+		Add<tk2dSlicedSprite>("sprite", powerups.buttonNinja.transform);
+		powerups.currentCoinsText = Add<tk2dTextMesh>("coins", powerups.powerupPanel.transform);
+		var panels = gui.AddComponent<PausePanelController>();
+		panels.panel = anchor.FindChild("pausePanel").gameObject;
+		panels.soundPanel = Make("soundPanel", anchor);
+		panels.powerupButtonsPanel = powerups.powerupPanel;
+		panels.skinPanel = Make("skinPanel", anchor);
+
+		var back = gui.AddComponent<IngameBack>();
+		back.pausePanel = panels.panel;
+		back.losePanel = gui.GetComponent<LosePanelController>().panel;
+		back.winPanel = gui.GetComponent<WinPanelController>().panel;
+		back.pauseButton = pause;
 	}
 }
