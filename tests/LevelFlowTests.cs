@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -152,7 +153,7 @@ public class LevelFlowTests
 	{
 		Play(1);
 		Host.sceneLoader = name => { Scene.LevelObjects(cats: 1); Scene.Sim(0); Scene.LevelGui(); };
-		var loads = new System.Collections.Generic.List<GameManager> { GameManager.Instance };
+		var loads = new List<GameManager> { GameManager.Instance };
 		for (int i = 0; i < 2; i++)
 		{
 			Object.FindObjectOfType<RetryButton>().SendMessage("OnClick");
@@ -188,5 +189,144 @@ public class LevelFlowTests
 		Host.KeyUp(KeyCode.Escape);
 		Host.Step();
 		Assert.Equal(("SelectLevel", 1f), (Application.loadedLevelName, Time.timeScale));
+	}
+
+	// The rules the jobs rest on.
+
+	[Theory]
+	[InlineData(0, true)]
+	[InlineData(1, false)]
+	public void NoCatsTimerEndsTheLevelOnlyWhileNothingIsInfected(int infected, bool timesOut)
+	{
+		var gm = Play(2, bronze: 2);
+		gm.GameStats.TimeOutNoCats = 1;
+		gm.SettingCats.TakeCat();
+		gm.NumberInfected = infected;
+		Host.Run(1.1f);
+		Assert.Equal(timesOut, gm.GameStats.EndLevel);
+		Assert.Equal(timesOut, Lose.panel.activeSelf && Lose.timeOutText.activeSelf);
+	}
+
+	[Fact]
+	public void LevelIsLostOnceEveryCatIsDeadWithNothingInfected()
+	{
+		var gm = Play(1);
+		gm.SettingCats.SetDeathCats();
+		Host.Run(0.9f);
+		Assert.True(Lose.panel.activeSelf);
+		Assert.True(Lose.loseText.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(0, 1, 1, false, false)]
+	[InlineData(0, 2, 2, true, false)]
+	[InlineData(0, -1, 0, false, false)]
+	[InlineData(2, 2, 2, true, true)]
+	public void InfectedCountWinsFromBronzeAndEndsWhenEverySimIsInfectedOrDead(int dead, int infected, int count, bool won, bool ended)
+	{
+		var gm = Play(4, 2, 3, 4);
+		gm.NumberDeathZombies = dead;
+		gm.NumberInfected = infected;
+		Assert.Equal((count, won, ended), (gm.NumberInfected, gm.GameStats.WinLevel, gm.GameStats.EndLevel));
+	}
+
+	[Theory]
+	[InlineData(1, 2, 2, false)]
+	[InlineData(1, 3, 3, true)]
+	[InlineData(2, 2, 2, true)]
+	[InlineData(1, -1, 0, false)]
+	public void DeadZombiesLoseTheLevelWhenTooFewSimsAreLeftForBronze(int bronze, int dead, int count, bool lost)
+	{
+		var gm = Play(3, bronze, 3, 3);
+		gm.NumberDeathZombies = dead;
+		Assert.Equal((count, lost, lost), (gm.NumberDeathZombies, gm.GameStats.EndLevel, Lose.panel.activeSelf));
+	}
+
+	[Theory]
+	[InlineData(1, 2, 3, 1, 1)]
+	[InlineData(1, 1, 3, 1, 2)]
+	[InlineData(1, 2, 3, 2, 2)]
+	[InlineData(1, 2, 2, 2, 3)]
+	public void EndPanelStarsFollowTheThresholdsAndEqualOnesGiveTheHigherStar(int bronze, int silver, int gold, int infected, int stars)
+	{
+		var gm = Play(3, bronze, silver, gold);
+		gm.NumberDeathZombies = 3 - infected;
+		gm.NumberInfected = infected;
+		Assert.Equal(stars, PlayerPrefsManager.GetLevel(0, 5).Stars);
+		Assert.Equal(new[] { stars == 1, stars == 2, stars == 3 }, new[] { Win.bronzeStars.activeSelf, Win.silverStars.activeSelf, Win.goldeStars.activeSelf });
+	}
+
+	[Theory]
+	[InlineData("0_20_level", "1_0_level", true)]
+	[InlineData("2_20_level", "", false)]
+	public void NextLevelCrossesIntoTheNextWorldAndIsHiddenAfterTheLast(string level, string next, bool shown)
+	{
+		var gm = Play(1, name: level);
+		gm.NumberInfected = 1;
+		Host.Step();
+		Assert.Equal(next, gm.SetupInitLevel.NameNextLevel);
+		Assert.Equal(shown, Object.FindObjectOfType<NextLevel>() != null);
+	}
+
+	[Fact]
+	public void EscapeTogglesThePauseUntilTheLevelEndsThenLeavesForLevelSelect()
+	{
+		var gm = Play(1);
+		Host.Run(1);
+		Host.KeyUp(KeyCode.Escape);
+		Host.Step();
+		Assert.True(gm.PauseGame);
+		var pause = Object.FindObjectOfType<PauseBotton>();
+		pause.SendMessage("OnClick");
+		gm.NumberDeathZombies = 1;
+		pause.SendMessage("OnClick");
+		Host.Step();
+		Assert.False(gm.PauseGame);
+		Assert.False(pause.gameObject.activeSelf);
+		Host.KeyUp(KeyCode.Escape);
+		Host.Step();
+		Assert.Equal("SelectLevel", Application.loadedLevelName);
+	}
+
+	[Theory]
+	[InlineData(0, 3, true)]
+	[InlineData(2, 2, true)]
+	[InlineData(2, 3, false)]
+	public void GoldNeedsNoMoreCatsThanTheCap(int cap, int used, bool gold)
+	{
+		var cats = new GameManager.Cats { MaxCatsGoldenStar = cap };
+		cats.CatCampaingLevel[0] = GameManager.Cats.TypeCat.BASE_CAT;
+		cats.CatCampaingLevel[1] = GameManager.Cats.TypeCat.LOVE_CAT;
+		cats.InitCats(new List<Transform> { Scene.Make("cat").transform });
+		for (int i = 0; i < used; i++) cats.TakeCat();
+		Assert.Equal(gold, cats.IsUsedMinCats());
+	}
+
+	[Fact]
+	public void CatCountsStopAtZeroAndDeathsAtTheCatsInTheLevel()
+	{
+		var cats = new GameManager.Cats();
+		cats.CatCampaingLevel[0] = GameManager.Cats.TypeCat.BASE_CAT;
+		var onFloor = Scene.Make("cat").transform;
+		cats.InitCats(new List<Transform> { onFloor });
+		cats.RemoveCatFloor(onFloor);
+		Assert.Empty(cats.ListCatsFloor);
+		cats.TakeCat();
+		cats.TakeCat();
+		Assert.Equal(0, cats.CurrentTotalCat);
+		cats.SetDeathCats();
+		Assert.False(cats.CheckDeathCats());
+		cats.SetDeathCats();
+		cats.SetDeathCats();
+		Assert.Equal(2, cats.NumberDeathCats);
+		Assert.True(cats.CheckDeathCats());
+	}
+
+	[Fact]
+	public void ConvertTimeGivesWholeHoursTotalMinutesAndSecondsOfTheMinute()
+	{
+		var stats = new GameManager.GameManagerStats { UpdateTimer = 3725.5f };
+		stats.ConvertTime();
+		Assert.Equal((1, 62, 5), (stats.HoursLeft, stats.MinutesLeft, stats.SecondsLeft));
 	}
 }
