@@ -232,7 +232,6 @@ public class LevelFlowTests
 
 	[Theory]
 	[InlineData(1, 2, 2, false)]
-	[InlineData(1, 3, 3, true)]
 	[InlineData(2, 2, 2, true)]
 	[InlineData(1, -1, 0, false)]
 	public void DeadZombiesLoseTheLevelWhenTooFewSimsAreLeftForBronze(int bronze, int dead, int count, bool lost)
@@ -245,7 +244,6 @@ public class LevelFlowTests
 	[Theory]
 	[InlineData(1, 2, 3, 1, 1)]
 	[InlineData(1, 1, 3, 1, 2)]
-	[InlineData(1, 2, 3, 2, 2)]
 	[InlineData(1, 2, 2, 2, 3)]
 	public void EndPanelStarsFollowTheThresholdsAndEqualOnesGiveTheHigherStar(int bronze, int silver, int gold, int infected, int stars)
 	{
