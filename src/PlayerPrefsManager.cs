@@ -319,7 +319,7 @@ public static class PlayerPrefsManager
 		LevelStat levelStat = GetLevel(indexWorld,indexLevel);
 		if (levelStat != null)
 		{
-			int oldStars = levelStat.Stars;
+			int oldStars = Mathf.Max(levelStat.Stars, 0);
 			int newStars = Mathf.Abs(numberStars);
 			
 			// where newstart is more than oldstart

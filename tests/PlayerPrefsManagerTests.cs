@@ -18,7 +18,6 @@ public class PlayerPrefsManagerTests
 	public void AddStarsCountsOnlyTheGainOverTheStoredBest()
 	{
 		Scene.Clean();
-		PlayerPrefsManager.GetLevel(0, 2);
 		PlayerPrefsManager.AddStars(0, 2, 2);
 		Assert.Equal(2, PlayerPrefsManager.GetTotalStars());
 		PlayerPrefsManager.AddStars(0, 2, 1);
