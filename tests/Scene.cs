@@ -14,6 +14,9 @@ public static class Scene
 		PowerUpNinja.powerUpNinjaActived = false;
 		GameSettings.MuteMusic = false;
 		GameSettings.isMuteSoundEffects = false;
+		FB.Logout();
+		Chartboost.CBBinding.cachedInterstitials.Clear();
+		Chartboost.CBBinding.shownInterstitials.Clear();
 	}
 
 	/// <summary>A GameObject with these components, under the parent if one is given.</summary>
@@ -92,5 +95,102 @@ public static class Scene
 		sim.Settings.HelperCircleWarn = circle.AddComponent<HelperCircleWarning>();
 		sim.SetupInitSim.IntialState = state;
 		return sim;
+	}
+
+	/// <summary>A cat's prefab as the machine drops it: body, skeleton, depth and shadow.</summary>
+	public static GameObject CatPrefab(string name)
+	{
+		var cat = Host.Prefab(name);
+		foreach (var type in new[] { typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController) })
+			cat.AddComponent(type);
+		cat.GetComponent<CatController>().shadow = Make("shadow", cat.transform);
+		return cat;
+	}
+
+	/// <summary>
+	/// The level's cat machine on the GUI camera, holding that many base cats: each one is a copy of a
+	/// draggable prefab (collider, drag item, DroppableBaseCat and its drop marker) that drops the
+	/// given cat prefab. The first cat waits at the drag point, the others in the tube.
+	/// </summary>
+	public static CatMachineControllerCampaign CatMachine(GameManager manager, int cats, GameObject cat)
+	{
+		var drag = Host.Prefab("baseCatDrag");
+		drag.AddComponent<BoxCollider>();
+		drag.AddComponent<tk2dUIDragItem>();
+		drag.AddComponent<DroppableBaseCat>().prefab = cat;
+		Make("dropMarker", drag.transform);
+
+		var machine = Make("catMachine", GameObject.Find("GUICameraCampaign").transform, typeof(CatHelper), typeof(CatMachineControllerCampaign));
+		var helper = machine.GetComponent<CatHelper>();
+		helper.spriteCatHelper = Add<tk2dSlicedSprite>("catHelperFrame", machine.transform);
+		helper.containter = Make("catHelper", machine.transform, typeof(Animation));
+		var controller = machine.GetComponent<CatMachineControllerCampaign>();
+		controller.catTypePrefab.baseCat = drag;
+		controller.dragPoint = Make("dragPoint", Make("machineExit", machine.transform, typeof(Animation)).transform, typeof(Animation)).transform;
+		controller.dragPoint.position = new Vector3(-400, -300, 0);
+		controller.tubeParent = Make("tubeParent", machine.transform, typeof(Animation)).transform;
+		Make("tube", controller.tubeParent);
+		controller.tubePoints = new Transform[5];
+		for (int i = 0; i < 5; i++)
+		{
+			controller.tubePoints[i] = Make("tubePoint" + i, controller.tubeParent, typeof(Animation)).transform;
+			controller.tubePoints[i].position = new Vector3(-340 + 60 * i, -300, 0);
+		}
+		controller.dragCatIconHelper = Make("dragCatIcon", machine.transform);
+		controller.dragCatIconHelper.SetActive(false);
+		for (int i = 0; i < cats; i++) manager.SettingCats.CatCampaingLevel[i] = GameManager.Cats.TypeCat.BASE_CAT;
+		return controller;
+	}
+
+	/// <summary>The cat at the machine's drag point (after the first frames).</summary>
+	public static DroppableBaseCat DragPointCat(CatMachineControllerCampaign machine)
+	{
+		return machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
+	}
+
+	/// <summary>A finger drags the cat at the drag point to that GUI position and lets go (frames run).</summary>
+	public static void Drop(CatMachineControllerCampaign machine, Vector3 to)
+	{
+		var cat = DragPointCat(machine);
+		cat.SendMessage("OnDown");
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = true;
+		Host.Step();
+		cat.transform.position = to;
+		Host.Step();
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = false;
+		Host.Step();
+	}
+
+	/// <summary>
+	/// The level's pause menu on the GUI camera: PausePanelController and what it shows while the game
+	/// is paused, the pause panel, the sound panel, the power-up panel (coin count, ninja button) and
+	/// the skin panel (the arrow and the four skin buttons, one a row). Active at load, hidden by the
+	/// first frame.
+	/// </summary>
+	public static PausePanelController PauseMenu()
+	{
+		var gui = GameObject.Find("GUICameraCampaign").transform;
+		var menu = gui.gameObject.AddComponent<PausePanelController>();
+		menu.panel = gui.FindChild("Anchor (MiddleCenter)").FindChild("pausePanel").gameObject;
+		menu.soundPanel = Make("soundPanel", gui);
+		menu.powerupButtonsPanel = Make("powerupPanel", gui, typeof(PowerupPanelController));
+		var powerups = menu.powerupButtonsPanel.GetComponent<PowerupPanelController>();
+		powerups.powerupPanel = menu.powerupButtonsPanel;
+		powerups.buttonNinja = Make("buttonNinja", powerups.transform, typeof(BoxCollider), typeof(PowerupButton));
+		Add<tk2dSlicedSprite>("buttonSprite", powerups.buttonNinja.transform);
+		powerups.currentCoinsText = Add<tk2dTextMesh>("coins", powerups.transform);
+		menu.skinPanel = Make("skinPanel", gui, typeof(SkinPanelController));
+		var skins = menu.skinPanel.GetComponent<SkinPanelController>();
+		skins.arrowSkin = Make("arrowSkin", skins.transform).transform;
+		Make("arrow", skins.arrowSkin);
+		skins.skinButton = new SkinButton[4];
+		for (int i = 0; i < 4; i++)
+		{
+			skins.skinButton[i] = Add<SkinButton>("skinButton" + i, skins.transform);
+			skins.skinButton[i].index = i;
+			skins.skinButton[i].skinPanel = skins;
+			skins.skinButton[i].transform.position = new Vector3(0, 100 - 60 * i, 0);
+		}
+		return menu;
 	}
 }
