@@ -20,7 +20,7 @@ namespace UnityEngine
 		/// <summary>A clean engine: no objects, prefs, time, input or pending load; the loaded level is named so.</summary>
 		public static void Reset(string levelName = "")
 		{
-			foreach (var go in GameObject.scene.Concat(GameObject.prefabs)) go.destroyed = true;
+			foreach (var go in GameObject.scene.Concat(GameObject.prefabs)) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			GameObject.scene.Clear(); GameObject.prefabs.Clear();
 			destroyQueue.Clear(); timers.Clear(); touching.Clear();
 			PlayerPrefs.values.Clear();
