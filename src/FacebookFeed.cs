@@ -17,7 +17,7 @@ using Facebook;
 /// <summary>
 /// Posts a feed story through FB.Feed using the dialog fields set in the inspector.
 /// </summary>
-public class FacebookFeed : MonoBehaviour
+public class FacebookFeed : ConsoleBase
 
 {
 
@@ -92,7 +92,6 @@ public class FacebookFeed : MonoBehaviour
     protected void Callback(FBResult result)
     {
         Texture2D tex = null;
-        string lastResponse;
 
         if (!String.IsNullOrEmpty(result.Error))
         {

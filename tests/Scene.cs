@@ -17,6 +17,7 @@ public static class Scene
 		FB.Logout();
 		Chartboost.CBBinding.cachedInterstitials.Clear();
 		Chartboost.CBBinding.shownInterstitials.Clear();
+		Chartboost.CBBinding.backPresses = 0;
 	}
 
 	/// <summary>A GameObject with these components, under the parent if one is given.</summary>
@@ -192,5 +193,22 @@ public static class Scene
 			skins.skinButton[i].transform.position = new Vector3(0, 100 - 60 * i, 0);
 		}
 		return menu;
+	}
+
+	/// <summary>A menu's Facebook button: FacebookInit (sign-in, bonus, invites) and FacebookButton with its bonus, login and logout containers.</summary>
+	public static FacebookInit FacebookButton()
+	{
+		var go = Make("facebookButton", null, typeof(Animation), typeof(FacebookButton), typeof(FacebookInit));
+		var button = go.GetComponent<FacebookButton>();
+		button.bonusContainter = Make("bonus", go.transform);
+		button.loginContainter = Make("login", go.transform);
+		button.logoutContainter = Make("logout", go.transform);
+		return go.GetComponent<FacebookInit>();
+	}
+
+	/// <summary>Which of the Facebook button's containers show: bonus, login, logout.</summary>
+	public static (bool, bool, bool) Shown(FacebookButton button)
+	{
+		return (button.bonusContainter.activeSelf, button.loginContainter.activeSelf, button.logoutContainter.activeSelf);
 	}
 }

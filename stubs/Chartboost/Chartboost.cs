@@ -32,8 +32,10 @@ namespace Chartboost
 
 		public static void destroy() { initialized = false; }
 
+		public static int backPresses;
+
 		// No ad is on screen, so the back key is never consumed.
-		public static bool onBackPressed() { return false; }
+		public static bool onBackPressed() { backPresses++; return false; }
 
 		public static bool isImpressionVisible() { return false; }
 
