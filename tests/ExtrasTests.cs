@@ -2,6 +2,8 @@ using System.Linq;
 using Chartboost;
 using UnityEngine;
 using Xunit;
+using static TutorialManager.EventNode.TypeEventNode;
+using Put = TutorialManager.EventNode.TypePutCatHelper;
 
 public class ExtrasTests
 {
@@ -178,5 +180,94 @@ public class ExtrasTests
 		Host.Step();
 		Assert.Equal(usable, powerups.buttonNinja.collider.enabled);
 		Assert.Equal(usable ? null : "buttonDisabled_PU_nin", powerups.buttonNinja.transform.GetChild(0).GetComponent<tk2dSlicedSprite>().spriteName);
+	}
+
+	[Theory]
+	[InlineData(0, true, 1)]
+	[InlineData(1, false, 2)]
+	[InlineData(2, true, 1)]
+	public void TheTutorialPlaysOnAlternateVisitsOfALevel(int tries, bool plays, int triesAfter)
+	{
+		var manager = Scene.Level();
+		PlayerPrefs.SetInt("tutorialTry_0_5_level", tries);
+		Scene.Tutorial(Scene.Node(DELAY_PAUSE));
+		Host.Step();
+		Assert.Equal((plays, triesAfter), (manager.SetupInitLevel.tutorialMode, PlayerPrefsManager.GetTutorialTries("0_5_level")));
+	}
+
+	[Fact]
+	public void TheTutorialWalksItsNodesTheHandShowsADragAndThePutCatMarkersFollowTheMachine()
+	{
+		var manager = Scene.Level();
+		Scene.Sim(300);
+		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
+		var floor = GameObject.Find("GreenFloor").AddComponent<GreenFloorHelper>();
+		var tip = Scene.Make("tip", null, typeof(TutorialActivation));
+		var sign = Scene.Make("sign", null, typeof(Animation));
+		sign.SetActive(false);
+		var hud = Scene.Make("hud", null, typeof(Animation), typeof(TutorialHide));
+		var title = Scene.Make("title", null, typeof(Animation), typeof(TutorialTittle));
+		var left = Scene.Make("left");
+		left.transform.position = new Vector3(-100, 0, 0);
+		var right = Scene.Make("right");
+		right.transform.position = new Vector3(200, 0, 0);
+		var tutorial = Scene.Tutorial(Scene.Node(DELAY_PAUSE), Scene.Node(ACTIVATION, tip), Scene.Node(ANIMATION, sign),
+			Scene.Node(HAND, right, Put.BASE), Scene.Node(HAND_AND_ARROW, left, Put.BASE),
+			Scene.Node(CIRCLE_CAT, right), Scene.Node(CIRCLE_ZOMBIE, right), Scene.Node(CIRCLE_SCARY, left));
+		Host.Run(1.2f);
+		Assert.True(manager.SetupInitLevel.tutorialMode);
+		Assert.Equal((false, -967f, 1934f), (floor.gameObject.activeSelf, floor.transform.position.x, floor.width));
+		Assert.Equal((true, 0f, -10000f), (tip.activeSelf, tip.transform.position.z, hud.transform.position.y));
+		Host.Run(0.5f);
+		Assert.True(sign.activeSelf && sign.animation.isPlaying);
+
+		var cat = Scene.DragPointCat(machine);
+		Host.Run(1.8f);
+		Assert.True(cat.transform.position.x > machine.dragPoint.position.x + 100);
+		Host.Run(1.8f);
+		Assert.Equal(((Vector2)machine.dragPoint.position, false), ((Vector2)cat.transform.position, tutorial.tutorialHand.gameObject.activeSelf));
+		Host.Run(0.6f);
+		Assert.True(tutorial.pickCatArrow.gameObject.activeSelf);
+		Assert.Equal(machine.dragPoint.position, tutorial.pickCatArrow.transform.position);
+
+		Host.Run(7f);
+		Assert.False(manager.SetupInitLevel.tutorialMode);
+		var circles = Resources.FindObjectsOfTypeAll(typeof(CircleSim)).Cast<CircleSim>().Where(c => c.name == "circleHelper(Clone)");
+		Assert.Equal(new[] { "tutorial_zhead", "tutorial_head", "tutorial_scaryHead" }, circles.Select(c => c.spriteIcon.spriteName));
+		Assert.DoesNotContain(circles, c => c.gameObject.activeSelf);
+		Assert.Equal((false, false, false), (tip.activeSelf, hud.GetComponent<TutorialHide>().enabled, tutorial.pickCatArrow.gameObject.activeSelf));
+		Assert.Equal("tutTutorialTextHide", title.animation.playing);
+		Assert.Equal(new Vector3(200, 50, 0), GameObject.Find("putBaseCat(Clone)").transform.position);
+
+		Scene.Drop(machine, new Vector3(100, 0, 0));
+		Host.Run(0.4f);
+		Assert.Equal(new Vector3(-100, 50, 0), GameObject.Find("putBaseCat(Clone)").transform.position);
+		Assert.Equal(1f, floor.GetComponent<tk2dSlicedSprite>().color.a);
+		Scene.Drop(machine, new Vector3(100, 0, 0));
+		Host.Step();
+		Assert.Null(GameObject.Find("putBaseCat(Clone)"));
+	}
+
+	[Fact]
+	public void TheIdleHandShowsAfterThreeSecondsWithoutADragAndEveryFiveUntilTheFirstOne()
+	{
+		var manager = Scene.Level();
+		Scene.Sim(300);
+		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
+		var hand = Scene.Make("idleHand", null, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite), typeof(HelperHandAfk));
+		hand.GetComponent<MeshRenderer>().enabled = false;
+		var arrow = hand.GetComponent<HelperHandAfk>().arrowHelper = Scene.Make("idleArrow");
+		arrow.SetActive(false);
+		var shownAt = new System.Collections.Generic.List<double>();
+		bool dragged = false;
+		while (Time.time < 21)
+		{
+			if (Time.time >= 12 && !dragged) { Scene.Drop(machine, new Vector3(100, 0, 0)); dragged = true; }
+			bool was = arrow.activeSelf;
+			Host.Step();
+			if (!was && arrow.activeSelf) shownAt.Add(System.Math.Round(Time.time, 1));
+		}
+		Assert.False(hand.GetComponent<MeshRenderer>().enabled);
+		Assert.Equal(new[] { 3.0, 11.6 }, shownAt);
 	}
 }

@@ -98,13 +98,15 @@ public static class Scene
 		return sim;
 	}
 
-	/// <summary>A cat's prefab as the machine drops it: body, skeleton, depth and shadow.</summary>
+	/// <summary>A cat's prefab as the machine drops it: body, skeleton, depth, shadow and helper circle.</summary>
 	public static GameObject CatPrefab(string name)
 	{
 		var cat = Host.Prefab(name);
 		foreach (var type in new[] { typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController) })
 			cat.AddComponent(type);
 		cat.GetComponent<CatController>().shadow = Make("shadow", cat.transform);
+		cat.GetComponent<CatController>().helperCircle = Make("helperCircle", cat.transform);
+		cat.GetComponent<CatController>().helperCircle.SetActive(false);
 		return cat;
 	}
 
@@ -210,5 +212,42 @@ public static class Scene
 	public static (bool, bool, bool) Shown(FacebookButton button)
 	{
 		return (button.bonusContainter.activeSelf, button.loginContainter.activeSelf, button.logoutContainter.activeSelf);
+	}
+
+	/// <summary>
+	/// The level's tutorial with these event nodes: TutorialManager, the hand (sprite, renderer,
+	/// animation) and the pick-cat arrow (border and arrow sprites) on the GUI camera, the circle
+	/// prefab (CircleSim with its base circle, icon circle and icon) and the put-base-cat marker prefab.
+	/// </summary>
+	public static TutorialManager Tutorial(params TutorialManager.EventNode[] nodes)
+	{
+		var gui = GameObject.Find("GUICameraCampaign").transform;
+		var tutorial = Add<TutorialManager>("tutorial");
+		tutorial.eventNodes = nodes;
+		tutorial.nodeTutorial = new AudioClip();
+		tutorial.tut_putBaseCat = Host.Prefab("putBaseCat");
+		var hand = tutorial.tutorialHand = Add<TutorialHand>("tutorialHand", gui);
+		hand.tutorialManager = tutorial;
+		hand.handSprite = Make("handSprite", hand.transform, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		hand.rendererHand = hand.handSprite.GetComponent<MeshRenderer>();
+		tutorial.pickCatArrow = Add<TutorialPickCatArrow>("pickCatArrow", gui);
+		var border = Make("border", tutorial.pickCatArrow.transform, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite));
+		Make("arrow", border.transform, typeof(MeshRenderer), typeof(tk2dSprite));
+		var circle = Host.Prefab("circleHelper").AddComponent<CircleSim>();
+		circle.baseCircle = Make("baseCircle", circle.transform, typeof(tk2dSprite));
+		circle.iconCircle = Make("iconCircle", circle.transform, typeof(tk2dSprite));
+		circle.spriteBaseCircle = circle.baseCircle.GetComponent<tk2dSprite>();
+		circle.spriteIconCircle = circle.iconCircle.GetComponent<tk2dSprite>();
+		circle.spriteIcon = Add<tk2dSprite>("icon", circle.iconCircle.transform);
+		circle.baseCircle.SetActive(false);
+		circle.iconCircle.SetActive(false);
+		tutorial.circleHelperPrefab = circle.gameObject;
+		return tutorial;
+	}
+
+	public static TutorialManager.EventNode Node(TutorialManager.EventNode.TypeEventNode type, GameObject target = null,
+		TutorialManager.EventNode.TypePutCatHelper putCat = TutorialManager.EventNode.TypePutCatHelper.NONE)
+	{
+		return new TutorialManager.EventNode { typeEventNode = type, target = target, typePutCatHelper = putCat };
 	}
 }
