@@ -5,8 +5,85 @@ using Xunit;
 using static TutorialManager.EventNode.TypeEventNode;
 using Put = TutorialManager.EventNode.TypePutCatHelper;
 
+// Tutorial, skins, ninja power-up, Facebook and Chartboost: one test for each job, then the rules they rest on.
 public class ExtrasTests
 {
+	[Fact]
+	public void TheTutorialWalksItsNodesTheHandShowsADragAndThePutCatMarkersFollowTheMachine()
+	{
+		var manager = Scene.Level();
+		Scene.Sim(300);
+		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
+		var floor = GameObject.Find("GreenFloor").AddComponent<GreenFloorHelper>();
+		var tip = Scene.Make("tip", null, typeof(TutorialActivation));
+		var sign = Scene.Make("sign", null, typeof(Animation));
+		sign.SetActive(false);
+		var hud = Scene.Make("hud", null, typeof(Animation), typeof(TutorialHide));
+		var title = Scene.Make("title", null, typeof(Animation), typeof(TutorialTittle));
+		var left = Scene.Make("left");
+		left.transform.position = new Vector3(-100, 0, 0);
+		var right = Scene.Make("right");
+		right.transform.position = new Vector3(200, 0, 0);
+		var tutorial = Scene.Tutorial(Scene.Node(DELAY_PAUSE), Scene.Node(ACTIVATION, tip), Scene.Node(ANIMATION, sign),
+			Scene.Node(HAND, right, Put.BASE), Scene.Node(HAND_AND_ARROW, left, Put.BASE),
+			Scene.Node(CIRCLE_CAT, right), Scene.Node(CIRCLE_ZOMBIE, right), Scene.Node(CIRCLE_SCARY, left));
+		Host.Run(1.2f);
+		Assert.True(manager.SetupInitLevel.tutorialMode);
+		Assert.Equal((false, -967f, 1934f), (floor.gameObject.activeSelf, floor.transform.position.x, floor.width));
+		Assert.Equal((true, 0f, -10000f), (tip.activeSelf, tip.transform.position.z, hud.transform.position.y));
+		Host.Run(0.5f);
+		Assert.True(sign.activeSelf && sign.animation.isPlaying);
+
+		var cat = Scene.DragPointCat(machine);
+		Host.Run(1.8f);
+		Assert.True(cat.transform.position.x > machine.dragPoint.position.x + 100);
+		Host.Run(1.8f);
+		Assert.Equal(((Vector2)machine.dragPoint.position, false), ((Vector2)cat.transform.position, tutorial.tutorialHand.gameObject.activeSelf));
+		Host.Run(0.6f);
+		Assert.True(tutorial.pickCatArrow.gameObject.activeSelf);
+		Assert.Equal(machine.dragPoint.position, tutorial.pickCatArrow.transform.position);
+
+		Host.Run(7f);
+		Assert.False(manager.SetupInitLevel.tutorialMode);
+		var circles = Resources.FindObjectsOfTypeAll(typeof(CircleSim)).Cast<CircleSim>().Where(c => c.name == "circleHelper(Clone)");
+		Assert.Equal(new[] { "tutorial_zhead", "tutorial_head", "tutorial_scaryHead" }, circles.Select(c => c.spriteIcon.spriteName));
+		Assert.DoesNotContain(circles, c => c.gameObject.activeSelf);
+		Assert.Equal((false, false, false), (tip.activeSelf, hud.GetComponent<TutorialHide>().enabled, tutorial.pickCatArrow.gameObject.activeSelf));
+		Assert.Equal("tutTutorialTextHide", title.animation.playing);
+		Assert.Equal(new Vector3(200, 50, 0), GameObject.Find("putBaseCat(Clone)").transform.position);
+
+		Scene.Drop(machine, new Vector3(100, 0, 0));
+		Host.Run(0.4f);
+		Assert.Equal(new Vector3(-100, 50, 0), GameObject.Find("putBaseCat(Clone)").transform.position);
+		Assert.Equal(1f, floor.GetComponent<tk2dSlicedSprite>().color.a);
+		Scene.Drop(machine, new Vector3(100, 0, 0));
+		Host.Step();
+		Assert.Null(GameObject.Find("putBaseCat(Clone)"));
+	}
+
+	[Fact]
+	public void TheIdleHandShowsAfterThreeSecondsWithoutADragAndEveryFiveUntilTheFirstOne()
+	{
+		var manager = Scene.Level();
+		Scene.Sim(300);
+		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
+		var hand = Scene.Make("idleHand", null, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite), typeof(HelperHandAfk));
+		hand.GetComponent<MeshRenderer>().enabled = false;
+		var arrow = hand.GetComponent<HelperHandAfk>().arrowHelper = Scene.Make("idleArrow");
+		arrow.SetActive(false);
+		var shownAt = new System.Collections.Generic.List<double>();
+		bool dragged = false;
+		while (Time.time < 21)
+		{
+			if (Time.time >= 12 && !dragged) { Scene.Drop(machine, new Vector3(100, 0, 0)); dragged = true; }
+			bool was = arrow.activeSelf;
+			Host.Step();
+			if (!was && arrow.activeSelf) shownAt.Add(System.Math.Round(Time.time, 1));
+		}
+		Assert.False(hand.GetComponent<MeshRenderer>().enabled);
+		Assert.Equal(new[] { 3.0, 11.6 }, shownAt);
+	}
+
 	[Fact]
 	public void StarsUnlockSkinsThePauseMenuPicksOneAndTheDroppedCatWearsIt()
 	{
@@ -16,9 +93,7 @@ public class ExtrasTests
 		var machine = Scene.CatMachine(manager, 1, Scene.CatPrefab("cat"));
 		var skins = machine.catTypePrefab.baseCat.AddComponent<CatSkinController>();
 		skins.idSkin = "baseCat";
-		skins.posibleCatSkins = new[] {
-			new CatSkinController.CatSkin { skinType = CatSkinController.SkinType.NONE, catPrefab = Scene.CatPrefab("cat") },
-			new CatSkinController.CatSkin { skinType = CatSkinController.SkinType.MAGIC_CAT, catPrefab = Scene.CatPrefab("magicCat") } };
+		skins.posibleCatSkins = new[] { new CatSkinController.CatSkin { skinType = CatSkinController.SkinType.MAGIC_CAT, catPrefab = Scene.CatPrefab("magicCat") } };
 		var menu = Scene.PauseMenu();
 		var panel = menu.skinPanel.GetComponent<SkinPanelController>();
 		Host.Run(1f);
@@ -97,20 +172,6 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void FacebookBonusIsGivenOnlyOnceAndAfterItTheButtonOffersAPlainLogin()
-	{
-		Scene.Clean("MainMenu");
-		PlayerPrefsManager.FBCoinsGave();
-		var facebook = Scene.FacebookButton();
-		Host.Run(0.6f);
-		Assert.Equal((false, true, false), Scene.Shown(facebook.GetComponent<FacebookButton>()));
-		facebook.SendMessage("LoginFB");
-		Host.Run(0.3f);
-		Assert.Equal(0, PlayerPrefsManager.GetTotalCoins());
-		Assert.Contains("Play Catbie with me!", facebook.lastResponse);
-	}
-
-	[Fact]
 	public void TheFirstLevelStartOfASeasonShowsOneInterstitialAndResetsTheSeasonCounters()
 	{
 		Scene.Clean("MainMenu");
@@ -134,25 +195,16 @@ public class ExtrasTests
 	}
 
 	[Theory]
-	[InlineData(true, 3, 0, true, 0, 0)]
-	[InlineData(true, 0, 9, true, 0, 0)]
-	[InlineData(true, 2, 8, false, 3, 9)]
-	[InlineData(false, 0, 20, true, 0, 0)]
-	[InlineData(false, 3, 19, false, 3, 19)]
-	public void IngameAdsComeAtTheFourthWinTheTenthTryOrALossAfterTwentyTries(bool win, int wins, int tries, bool ad, int winsAfter, int triesAfter)
+	[InlineData(0, true, 1)]
+	[InlineData(1, false, 2)]
+	[InlineData(2, true, 1)]
+	public void TheTutorialPlaysOnAlternateVisitsOfALevel(int tries, bool plays, int triesAfter)
 	{
-		Scene.Level();
-		if (!win) Scene.Sim(300);
-		PlayerPrefs.SetInt("seasonWins", wins);
-		PlayerPrefs.SetInt("seasonTries", tries);
-		var gui = GameObject.Find("GUICameraCampaign");
-		var ads = gui.AddComponent<CBIngame>();
-		ads.winPanelController = gui.GetComponent<WinPanelController>();
-		ads.losePanelController = gui.GetComponent<LosePanelController>();
-		Host.Run(1.5f);
-		Assert.True((win ? ads.winPanelController.panel : ads.losePanelController.panel).activeSelf);
-		int shown = ad ? 1 : 0;
-		Assert.Equal((shown, shown, winsAfter, triesAfter), (CBBinding.cachedInterstitials.Count, CBBinding.shownInterstitials.Count, PlayerPrefsManager.GetSeasonWins(), PlayerPrefsManager.GetSeasonTries()));
+		var manager = Scene.Level();
+		PlayerPrefs.SetInt("tutorialTry_0_5_level", tries);
+		Scene.Tutorial(Scene.Node(DELAY_PAUSE));
+		Host.Step();
+		Assert.Equal((plays, triesAfter), (manager.SetupInitLevel.tutorialMode, PlayerPrefsManager.GetTutorialTries("0_5_level")));
 	}
 
 	[Theory]
@@ -182,92 +234,39 @@ public class ExtrasTests
 		Assert.Equal(usable ? null : "buttonDisabled_PU_nin", powerups.buttonNinja.transform.GetChild(0).GetComponent<tk2dSlicedSprite>().spriteName);
 	}
 
-	[Theory]
-	[InlineData(0, true, 1)]
-	[InlineData(1, false, 2)]
-	[InlineData(2, true, 1)]
-	public void TheTutorialPlaysOnAlternateVisitsOfALevel(int tries, bool plays, int triesAfter)
-	{
-		var manager = Scene.Level();
-		PlayerPrefs.SetInt("tutorialTry_0_5_level", tries);
-		Scene.Tutorial(Scene.Node(DELAY_PAUSE));
-		Host.Step();
-		Assert.Equal((plays, triesAfter), (manager.SetupInitLevel.tutorialMode, PlayerPrefsManager.GetTutorialTries("0_5_level")));
-	}
-
 	[Fact]
-	public void TheTutorialWalksItsNodesTheHandShowsADragAndThePutCatMarkersFollowTheMachine()
+	public void FacebookBonusIsGivenOnlyOnceAndAfterItTheButtonOffersAPlainLogin()
 	{
-		var manager = Scene.Level();
-		Scene.Sim(300);
-		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
-		var floor = GameObject.Find("GreenFloor").AddComponent<GreenFloorHelper>();
-		var tip = Scene.Make("tip", null, typeof(TutorialActivation));
-		var sign = Scene.Make("sign", null, typeof(Animation));
-		sign.SetActive(false);
-		var hud = Scene.Make("hud", null, typeof(Animation), typeof(TutorialHide));
-		var title = Scene.Make("title", null, typeof(Animation), typeof(TutorialTittle));
-		var left = Scene.Make("left");
-		left.transform.position = new Vector3(-100, 0, 0);
-		var right = Scene.Make("right");
-		right.transform.position = new Vector3(200, 0, 0);
-		var tutorial = Scene.Tutorial(Scene.Node(DELAY_PAUSE), Scene.Node(ACTIVATION, tip), Scene.Node(ANIMATION, sign),
-			Scene.Node(HAND, right, Put.BASE), Scene.Node(HAND_AND_ARROW, left, Put.BASE),
-			Scene.Node(CIRCLE_CAT, right), Scene.Node(CIRCLE_ZOMBIE, right), Scene.Node(CIRCLE_SCARY, left));
-		Host.Run(1.2f);
-		Assert.True(manager.SetupInitLevel.tutorialMode);
-		Assert.Equal((false, -967f, 1934f), (floor.gameObject.activeSelf, floor.transform.position.x, floor.width));
-		Assert.Equal((true, 0f, -10000f), (tip.activeSelf, tip.transform.position.z, hud.transform.position.y));
-		Host.Run(0.5f);
-		Assert.True(sign.activeSelf && sign.animation.isPlaying);
-
-		var cat = Scene.DragPointCat(machine);
-		Host.Run(1.8f);
-		Assert.True(cat.transform.position.x > machine.dragPoint.position.x + 100);
-		Host.Run(1.8f);
-		Assert.Equal(((Vector2)machine.dragPoint.position, false), ((Vector2)cat.transform.position, tutorial.tutorialHand.gameObject.activeSelf));
+		Scene.Clean("MainMenu");
+		PlayerPrefsManager.FBCoinsGave();
+		var facebook = Scene.FacebookButton();
 		Host.Run(0.6f);
-		Assert.True(tutorial.pickCatArrow.gameObject.activeSelf);
-		Assert.Equal(machine.dragPoint.position, tutorial.pickCatArrow.transform.position);
-
-		Host.Run(7f);
-		Assert.False(manager.SetupInitLevel.tutorialMode);
-		var circles = Resources.FindObjectsOfTypeAll(typeof(CircleSim)).Cast<CircleSim>().Where(c => c.name == "circleHelper(Clone)");
-		Assert.Equal(new[] { "tutorial_zhead", "tutorial_head", "tutorial_scaryHead" }, circles.Select(c => c.spriteIcon.spriteName));
-		Assert.DoesNotContain(circles, c => c.gameObject.activeSelf);
-		Assert.Equal((false, false, false), (tip.activeSelf, hud.GetComponent<TutorialHide>().enabled, tutorial.pickCatArrow.gameObject.activeSelf));
-		Assert.Equal("tutTutorialTextHide", title.animation.playing);
-		Assert.Equal(new Vector3(200, 50, 0), GameObject.Find("putBaseCat(Clone)").transform.position);
-
-		Scene.Drop(machine, new Vector3(100, 0, 0));
-		Host.Run(0.4f);
-		Assert.Equal(new Vector3(-100, 50, 0), GameObject.Find("putBaseCat(Clone)").transform.position);
-		Assert.Equal(1f, floor.GetComponent<tk2dSlicedSprite>().color.a);
-		Scene.Drop(machine, new Vector3(100, 0, 0));
-		Host.Step();
-		Assert.Null(GameObject.Find("putBaseCat(Clone)"));
+		Assert.Equal((false, true, false), Scene.Shown(facebook.GetComponent<FacebookButton>()));
+		facebook.SendMessage("LoginFB");
+		Host.Run(0.3f);
+		Assert.Equal(0, PlayerPrefsManager.GetTotalCoins());
+		Assert.Contains("Play Catbie with me!", facebook.lastResponse);
 	}
 
-	[Fact]
-	public void TheIdleHandShowsAfterThreeSecondsWithoutADragAndEveryFiveUntilTheFirstOne()
+	[Theory]
+	[InlineData(true, 3, 0, true, 0, 0)]
+	[InlineData(true, 0, 9, true, 0, 0)]
+	[InlineData(true, 2, 8, false, 3, 9)]
+	[InlineData(false, 0, 20, true, 0, 0)]
+	[InlineData(false, 3, 19, false, 3, 19)]
+	public void IngameAdsComeAtTheFourthWinTheTenthTryOrALossAfterTwentyTries(bool win, int wins, int tries, bool ad, int winsAfter, int triesAfter)
 	{
-		var manager = Scene.Level();
-		Scene.Sim(300);
-		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
-		var hand = Scene.Make("idleHand", null, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite), typeof(HelperHandAfk));
-		hand.GetComponent<MeshRenderer>().enabled = false;
-		var arrow = hand.GetComponent<HelperHandAfk>().arrowHelper = Scene.Make("idleArrow");
-		arrow.SetActive(false);
-		var shownAt = new System.Collections.Generic.List<double>();
-		bool dragged = false;
-		while (Time.time < 21)
-		{
-			if (Time.time >= 12 && !dragged) { Scene.Drop(machine, new Vector3(100, 0, 0)); dragged = true; }
-			bool was = arrow.activeSelf;
-			Host.Step();
-			if (!was && arrow.activeSelf) shownAt.Add(System.Math.Round(Time.time, 1));
-		}
-		Assert.False(hand.GetComponent<MeshRenderer>().enabled);
-		Assert.Equal(new[] { 3.0, 11.6 }, shownAt);
+		Scene.Level();
+		if (!win) Scene.Sim(300); // with no cats, a level with a sim is lost and one without is won
+		PlayerPrefs.SetInt("seasonWins", wins);
+		PlayerPrefs.SetInt("seasonTries", tries);
+		var gui = GameObject.Find("GUICameraCampaign");
+		var ads = gui.AddComponent<CBIngame>();
+		ads.winPanelController = gui.GetComponent<WinPanelController>();
+		ads.losePanelController = gui.GetComponent<LosePanelController>();
+		Host.Run(1.5f);
+		Assert.True((win ? ads.winPanelController.panel : ads.losePanelController.panel).activeSelf);
+		int shown = ad ? 1 : 0;
+		Assert.Equal((shown, shown, winsAfter, triesAfter), (CBBinding.cachedInterstitials.Count, CBBinding.shownInterstitials.Count, PlayerPrefsManager.GetSeasonWins(), PlayerPrefsManager.GetSeasonTries()));
 	}
 }
