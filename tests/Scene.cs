@@ -14,6 +14,10 @@ public static class Scene
 		PowerUpNinja.powerUpNinjaActived = false;
 		GameSettings.MuteMusic = false;
 		GameSettings.isMuteSoundEffects = false;
+		FB.Logout();
+		Chartboost.CBBinding.cachedInterstitials.Clear();
+		Chartboost.CBBinding.shownInterstitials.Clear();
+		Chartboost.CBBinding.backPresses = 0;
 	}
 
 	/// <summary>A GameObject with these components, under the parent if one is given.</summary>
@@ -254,5 +258,158 @@ public static class Scene
 		back.losePanel = gui.GetComponent<LosePanelController>().panel;
 		back.winPanel = gui.GetComponent<WinPanelController>().panel;
 		back.pauseButton = pause;
+	}
+
+	/// <summary>A cat's prefab as the machine drops it: body, skeleton, depth, shadow and helper circle.</summary>
+	public static GameObject CatPrefab(string name)
+	{
+		var cat = Host.Prefab(name);
+		foreach (var type in new[] { typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController) })
+			cat.AddComponent(type);
+		cat.GetComponent<CatController>().shadow = Make("shadow", cat.transform);
+		cat.GetComponent<CatController>().helperCircle = Make("helperCircle", cat.transform);
+		cat.GetComponent<CatController>().helperCircle.SetActive(false);
+		return cat;
+	}
+
+	/// <summary>
+	/// The level's cat machine on the GUI camera, holding that many base cats: each one is a copy of a
+	/// draggable prefab (collider, drag item, DroppableBaseCat and its drop marker) that drops the
+	/// given cat prefab. The first cat waits at the drag point, the others in the tube.
+	/// </summary>
+	public static CatMachineControllerCampaign CatMachine(GameManager manager, int cats, GameObject cat)
+	{
+		var drag = Host.Prefab("baseCatDrag");
+		drag.AddComponent<BoxCollider>();
+		drag.AddComponent<tk2dUIDragItem>();
+		drag.AddComponent<DroppableBaseCat>().prefab = cat;
+		Make("dropMarker", drag.transform);
+
+		var machine = Make("catMachine", GameObject.Find("GUICameraCampaign").transform, typeof(CatHelper), typeof(CatMachineControllerCampaign));
+		var helper = machine.GetComponent<CatHelper>();
+		helper.spriteCatHelper = Add<tk2dSlicedSprite>("catHelperFrame", machine.transform);
+		helper.containter = Make("catHelper", machine.transform, typeof(Animation));
+		var controller = machine.GetComponent<CatMachineControllerCampaign>();
+		controller.catTypePrefab.baseCat = drag;
+		controller.dragPoint = Make("dragPoint", Make("machineExit", machine.transform, typeof(Animation)).transform, typeof(Animation)).transform;
+		controller.dragPoint.position = new Vector3(-400, -300, 0);
+		controller.tubeParent = Make("tubeParent", machine.transform, typeof(Animation)).transform;
+		Make("tube", controller.tubeParent);
+		controller.tubePoints = new Transform[5];
+		for (int i = 0; i < 5; i++)
+		{
+			controller.tubePoints[i] = Make("tubePoint" + i, controller.tubeParent, typeof(Animation)).transform;
+			controller.tubePoints[i].position = new Vector3(-340 + 60 * i, -300, 0);
+		}
+		controller.dragCatIconHelper = Make("dragCatIcon", machine.transform);
+		controller.dragCatIconHelper.SetActive(false);
+		for (int i = 0; i < cats; i++) manager.SettingCats.CatCampaingLevel[i] = GameManager.Cats.TypeCat.BASE_CAT;
+		return controller;
+	}
+
+	/// <summary>The cat at the machine's drag point (after the first frames).</summary>
+	public static DroppableBaseCat DragPointCat(CatMachineControllerCampaign machine)
+	{
+		return machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
+	}
+
+	/// <summary>A finger drags the cat at the drag point to that GUI position and lets go (frames run).</summary>
+	public static void Drop(CatMachineControllerCampaign machine, Vector3 to)
+	{
+		var cat = DragPointCat(machine);
+		cat.SendMessage("OnDown");
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = true;
+		Host.Step();
+		cat.transform.position = to;
+		Host.Step();
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = false;
+		Host.Step();
+	}
+
+	/// <summary>
+	/// The level's pause menu on the GUI camera: PausePanelController and what it shows while the game
+	/// is paused, the pause panel, the sound panel, the power-up panel (coin count, ninja button) and
+	/// the skin panel (the arrow and the four skin buttons, one a row). Active at load, hidden by the
+	/// first frame.
+	/// </summary>
+	public static PausePanelController PauseMenu()
+	{
+		var gui = GameObject.Find("GUICameraCampaign").transform;
+		var menu = gui.gameObject.AddComponent<PausePanelController>();
+		menu.panel = gui.FindChild("Anchor (MiddleCenter)").FindChild("pausePanel").gameObject;
+		menu.soundPanel = Make("soundPanel", gui);
+		menu.powerupButtonsPanel = Make("powerupPanel", gui, typeof(PowerupPanelController));
+		var powerups = menu.powerupButtonsPanel.GetComponent<PowerupPanelController>();
+		powerups.powerupPanel = menu.powerupButtonsPanel;
+		powerups.buttonNinja = Make("buttonNinja", powerups.transform, typeof(BoxCollider), typeof(PowerupButton));
+		Add<tk2dSlicedSprite>("buttonSprite", powerups.buttonNinja.transform);
+		powerups.currentCoinsText = Add<tk2dTextMesh>("coins", powerups.transform);
+		menu.skinPanel = Make("skinPanel", gui, typeof(SkinPanelController));
+		var skins = menu.skinPanel.GetComponent<SkinPanelController>();
+		skins.arrowSkin = Make("arrowSkin", skins.transform).transform;
+		Make("arrow", skins.arrowSkin);
+		skins.skinButton = new SkinButton[4];
+		for (int i = 0; i < 4; i++)
+		{
+			skins.skinButton[i] = Add<SkinButton>("skinButton" + i, skins.transform);
+			skins.skinButton[i].index = i;
+			skins.skinButton[i].skinPanel = skins;
+			skins.skinButton[i].transform.position = new Vector3(0, 100 - 60 * i, 0);
+		}
+		return menu;
+	}
+
+	/// <summary>A menu's Facebook button: FacebookInit (sign-in, bonus, invites) and FacebookButton with its bonus, login and logout containers.</summary>
+	public static FacebookInit FacebookButton()
+	{
+		var go = Make("facebookButton", null, typeof(Animation), typeof(FacebookButton), typeof(FacebookInit));
+		var button = go.GetComponent<FacebookButton>();
+		button.bonusContainter = Make("bonus", go.transform);
+		button.loginContainter = Make("login", go.transform);
+		button.logoutContainter = Make("logout", go.transform);
+		return go.GetComponent<FacebookInit>();
+	}
+
+	/// <summary>Which of the Facebook button's containers show: bonus, login, logout.</summary>
+	public static (bool, bool, bool) Shown(FacebookButton button)
+	{
+		return (button.bonusContainter.activeSelf, button.loginContainter.activeSelf, button.logoutContainter.activeSelf);
+	}
+
+	/// <summary>
+	/// The level's tutorial with these event nodes: TutorialManager, the hand (sprite, renderer,
+	/// animation) and the pick-cat arrow (border and arrow sprites) on the GUI camera, the circle
+	/// prefab (CircleSim with its base circle, icon circle and icon) and the put-base-cat marker prefab.
+	/// </summary>
+	public static TutorialManager Tutorial(params TutorialManager.EventNode[] nodes)
+	{
+		var gui = GameObject.Find("GUICameraCampaign").transform;
+		var tutorial = Add<TutorialManager>("tutorial");
+		tutorial.eventNodes = nodes;
+		tutorial.nodeTutorial = new AudioClip();
+		tutorial.tut_putBaseCat = Host.Prefab("putBaseCat");
+		var hand = tutorial.tutorialHand = Add<TutorialHand>("tutorialHand", gui);
+		hand.tutorialManager = tutorial;
+		hand.handSprite = Make("handSprite", hand.transform, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		hand.rendererHand = hand.handSprite.GetComponent<MeshRenderer>();
+		tutorial.pickCatArrow = Add<TutorialPickCatArrow>("pickCatArrow", gui);
+		var border = Make("border", tutorial.pickCatArrow.transform, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite));
+		Make("arrow", border.transform, typeof(MeshRenderer), typeof(tk2dSprite));
+		var circle = Host.Prefab("circleHelper").AddComponent<CircleSim>();
+		circle.baseCircle = Make("baseCircle", circle.transform, typeof(tk2dSprite));
+		circle.iconCircle = Make("iconCircle", circle.transform, typeof(tk2dSprite));
+		circle.spriteBaseCircle = circle.baseCircle.GetComponent<tk2dSprite>();
+		circle.spriteIconCircle = circle.iconCircle.GetComponent<tk2dSprite>();
+		circle.spriteIcon = Add<tk2dSprite>("icon", circle.iconCircle.transform);
+		circle.baseCircle.SetActive(false);
+		circle.iconCircle.SetActive(false);
+		tutorial.circleHelperPrefab = circle.gameObject;
+		return tutorial;
+	}
+
+	public static TutorialManager.EventNode Node(TutorialManager.EventNode.TypeEventNode type, GameObject target = null,
+		TutorialManager.EventNode.TypePutCatHelper putCat = TutorialManager.EventNode.TypePutCatHelper.NONE)
+	{
+		return new TutorialManager.EventNode { typeEventNode = type, target = target, typePutCatHelper = putCat };
 	}
 }
