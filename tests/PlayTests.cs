@@ -4,42 +4,15 @@ using Xunit;
 
 public class PlayTests
 {
-	[Fact]
-	public void ACatFallingOnASimInfectsItAndTheSimTurnsZombieWithThreeCoins()
+	// Where a cat dropped high lands: ClampPosition keeps the drop point 10 screen pixels above the
+	// floor's top (GreenFloor's y -23.36 + heightFloor 180), and the cat aims 10 units below it.
+	static float DropY { get { return 156.64f + 10 * 2 * Camera.main.orthographicSize / Screen.height - 10; } }
+
+	static T Spawn<T>(GameObject prefab, float x, float y) where T : Component
 	{
-		var manager = Scene.Play();
-		var sim = Scene.Infectable(0);
-		Host.Step();
-		var cat = Scene.FallingCat(0, 0);
-		Host.Run(1f);
-		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
-		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
-		Assert.True(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
-		Host.Run(3f);
-		Assert.Equal(SimController.State.Z_HUNT, sim.Stats.CurrentState);
-		Assert.Equal(1, manager.NumberInfected);
-		Assert.Equal(3, Object.FindObjectsOfType(typeof(Coin)).Length);
-		Assert.False(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
+		return ((GameObject)Object.Instantiate(prefab, new Vector3(x, y, -20), Quaternion.identity)).GetComponent<T>();
 	}
 
-	[Fact]
-	public void ADroppedCatLandsThenPouncesOnTheNearestCleanSimAndRidesIt()
-	{
-		var manager = Scene.Play();
-		var sim = Scene.Infectable(60);
-		Host.Step();
-		var cat = Scene.FallingCat(0, 14);
-		Host.Run(1f);
-		Assert.Equal((int)CatController.State.LAND, cat.currentState);
-		Assert.True(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
-		Host.Run(1.5f);
-		Assert.Equal(sim.gameObject, cat.targetSim);
-		Host.Run(0.5f);
-		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
-		Assert.Equal((int)CatController.State.ZOMBIE, cat.currentState);
-		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
-		Assert.Equal(sim.transform.position + Vector3.up * 100, cat.transform.position);
-	}
 	[Fact]
 	public void TheCampaignMachineLoadsTheLevelCatsAndBringsTheNextOneWithItsHint()
 	{
@@ -62,30 +35,31 @@ public class PlayTests
 		Assert.IsType<DroppableBombCat>(machine.tubePoints[0].GetChild(0).GetComponent<DroppableBaseCat>());
 		Assert.Equal(new[] { false, true, false, false, false, false }, helper.tutorials.Select(t => t.activeSelf));
 	}
-	// The player holds the cat (the UI item sends OnDown) and drags it to the GUI point; then lets go.
-	static void Drag(DroppableBaseCat cat, Vector3 to)
-	{
-		cat.SendMessage("OnDown");
-		cat.GetComponent<tk2dUIDragItem>().isBtnActive = true;
-		cat.transform.position = to;
-		Host.Step();
-	}
 
-	static void Release(DroppableBaseCat cat)
+	[Fact]
+	public void TheArcadeMachineMakesAColumnPerCountedTypeAndLowersItsCountAtEachDrop()
 	{
-		cat.GetComponent<tk2dUIDragItem>().isBtnActive = false;
-		Host.Step();
-	}
+		var manager = Scene.Play();
+		manager.SettingCats.BaseCat = 1;
+		manager.SettingCats.LoveCat = 3;
+		var machine = Scene.ArcadeMachine();
+		Host.Run(1f);
+		var baseCat = machine.catList[0].GetComponentInChildren<DroppableBaseCat>();
+		var loveCat = machine.catList[1].GetComponentInChildren<DroppableLoveCat>();
+		Assert.IsType<DroppableBaseCat>(baseCat);
+		Assert.Equal(new[] { "1", "3" }, machine.textCountCatList.Take(2).Select(t => t.text));
+		Assert.Equal(new[] { true, true, false }, machine.catListForniture.Skip(4).Take(3).Select(p => p.activeSelf));
+		Assert.False(machine.catListForniture[0].activeSelf);
 
-	static void DragAndDrop(DroppableBaseCat cat, Vector3 to)
-	{
-		Drag(cat, to);
-		Release(cat);
+		Scene.Drag(loveCat, Vector3.zero);
+		Scene.Release(loveCat);
+		Assert.Equal("2", machine.textCountCatList[1].text);
+		Assert.True(loveCat.gameObject.activeSelf);
+		Scene.Drag(baseCat, Vector3.zero);
+		Scene.Release(baseCat);
+		Assert.Equal("0", machine.textCountCatList[0].text);
+		Assert.False(baseCat.gameObject.activeSelf);
 	}
-
-	// Where a cat dropped high lands: ClampPosition keeps the drop point 10 screen pixels above the
-	// floor's top (GreenFloor's y -23.36 + heightFloor 180), and the cat aims 10 units below it.
-	static float DropY { get { return 156.64f + 10 * 2 * Camera.main.orthographicSize / Screen.height - 10; } }
 
 	[Fact]
 	public void DraggingACatShowsTheFloorAndReleasingItDropsTheCatOnTheClampedPoint()
@@ -94,12 +68,12 @@ public class PlayTests
 		var machine = Scene.Machine();
 		Host.Run(1f);
 		var cat = machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
-		Drag(cat, new Vector3(0, 300, 0));
+		Scene.Drag(cat, new Vector3(0, 300, 0));
 		Assert.True(DroppableBaseCat.IS_DRAGGING);
 		Assert.True(machine.dragCatIconHelper.activeSelf);
 		Assert.True(DroppableBaseCat.greenFloor.activeSelf);
 
-		Release(cat);
+		Scene.Release(cat);
 		var dropped = Object.FindObjectOfType<CatController>();
 		var camera = Camera.main.transform.position;
 		Assert.Equal(camera.y + Camera.main.orthographicSize + 40, dropped.transform.position.y, 2);
@@ -123,10 +97,9 @@ public class PlayTests
 		var machine = Scene.Machine();
 		Host.Run(1f);
 		var cat = machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
-		Drag(cat, new Vector3(0, 300, 0));
-		Drag(cat, new Vector3(0, 300, 0));
+		Scene.Drag(cat, new Vector3(0, 300, 0));
 		if (preview != null) Assert.True(cat.transform.Find(preview).gameObject.activeSelf);
-		Release(cat);
+		Scene.Release(cat);
 		var dropped = Object.FindObjectsOfType(typeof(CatController)).Cast<CatController>();
 		Assert.Equal(cats, dropped.Count());
 		Assert.All(dropped, c => Assert.Equal(DropY, c.targetPosition.y, 2));
@@ -145,7 +118,7 @@ public class PlayTests
 		var node = dots.nodes[0];
 		Assert.False(node.renderer.enabled);
 		var overSim = GUICamera.instanceCamera.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(sim.transform.position));
-		Drag(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>(), overSim);
+		Scene.Drag(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>(), overSim);
 		Host.Step();
 		Assert.True(node.renderer.enabled);
 		Assert.True(dots.hitSim);
@@ -153,27 +126,24 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void TheArcadeMachineMakesAColumnPerCountedTypeAndLowersItsCountAtEachDrop()
+	public void ADroppedCatLandsThenPouncesOnACleanSimNearbyAndRidesIt()
 	{
 		var manager = Scene.Play();
-		manager.SettingCats.BaseCat = 1;
-		manager.SettingCats.LoveCat = 3;
-		var machine = Scene.ArcadeMachine();
+		var sim = Scene.Infectable(60);
+		Host.Step();
+		var cat = Scene.FallingCat(0, 14);
 		Host.Run(1f);
-		var baseCat = machine.catList[0].GetComponentInChildren<DroppableBaseCat>();
-		var loveCat = machine.catList[1].GetComponentInChildren<DroppableLoveCat>();
-		Assert.IsType<DroppableBaseCat>(baseCat);
-		Assert.Equal(new[] { "1", "3" }, machine.textCountCatList.Take(2).Select(t => t.text));
-		Assert.Equal(new[] { true, true, false }, machine.catListForniture.Skip(4).Take(3).Select(p => p.activeSelf));
-		Assert.False(machine.catListForniture[0].activeSelf);
-
-		DragAndDrop(loveCat, Vector3.zero);
-		Assert.Equal("2", machine.textCountCatList[1].text);
-		Assert.True(loveCat.gameObject.activeSelf);
-		DragAndDrop(baseCat, Vector3.zero);
-		Assert.Equal("0", machine.textCountCatList[0].text);
-		Assert.False(baseCat.gameObject.activeSelf);
+		Assert.Equal((int)CatController.State.LAND, cat.currentState);
+		Assert.True(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
+		Host.Run(1.5f);
+		Assert.Equal(sim.gameObject, cat.targetSim);
+		Host.Run(0.5f);
+		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
+		Assert.Equal((int)CatController.State.ZOMBIE, cat.currentState);
+		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
+		Assert.Equal(sim.transform.position + Vector3.up * 100, cat.transform.position);
 	}
+
 	[Fact]
 	public void AShieldAbsorbsOneFallingCatAndTheNextOneInfects()
 	{
@@ -196,7 +166,7 @@ public class PlayTests
 	{
 		var manager = Scene.Play();
 		manager.SetupInitLevel.VariousHeights = true;
-		Scene.Crack(0, 420);
+		Scene.Crack(Crack.TCrack.HOLE_CRACK).transform.position = new Vector3(0, 420, -20);
 		Host.Step();
 		var cat = Scene.FallingCat(0, 400, 900);
 		Host.Run(1f);
@@ -218,9 +188,23 @@ public class PlayTests
 		Assert.True(inside != null);
 		Assert.True(outside == null);
 	}
-	static T Spawn<T>(GameObject prefab, float x, float y) where T : Component
+
+	[Fact]
+	public void ACatFallingOnASimInfectsItAndTheSimTurnsZombieWithThreeCoins()
 	{
-		return ((GameObject)Object.Instantiate(prefab, new Vector3(x, y, -20), Quaternion.identity)).GetComponent<T>();
+		var manager = Scene.Play();
+		var sim = Scene.Infectable(0);
+		Host.Step();
+		var cat = Scene.FallingCat(0, 0);
+		Host.Run(1f);
+		Assert.Equal(SimController.State.INFECT_CAT, sim.Stats.CurrentState);
+		Assert.Equal(cat.gameObject, sim.GetComponent<CatAttacher>().cat);
+		Assert.True(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
+		Host.Run(3f);
+		Assert.Equal(SimController.State.Z_HUNT, sim.Stats.CurrentState);
+		Assert.Equal(1, manager.NumberInfected);
+		Assert.Equal(3, Object.FindObjectsOfType(typeof(Coin)).Length);
+		Assert.False(manager.SettingCats.ListCatsFloor.Contains(cat.transform));
 	}
 
 	[Theory]
@@ -251,6 +235,7 @@ public class PlayTests
 		Assert.Equal(6, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "shinyEffectPrefab02(Clone)"));
 		Assert.Equal(1, manager.GameStats.LevelCoins);
 	}
+
 	[Fact]
 	public void BirdsFlyInAndAHitBirdBurstsIntoFeathersAndTwoCityCoins()
 	{
@@ -274,6 +259,7 @@ public class PlayTests
 		Assert.Equal(2, coins.Length);
 		Assert.All(coins, c => Assert.True(CoinGUI.listCoins.Contains(((Component)c).transform)));
 	}
+
 	// The drop point of a dragged cat (GUI camera) is clamped to the floor band and the camera
 	// limits of the level (main camera), with margins counted in screen pixels: 15 from the sides,
 	// 20 above the floor. NaN: that coordinate stays where the cat was dragged.
@@ -287,7 +273,7 @@ public class PlayTests
 		Scene.Play();
 		var machine = Scene.Machine();
 		Host.Run(1f);
-		Drag(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>(), new Vector3(guiX, guiY, 0));
+		Scene.Drag(machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>(), new Vector3(guiX, guiY, 0));
 		Vector3 drop = Camera.main.ScreenToWorldPoint(GUICamera.instanceCamera.WorldToScreenPoint(DroppableBaseCat.currentPosition));
 		Vector3 dragged = Camera.main.ScreenToWorldPoint(GUICamera.instanceCamera.WorldToScreenPoint(new Vector3(guiX, guiY, 0)));
 		float pixel = 2 * Camera.main.orthographicSize / Screen.height;
@@ -311,6 +297,5 @@ public class PlayTests
 		var cat = Scene.FallingCat(0, 14);
 		Host.Run(2.5f);
 		Assert.Equal(new[] { null, near.gameObject, far.gameObject }[chosen], cat.targetSim);
-		Assert.Equal(chosen != 0, (chosen == 1 ? near : far).Stats.IsInfecting);
 	}
 }

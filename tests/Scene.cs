@@ -15,6 +15,10 @@ public static class Scene
 		DroppableBaseCat.IS_DRAGGING = false;
 		GameSettings.MuteMusic = false;
 		GameSettings.isMuteSoundEffects = false;
+		FB.Logout();
+		Chartboost.CBBinding.cachedInterstitials.Clear();
+		Chartboost.CBBinding.shownInterstitials.Clear();
+		Chartboost.CBBinding.backPresses = 0;
 	}
 
 	/// <summary>A GameObject with these components, under the parent if one is given.</summary>
@@ -34,20 +38,27 @@ public static class Scene
 	/// <summary>
 	/// A level scene as its file would hold it, named like "0_5_level": the GUI camera with the win,
 	/// lose and pause panels, the main camera, the green floor, and the GameManager object (GameManager,
-	/// SoundManager, LoadScene). The objects wake when the first frame runs (or at Host.EndScene).
+	/// SoundManager, LoadScene), with that many cats in the machine's slots. The objects wake when the
+	/// first frame runs (or at Host.EndScene).
 	/// </summary>
-	public static GameManager Level(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3)
+	public static GameManager Level(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3, int cats = 0)
 	{
 		Clean(name);
+		return LevelObjects(bronze, silver, gold, cats);
+	}
+
+	/// <summary>The objects of Level without cleaning the engine: a Host.sceneLoader reloading the level builds these.</summary>
+	public static GameManager LevelObjects(int bronze = 1, int silver = 2, int gold = 3, int cats = 0)
+	{
 		var gui = Make("GUICameraCampaign", null, typeof(Camera), typeof(tk2dCamera), typeof(AudioSource), typeof(GUICamera));
 		var win = gui.AddComponent<WinPanelController>();
 		win.panel = Make("winPanel", gui.transform);
 		win.goldeStars = Make("goldStars", win.panel.transform);
 		win.silverStars = Make("silverStars", win.panel.transform);
 		win.bronzeStars = Make("bronzeStars", win.panel.transform);
-		win.zombies = Add<tk2dTextMesh>("zombies", win.panel.transform);
+		win.zombies = Make("zombies", win.panel.transform, typeof(tk2dTextMesh), typeof(Animation)).GetComponent<tk2dTextMesh>();
 		win.maxZombies = Add<tk2dTextMesh>("maxZombies", win.panel.transform);
-		win.coins = Add<tk2dTextMesh>("coins", win.panel.transform);
+		win.coins = Make("coins", win.panel.transform, typeof(tk2dTextMesh), typeof(Animation)).GetComponent<tk2dTextMesh>();
 		win.panel.SetActive(false);
 		var lose = gui.AddComponent<LosePanelController>();
 		lose.panel = Make("losePanel", gui.transform);
@@ -70,6 +81,7 @@ public static class Scene
 		manager.SetupInitLevel.NumberSilverInfected = silver;
 		manager.SetupInitLevel.NumberGoldInfected = gold;
 		manager.SetupInitLevel.MusicLevel = new AudioClip();
+		for (int i = 0; i < cats; i++) manager.SettingCats.CatCampaingLevel[i] = GameManager.Cats.TypeCat.BASE_CAT;
 		return manager;
 	}
 
@@ -94,6 +106,309 @@ public static class Scene
 		sim.SetupInitSim.IntialState = state;
 		return sim;
 	}
+
+	/// <summary>A music or sound toggle as the menus hold it: the component and its button sprite.</summary>
+	public static ButtonMusicSoundEffect SoundButton(ButtonMusicSoundEffect.TypeButton type, bool isMainMenu, Camera guiCamera)
+	{
+		var button = Add<ButtonMusicSoundEffect>(type.ToString());
+		button.TButton = type;
+		button.IsMainMenu = isMainMenu;
+		button.GuiCamera = guiCamera;
+		button.SpriteButton = Add<tk2dSlicedSprite>("sprite", button.transform);
+		return button;
+	}
+
+	/// <summary>
+	/// The main menu scene: the GUI camera with the menu music, the big play button and the hidden
+	/// loading screen, the music and sound toggles, the credits button, the hidden credits panel with
+	/// its back button, and the Escape handler (returned; find the rest by name).
+	/// </summary>
+	public static MainMenuBack MainMenu()
+	{
+		Clean("MainMenu");
+		var gui = Make("GUICamera", null, typeof(Camera), typeof(AudioSource));
+		gui.GetComponent<AudioSource>().clip = new AudioClip();
+		var loading = Make("loadingScreen", null, typeof(LoadingScreen));
+		loading.SetActive(false);
+		var big = Make("bigButton", null, typeof(Animation), typeof(BigButtonMainMenu)).GetComponent<BigButtonMainMenu>();
+		big.loadingScreen = loading;
+		SoundButton(ButtonMusicSoundEffect.TypeButton.MUSIC_BUTTON, true, gui.GetComponent<Camera>());
+		SoundButton(ButtonMusicSoundEffect.TypeButton.SOUNDEFFECT_BUTTON, true, gui.GetComponent<Camera>());
+		var back = Add<MainMenuBack>("mainMenuBack");
+		back.creditPanel = Make("creditsPanel");
+		Make("backButton", back.creditPanel.transform, typeof(BackButton));
+		back.creditPanel.SetActive(false);
+		Add<CreditButton>("creditButton").CreditPanel = back.creditPanel;
+		return back;
+	}
+
+	/// <summary>
+	/// The level-select scene: three world frames one step left of their places (world 1 needs 20
+	/// stars, world 2 needs 40; world 0 is open), the select-world collider, the total-stars text,
+	/// the hidden loading screen and the group of level buttons, each with its sprite, its stars
+	/// (all three shown) and the stars' animation.
+	/// </summary>
+	public static SelectLevelFrameController WorldSelect(int buttons = 15)
+	{
+		Clean("SelectLevel");
+		var loading = Make("loadingScreen", null, typeof(LoadingScreen));
+		loading.SetActive(false);
+		var select = Add<SelectLevelFrameController>("selectLevel");
+		select.selectWorldCollider = Add<BoxCollider>("selectWorld");
+		select.buttonsGroup = Make("buttonsGroup", null, typeof(Animation));
+		select.frames = new FrameController[3];
+		for (int w = 0; w < 3; w++)
+		{
+			var frame = select.frames[w] = Make("frame" + w, null, typeof(Animation), typeof(FrameController)).GetComponent<FrameController>();
+			frame.IndexWorld = w;
+			frame.positionScreen = 2 + w;
+			frame.canBeLocked = frame.isLock = w > 0;
+			frame.totalStarsNeeded = 20 * w;
+			frame.lockContainter = Make("lock", frame.transform);
+			frame.currentStarsText = Add<tk2dTextMesh>("stars", frame.transform);
+		}
+		var total = Add<SelectLevelTotalStar>("totalStars");
+		total.currentStarsText = new[] { Add<tk2dTextMesh>("text", total.transform) };
+		select.levelButtons = new ButtonLevel[buttons];
+		for (int i = 0; i < buttons; i++)
+		{
+			var button = select.levelButtons[i] = Add<ButtonLevel>("level" + i, select.buttonsGroup.transform);
+			Add<tk2dSlicedSprite>("sprite", button.transform);
+			button.IndexButton = i;
+			button.loadingScreen = loading;
+			button.levelStars = Make("stars", button.transform, typeof(Animation));
+			button.bronceStar = Make("bronze", button.levelStars.transform);
+			button.silverStars = Make("silver", button.levelStars.transform);
+			button.goldStars = Make("gold", button.levelStars.transform);
+		}
+		return select;
+	}
+
+	/// <summary>The paged level select: the three level groups, the title and the next and back arrows.</summary>
+	public static ManageLevelSelect LevelPages()
+	{
+		Clean("SelectLevel");
+		var manage = Add<ManageLevelSelect>("manageLevelSelect");
+		manage.PreApocalypseLevels = Make("pre");
+		manage.ApocalypseLevels = Make("apocalypse");
+		manage.PostApocalypseLevels = Make("post");
+		manage.Title = Add<tk2dTextMesh>("title");
+		manage.ButtonNextLevels = Make("next", null, typeof(ButtonChangeLevels));
+		manage.ButtonBackLevels = Make("back", null, typeof(ButtonChangeLevels));
+		manage.ButtonNextLevels.GetComponent<ButtonChangeLevels>().ManageLS = manage;
+		manage.ButtonNextLevels.GetComponent<ButtonChangeLevels>().IncreaseLevels = 1;
+		manage.ButtonBackLevels.GetComponent<ButtonChangeLevels>().ManageLS = manage;
+		manage.ButtonBackLevels.GetComponent<ButtonChangeLevels>().IncreaseLevels = -1;
+		return manage;
+	}
+
+	/// <summary>
+	/// A menu's screen set-up on a screen of that size: the GUI camera, an anchor scaled by
+	/// GUIResolutionController ("anchor") and one by GUIResolutionMenus ("menus"), a text that may
+	/// switch to its x2 font ("text") and the debug resolution text ("debug").
+	/// </summary>
+	public static void ScreenSetUp(int width, int height)
+	{
+		Clean();
+		Screen.width = width; Screen.height = height;
+		Make("GUICamera", null, typeof(Camera), typeof(tk2dCamera), typeof(GUICamera));
+		Make("anchor", null, typeof(tk2dCameraAnchor), typeof(GUIResolutionController));
+		Make("menus", null, typeof(tk2dCameraAnchor), typeof(GUIResolutionMenus));
+		var text = Make("text", null, typeof(tk2dTextMesh), typeof(TextResolutionController));
+		text.GetComponent<TextResolutionController>().font_x2 = Add<tk2dFontData>("font_x2");
+		Make("debug", null, typeof(tk2dTextMesh), typeof(DebugScreenResolution));
+	}
+
+	/// <summary>A crack tagged "Crack" of that type: its trigger (deep, as sims and cats sort by z) and the icon an interactive one looks up.</summary>
+	public static Crack Crack(Crack.TCrack type)
+	{
+		var box = Add<BoxCollider>("Crack");
+		box.size = new Vector3(80, 20, 1000);
+		box.isTrigger = true;
+		var crack = box.gameObject.AddComponent<Crack>();
+		crack.tag = "Crack";
+		crack.TypeCrack = type;
+		Make("IntercativeIcon", crack.transform);
+		return crack;
+	}
+
+	/// <summary>
+	/// The level's in-game GUI on the GUI camera: the pause button and the panels the pause shows, the
+	/// power-up panel, the Escape handler, the retry button, and the next button on the win panel.
+	/// </summary>
+	public static void LevelGui()
+	{
+		var gui = GameObject.Find("GUICameraCampaign");
+		var anchor = gui.transform.FindChild("Anchor (MiddleCenter)");
+		var loading = Make("loadingScreen", gui.transform);
+		loading.SetActive(false);
+		var pause = Add<PauseBotton>("pauseButton", anchor);
+		Add<RetryButton>("retryButton", anchor).loadingScreen = loading;
+		Add<NextLevel>("nextButton", gui.GetComponent<WinPanelController>().panel.transform).loadingScreen = loading;
+
+		var powerups = gui.AddComponent<PowerupPanelController>();
+		powerups.powerupPanel = Make("powerupButtons", anchor);
+		powerups.buttonNinja = Make("ninjaButton", powerups.powerupPanel.transform, typeof(BoxCollider));
+		Add<tk2dSlicedSprite>("sprite", powerups.buttonNinja.transform);
+		powerups.currentCoinsText = Add<tk2dTextMesh>("coins", powerups.powerupPanel.transform);
+		var panels = gui.AddComponent<PausePanelController>();
+		panels.panel = anchor.FindChild("pausePanel").gameObject;
+		panels.soundPanel = Make("soundPanel", anchor);
+		panels.powerupButtonsPanel = powerups.powerupPanel;
+		panels.skinPanel = Make("skinPanel", anchor);
+
+		var back = gui.AddComponent<IngameBack>();
+		back.pausePanel = panels.panel;
+		back.losePanel = gui.GetComponent<LosePanelController>().panel;
+		back.winPanel = gui.GetComponent<WinPanelController>().panel;
+		back.pauseButton = pause;
+	}
+
+	/// <summary>A cat's prefab as the machine drops it: body, skeleton, depth, shadow, helper circle and death particles.</summary>
+	public static GameObject CatPrefab(string name)
+	{
+		var cat = Prefab(name, null, typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController));
+		var cc = cat.GetComponent<CharacterController>();
+		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
+		var controller = cat.GetComponent<CatController>();
+		controller.shadow = Prefab("shadow", cat.transform, typeof(tk2dSprite));
+		controller.helperCircle = Prefab("helperCircle", cat.transform, typeof(tk2dSprite));
+		controller.helperCircle.SetActive(false);
+		controller.deadParticles = Prefab("deadParticles");
+		return cat;
+	}
+
+	/// <summary>
+	/// The level's cat machine (Machine) holding that many base cats, whose droppable drops the given
+	/// cat prefab. The first cat waits at the drag point, the others in the tube.
+	/// </summary>
+	public static CatMachineControllerCampaign CatMachine(GameManager manager, int cats, GameObject cat)
+	{
+		var machine = Machine();
+		machine.catTypePrefab.baseCat = DroppablePrefab<DroppableBaseCat>(cat);
+		for (int i = 0; i < cats; i++) manager.SettingCats.CatCampaingLevel[i] = GameManager.Cats.TypeCat.BASE_CAT;
+		return machine;
+	}
+
+	/// <summary>The cat at the machine's drag point (after the first frames).</summary>
+	public static DroppableBaseCat DragPointCat(CatMachineControllerCampaign machine)
+	{
+		return machine.dragPoint.GetChild(0).GetComponent<DroppableBaseCat>();
+	}
+
+	/// <summary>A finger holds the cat (the UI item sends OnDown) and drags it to that GUI position (a frame runs).</summary>
+	public static void Drag(DroppableBaseCat cat, Vector3 to)
+	{
+		cat.SendMessage("OnDown");
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = true;
+		cat.transform.position = to;
+		Host.Step();
+	}
+
+	/// <summary>The finger lets go of the cat (a frame runs).</summary>
+	public static void Release(DroppableBaseCat cat)
+	{
+		cat.GetComponent<tk2dUIDragItem>().isBtnActive = false;
+		Host.Step();
+	}
+
+	/// <summary>A finger drags the cat at the drag point to that GUI position and lets go (frames run).</summary>
+	public static void Drop(CatMachineControllerCampaign machine, Vector3 to)
+	{
+		var cat = DragPointCat(machine);
+		Drag(cat, cat.transform.position);
+		cat.transform.position = to;
+		Host.Step();
+		Release(cat);
+	}
+
+	/// <summary>
+	/// The level's pause menu on the GUI camera: PausePanelController and what it shows while the game
+	/// is paused, the pause panel, the sound panel, the power-up panel (coin count, ninja button) and
+	/// the skin panel (the arrow and the four skin buttons, one a row). Active at load, hidden by the
+	/// first frame.
+	/// </summary>
+	public static PausePanelController PauseMenu()
+	{
+		var gui = GameObject.Find("GUICameraCampaign").transform;
+		var menu = gui.gameObject.AddComponent<PausePanelController>();
+		menu.panel = gui.FindChild("Anchor (MiddleCenter)").FindChild("pausePanel").gameObject;
+		menu.soundPanel = Make("soundPanel", gui);
+		menu.powerupButtonsPanel = Make("powerupPanel", gui, typeof(PowerupPanelController));
+		var powerups = menu.powerupButtonsPanel.GetComponent<PowerupPanelController>();
+		powerups.powerupPanel = menu.powerupButtonsPanel;
+		powerups.buttonNinja = Make("buttonNinja", powerups.transform, typeof(BoxCollider), typeof(PowerupButton));
+		Add<tk2dSlicedSprite>("buttonSprite", powerups.buttonNinja.transform);
+		powerups.currentCoinsText = Add<tk2dTextMesh>("coins", powerups.transform);
+		menu.skinPanel = Make("skinPanel", gui, typeof(SkinPanelController));
+		var skins = menu.skinPanel.GetComponent<SkinPanelController>();
+		skins.arrowSkin = Make("arrowSkin", skins.transform).transform;
+		Make("arrow", skins.arrowSkin);
+		skins.skinButton = new SkinButton[4];
+		for (int i = 0; i < 4; i++)
+		{
+			skins.skinButton[i] = Add<SkinButton>("skinButton" + i, skins.transform);
+			skins.skinButton[i].index = i;
+			skins.skinButton[i].skinPanel = skins;
+			skins.skinButton[i].transform.position = new Vector3(0, 100 - 60 * i, 0);
+		}
+		return menu;
+	}
+
+	/// <summary>A menu's Facebook button: FacebookInit (sign-in, bonus, invites) and FacebookButton with its bonus, login and logout containers.</summary>
+	public static FacebookInit FacebookButton()
+	{
+		var go = Make("facebookButton", null, typeof(Animation), typeof(FacebookButton), typeof(FacebookInit));
+		var button = go.GetComponent<FacebookButton>();
+		button.bonusContainter = Make("bonus", go.transform);
+		button.loginContainter = Make("login", go.transform);
+		button.logoutContainter = Make("logout", go.transform);
+		return go.GetComponent<FacebookInit>();
+	}
+
+	/// <summary>Which of the Facebook button's containers show: bonus, login, logout.</summary>
+	public static (bool, bool, bool) Shown(FacebookButton button)
+	{
+		return (button.bonusContainter.activeSelf, button.loginContainter.activeSelf, button.logoutContainter.activeSelf);
+	}
+
+	/// <summary>
+	/// The level's tutorial with these event nodes: TutorialManager, the hand (sprite, renderer,
+	/// animation) and the pick-cat arrow (border and arrow sprites) on the GUI camera, the circle
+	/// prefab (CircleSim with its base circle, icon circle and icon) and the put-base-cat marker prefab.
+	/// </summary>
+	public static TutorialManager Tutorial(params TutorialManager.EventNode[] nodes)
+	{
+		var gui = GameObject.Find("GUICameraCampaign").transform;
+		var tutorial = Add<TutorialManager>("tutorial");
+		tutorial.eventNodes = nodes;
+		tutorial.nodeTutorial = new AudioClip();
+		tutorial.tut_putBaseCat = Host.Prefab("putBaseCat");
+		var hand = tutorial.tutorialHand = Add<TutorialHand>("tutorialHand", gui);
+		hand.tutorialManager = tutorial;
+		hand.handSprite = Make("handSprite", hand.transform, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+		hand.rendererHand = hand.handSprite.GetComponent<MeshRenderer>();
+		tutorial.pickCatArrow = Add<TutorialPickCatArrow>("pickCatArrow", gui);
+		var border = Make("border", tutorial.pickCatArrow.transform, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite));
+		Make("arrow", border.transform, typeof(MeshRenderer), typeof(tk2dSprite));
+		var circle = Host.Prefab("circleHelper").AddComponent<CircleSim>();
+		circle.baseCircle = Make("baseCircle", circle.transform, typeof(tk2dSprite));
+		circle.iconCircle = Make("iconCircle", circle.transform, typeof(tk2dSprite));
+		circle.spriteBaseCircle = circle.baseCircle.GetComponent<tk2dSprite>();
+		circle.spriteIconCircle = circle.iconCircle.GetComponent<tk2dSprite>();
+		circle.spriteIcon = Add<tk2dSprite>("icon", circle.iconCircle.transform);
+		circle.baseCircle.SetActive(false);
+		circle.iconCircle.SetActive(false);
+		tutorial.circleHelperPrefab = circle.gameObject;
+		return tutorial;
+	}
+
+	public static TutorialManager.EventNode Node(TutorialManager.EventNode.TypeEventNode type, GameObject target = null,
+		TutorialManager.EventNode.TypePutCatHelper putCat = TutorialManager.EventNode.TypePutCatHelper.NONE)
+	{
+		return new TutorialManager.EventNode { typeEventNode = type, target = target, typePutCatHelper = putCat };
+	}
+
 	/// <summary>A prefab (outside the scene, for Instantiate) with these components, under the parent prefab if one is given.</summary>
 	public static GameObject Prefab(string name, Transform parent = null, params Type[] components)
 	{
@@ -144,28 +459,15 @@ public static class Scene
 		sim.SetupIconSim.PrefabIconSim = Prefab("iconSim", null, typeof(tk2dSprite));
 		return sim;
 	}
-	/// <summary>A base cat prefab: body, skeleton, depth, CatController with its shadow, helper circle and death particles.</summary>
-	public static GameObject CatPrefab()
-	{
-		var cat = Prefab("BaseCat", null, typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController));
-		cat.tag = "Cat";
-		var cc = cat.GetComponent<CharacterController>();
-		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
-		var controller = cat.GetComponent<CatController>();
-		controller.shadow = Prefab("shadow", cat.transform, typeof(tk2dSprite));
-		controller.helperCircle = Prefab("helperCircle", cat.transform, typeof(tk2dSprite));
-		controller.helperCircle.SetActive(false);
-		controller.deadParticles = Prefab("deadParticles");
-		return cat;
-	}
 
 	/// <summary>A cat dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
 	public static CatController FallingCat(float x, float y, float from = 600)
 	{
-		var cat = ((GameObject)UnityEngine.Object.Instantiate(CatPrefab(), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
+		var cat = ((GameObject)UnityEngine.Object.Instantiate(CatPrefab("BaseCat"), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
 		cat.targetPosition = new Vector3(x, y - 10, -9);
 		return cat;
 	}
+
 	/// <summary>
 	/// A droppable cat of the machine of type T, whose release drops the given falling-cat prefab
 	/// (a base cat if none). Its first child is the drop marker; then come its previews.
@@ -175,7 +477,7 @@ public static class Scene
 		var go = Prefab(typeof(T).Name, null, typeof(BoxCollider), typeof(tk2dUIDragItem), typeof(tk2dSprite), typeof(T));
 		Prefab("target", go.transform);
 		var cat = go.GetComponent<T>();
-		cat.prefab = falling ?? CatPrefab();
+		cat.prefab = falling ?? CatPrefab("BaseCat");
 		GameObject Preview(string name) { var p = Prefab(name, go.transform); p.SetActive(false); return p; }
 		if (cat is DroppableLoveCat love) love.loveArrowHelper = Preview("loveArrows");
 		if (cat is DroppableBombCat bomb) bomb.explosionHelper = Preview("explosion");
@@ -189,7 +491,7 @@ public static class Scene
 		var triple = Prefab("TripleCat");
 		for (int i = -1; i <= 1; i++)
 		{
-			var cat = CatPrefab();
+			var cat = CatPrefab("BaseCat");
 			cat.transform.parent = triple.transform;
 			cat.transform.localPosition = new Vector3(100 * i, 0, 0);
 		}
@@ -240,7 +542,7 @@ public static class Scene
 	public static CatMachineControllerCampaign Machine()
 	{
 		var go = Make("CatMachine", GameObject.Find("GUICameraCampaign").transform, typeof(CatMachineControllerCampaign), typeof(CatHelper));
-		go.transform.position = new Vector3(-400, 250, 0);
+		go.transform.position = new Vector3(-400, -300, 0);
 		var machine = MachineParts<CatMachineControllerCampaign>(go);
 		machine.dragPoint = Make("dragPoint", Make("exitMachine", go.transform, typeof(Animation)).transform, typeof(Animation)).transform;
 		machine.tubeParent = Make("tubeParent", go.transform, typeof(Animation)).transform;
@@ -258,6 +560,7 @@ public static class Scene
 		for (int i = 0; i < 6; i++) helper.tutorials[i] = Make("tutorial" + i, helper.containter.transform, typeof(tk2dSprite));
 		return machine;
 	}
+
 	/// <summary>The help-mode trail of falling dots (HelperFallingCat with its FallingCatNode dots) in the level.</summary>
 	public static HelperFallingCat FallingDots(int count = 4)
 	{
@@ -267,18 +570,7 @@ public static class Scene
 			helper.nodes[i] = Make("dot" + i, helper.transform, typeof(tk2dSprite), typeof(MeshRenderer), typeof(FallingCatNode));
 		return helper;
 	}
-	/// <summary>A hole in the floor (open from the start), tagged "Crack".</summary>
-	public static Crack Crack(float x, float y)
-	{
-		var go = Make("Crack", null, typeof(BoxCollider), typeof(Crack));
-		go.tag = "Crack";
-		go.transform.position = new Vector3(x, y, -20);
-		go.GetComponent<BoxCollider>().size = new Vector3(80, 20, 1000);
-		go.GetComponent<BoxCollider>().isTrigger = true;
-		var crack = go.GetComponent<Crack>();
-		crack.TypeCrack = global::Crack.TCrack.HOLE_CRACK;
-		return crack;
-	}
+
 	/// <summary>A bird prefab: its skeleton as first child, the feather it bursts into and the city coin it drops.</summary>
 	public static GameObject BirdPrefab()
 	{
