@@ -2,16 +2,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// Play: the cat machines, drag and drop, falling cats, infection and coins, then the rules they rest on.
 public class PlayTests
 {
 	// Where a cat dropped high lands: ClampPosition keeps the drop point 10 screen pixels above the
 	// floor's top (GreenFloor's y -23.36 + heightFloor 180), and the cat aims 10 units below it.
 	static float DropY { get { return 156.64f + 10 * 2 * Camera.main.orthographicSize / Screen.height - 10; } }
-
-	static T Spawn<T>(GameObject prefab, float x, float y) where T : Component
-	{
-		return ((GameObject)Object.Instantiate(prefab, new Vector3(x, y, -20), Quaternion.identity)).GetComponent<T>();
-	}
 
 	[Fact]
 	public void TheCampaignMachineLoadsTheLevelCatsAndBringsTheNextOneWithItsHint()
@@ -214,8 +210,8 @@ public class PlayTests
 	{
 		var manager = Scene.Play();
 		Host.Step();
-		var tapped = Spawn<Coin>(Scene.CoinPrefab<Coin>(), -300, 100);
-		var left = Spawn<Coin>(Scene.CoinPrefab<Coin>(), 300, 100);
+		var tapped = Scene.Spawn<Coin>(Scene.CoinPrefab<Coin>(), -300, 100);
+		var left = Scene.Spawn<Coin>(Scene.CoinPrefab<Coin>(), 300, 100);
 		Host.Run(0.2f);
 		Vector2 at = Camera.main.WorldToScreenPoint(tapped.transform.position + Vector3.right * 50);
 		if (touch) Host.Touches(new Touch { position = at, phase = TouchPhase.Began });

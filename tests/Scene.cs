@@ -460,10 +460,16 @@ public static class Scene
 		return sim;
 	}
 
+	/// <summary>A copy of the prefab put in the level at (x, y), as the game's scripts spawn one.</summary>
+	public static T Spawn<T>(GameObject prefab, float x, float y, float z = -20) where T : Component
+	{
+		return ((GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, z), Quaternion.identity)).GetComponent<T>();
+	}
+
 	/// <summary>A cat dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
 	public static CatController FallingCat(float x, float y, float from = 600)
 	{
-		var cat = ((GameObject)UnityEngine.Object.Instantiate(CatPrefab("BaseCat"), new Vector3(x, from, -9), Quaternion.identity)).GetComponent<CatController>();
+		var cat = Spawn<CatController>(CatPrefab("BaseCat"), x, from, -9);
 		cat.targetPosition = new Vector3(x, y - 10, -9);
 		return cat;
 	}
