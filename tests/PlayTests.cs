@@ -162,7 +162,7 @@ public class PlayTests
 	{
 		var manager = Scene.Play();
 		manager.SetupInitLevel.VariousHeights = true;
-		Scene.Crack(Crack.TCrack.HOLE_CRACK).transform.position = new Vector3(0, 420, -20);
+		Scene.Crack(0, 420);
 		Host.Step();
 		var cat = Scene.FallingCat(0, 400, 900);
 		Host.Run(1f);

@@ -21,7 +21,7 @@ public static class Scene
 		Chartboost.CBBinding.backPresses = 0;
 	}
 
-	/// <summary>A GameObject with these components, under the parent if one is given.</summary>
+	/// <summary>A GameObject with these components, at the origin of the parent if one is given.</summary>
 	public static GameObject Make(string name, Transform parent = null, params Type[] components)
 	{
 		var go = new GameObject(name);
@@ -219,17 +219,10 @@ public static class Scene
 		Make("debug", null, typeof(tk2dTextMesh), typeof(DebugScreenResolution));
 	}
 
-	/// <summary>A crack tagged "Crack" of that type: its trigger (deep, as sims and cats sort by z) and the icon an interactive one looks up.</summary>
+	/// <summary>A crack of that type at the level's origin (see Crack(x, y, type)).</summary>
 	public static Crack Crack(Crack.TCrack type)
 	{
-		var box = Add<BoxCollider>("Crack");
-		box.size = new Vector3(80, 20, 1000);
-		box.isTrigger = true;
-		var crack = box.gameObject.AddComponent<Crack>();
-		crack.tag = "Crack";
-		crack.TypeCrack = type;
-		Make("IntercativeIcon", crack.transform);
-		return crack;
+		return Crack(0, 0, type);
 	}
 
 	/// <summary>
@@ -264,17 +257,11 @@ public static class Scene
 		back.pauseButton = pause;
 	}
 
-	/// <summary>A cat's prefab as the machine drops it: body, skeleton, depth, shadow, helper circle and death particles.</summary>
-	public static GameObject CatPrefab(string name)
+	/// <summary>A base cat's prefab as the machine drops it (see Cat), named so.</summary>
+	public static GameObject CatPrefab(string name = "BaseCat")
 	{
-		var cat = Prefab(name, null, typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ), typeof(CatController));
-		var cc = cat.GetComponent<CharacterController>();
-		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
-		var controller = cat.GetComponent<CatController>();
-		controller.shadow = Prefab("shadow", cat.transform, typeof(tk2dSprite));
-		controller.helperCircle = Prefab("helperCircle", cat.transform, typeof(tk2dSprite));
-		controller.helperCircle.SetActive(false);
-		controller.deadParticles = Prefab("deadParticles");
+		var cat = Cat<CatController>(0, 0, false).gameObject;
+		cat.name = name;
 		return cat;
 	}
 
@@ -466,10 +453,10 @@ public static class Scene
 		return ((GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, z), Quaternion.identity)).GetComponent<T>();
 	}
 
-	/// <summary>A cat dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
-	public static CatController FallingCat(float x, float y, float from = 600)
+	/// <summary>A cat (of the prefab given, a base cat if none) dropped as DroppableBaseCat.OnUpCat drops it: from the height given, falling to (x, y).</summary>
+	public static CatController FallingCat(float x, float y, float from = 600, GameObject prefab = null)
 	{
-		var cat = Spawn<CatController>(CatPrefab("BaseCat"), x, from, -9);
+		var cat = Spawn<CatController>(prefab ?? CatPrefab(), x, from, -9);
 		cat.targetPosition = new Vector3(x, y - 10, -9);
 		return cat;
 	}
@@ -483,7 +470,7 @@ public static class Scene
 		var go = Prefab(typeof(T).Name, null, typeof(BoxCollider), typeof(tk2dUIDragItem), typeof(tk2dSprite), typeof(T));
 		Prefab("target", go.transform);
 		var cat = go.GetComponent<T>();
-		cat.prefab = falling ?? CatPrefab("BaseCat");
+		cat.prefab = falling ?? CatPrefab();
 		GameObject Preview(string name) { var p = Prefab(name, go.transform); p.SetActive(false); return p; }
 		if (cat is DroppableLoveCat love) love.loveArrowHelper = Preview("loveArrows");
 		if (cat is DroppableBombCat bomb) bomb.explosionHelper = Preview("explosion");
@@ -497,7 +484,7 @@ public static class Scene
 		var triple = Prefab("TripleCat");
 		for (int i = -1; i <= 1; i++)
 		{
-			var cat = CatPrefab("BaseCat");
+			var cat = CatPrefab();
 			cat.transform.parent = triple.transform;
 			cat.transform.localPosition = new Vector3(100 * i, 0, 0);
 		}
@@ -585,6 +572,120 @@ public static class Scene
 		var bird = go.GetComponent<Bird>();
 		bird.fx_feather = Prefab("feather", null, typeof(tk2dSprite), typeof(Feather));
 		bird.coin = CoinPrefab<CoinInteractiveCity>();
+		return go;
+	}
+
+	/// <summary>A crack of that type (a hole, open from the start, if none is given), tagged "Crack", with the children its type looks up.</summary>
+	public static Crack Crack(float x, float y, global::Crack.TCrack type = global::Crack.TCrack.HOLE_CRACK)
+	{
+		var go = Make("Crack", null, typeof(BoxCollider), typeof(Crack));
+		go.tag = "Crack";
+		go.transform.position = new Vector3(x, y, -20);
+		go.GetComponent<BoxCollider>().size = new Vector3(80, 20, 1000);
+		go.GetComponent<BoxCollider>().isTrigger = true;
+		Add<SkeletonAnimation>("sewerObject", go.transform);
+		Add<SkeletonAnimation>("IntercativeIcon", go.transform);
+		var crack = go.GetComponent<Crack>();
+		crack.TypeCrack = type;
+		return crack;
+	}
+
+	/// <summary>
+	/// A sim of the given skin placed in a state, facing a side, with all its prefabs (bar, coins,
+	/// icon, stun stars, death cloud, love arrow); the body collider (hit by bullets, bricks and cats) stands
+	/// above the controller.
+	/// </summary>
+	public static SimController Person(float x, float y, SimController.State state, SimController.DirectionType facing = SimController.DirectionType.RIGHT, SimController.Skin skin = SimController.Skin.NONE_SKIN)
+	{
+		var sim = Infectable(x, y);
+		sim.SetupLoveCatSim.PrefabArrowLoveCat = Prefab("loveArrow", null, typeof(tk2dSprite));
+		sim.SetupInitSim.IntialState = state;
+		sim.SetupInitSim.InitialDirection = facing;
+		sim.Stats.TSkin = skin;
+		sim.SetupStunnedSim.GameObjectStarParticle = Prefab("stars");
+		sim.SetupZombieSim.ZombieCloudPrefab = Prefab("zombieCloud");
+		var body = sim.transform.Find("bodyCollider");
+		body.gameObject.AddComponent<TriggerBodyCollider>();
+		body.GetComponent<BoxCollider>().size = new Vector3(40, 120, 1000);
+		body.GetComponent<BoxCollider>().center = new Vector3(0, 60, 0);
+		return sim;
+	}
+
+	/// <summary>A trigger box of that size at (x, y) carrying the component, as a level object (bin, wall, barrier...).</summary>
+	public static T Trigger<T>(float x, float y, float width = 20, float height = 300) where T : MonoBehaviour
+	{
+		var go = Make(typeof(T).Name, null, typeof(BoxCollider), typeof(T));
+		go.transform.position = new Vector3(x, y, -20);
+		var box = go.GetComponent<BoxCollider>();
+		box.size = new Vector3(width, height, 400);
+		box.isTrigger = true;
+		return go.GetComponent<T>();
+	}
+
+	/// <summary>An officer (police skin) of that type as the level holds it, with its bullet and rope prefabs.</summary>
+	public static SimController Officer(float x, float y, SimController.TOfficer type, SimController.DirectionType facing, SimController.State state = SimController.State.C_IDLE)
+	{
+		var officer = Person(x, y, state, facing, SimController.Skin.POLY_SKIN);
+		officer.Stats.TypeOfficer = type;
+		var enforce = officer.SetupPolyEnforce;
+		enforce.DistanceSearch = 200;
+		enforce.TimeToWaitShoot = 0.3f;
+		enforce.TimeInAlertState = 1;
+		enforce.DelayAnimRope = 1;
+		enforce.PrefabSpecialAnimationOfficer = Prefab("officerRope");
+		enforce.PrefabBullet = Prefab("Bullet", null, typeof(CharacterController), typeof(tk2dSprite), typeof(Bullet));
+		enforce.PrefabBullet.tag = "Bullet";
+		enforce.PrefabBullet.GetComponent<CharacterController>().radius = 5;
+		return officer;
+	}
+
+	/// <summary>
+	/// A cat with that controller as its prefab holds it: controller, shadow, helper circle, the aim
+	/// point of bullets, a body hit by bullets, and its death particles. Placed in the level (it
+	/// starts in game) or, if not placed, a prefab to drop.
+	/// </summary>
+	public static T Cat<T>(float x, float y, bool placed = true) where T : CatController
+	{
+		Func<string, Transform, Type[], GameObject> part = (name, parent, types) => placed ? Make(name, parent, types) : Prefab(name, parent, types);
+		var go = part("Cat", null, new[] { typeof(CharacterController), typeof(SkeletonAnimation), typeof(ConfigZ) });
+		go.tag = "Cat";
+		var cc = go.GetComponent<CharacterController>();
+		cc.radius = 20; cc.height = 40; cc.center = new Vector3(0, 20, 0);
+		var body = part("catBody", go.transform, new[] { typeof(BoxCollider), typeof(TriggerCatBoddyCollider) }).GetComponent<BoxCollider>();
+		body.size = new Vector3(40, 40, 40); body.center = new Vector3(0, 20, 0); body.isTrigger = true;
+		part("pointBullet", go.transform, new Type[0]).transform.localPosition = new Vector3(0, 20, 0);
+		var cat = go.AddComponent<T>();
+		cat.startInGame = placed;
+		cat.shadow = part("shadow", go.transform, new Type[0]);
+		cat.helperCircle = part("helperCircle", go.transform, new Type[0]);
+		cat.helperCircle.SetActive(false);
+		cat.deadParticles = Prefab("deadCat");
+		if (cat is LoveCatController love) { love.sleepEffect = part("sleepEffect", go.transform, new Type[0]); love.sleepEffect.SetActive(false); }
+		if (cat is BombCatController bomb) bomb.bombCatEffect = Prefab("bombEffect");
+		if (cat is DuplicatorCatController duplicator) duplicator.duplicatedCat = Cat<DuplicatedCatController>(0, 0, false).gameObject;
+		go.transform.position = new Vector3(x, y, -20);
+		return cat;
+	}
+
+	/// <summary>A brick (or a plain falling object) at (x, y) that falls down to yMax when clicked, with its icon and dust cloud.</summary>
+	public static GameObject Faller(bool brick, float x, float y, float yMax)
+	{
+		var go = Make(brick ? "Brick" : "FallObject", null, typeof(MeshRenderer));
+		go.transform.position = new Vector3(x, y, -20);
+		if (brick)
+		{
+			var b = go.AddComponent<Brick>();
+			b.ObjectToFall = Make("brickObject");
+			b.ObjectToFall.transform.position = go.transform.position;
+			b.Speed = 100; b.YMax = yMax; b.ZPosition = -20; b.DelayParticle = 0.5f;
+			b.InteractiveIcon = Make("icon"); b.ParticleCloud = Prefab("dustCloud");
+		}
+		else
+		{
+			var f = go.AddComponent<FallObject>();
+			f.Speed = 100; f.YMax = yMax; f.ZPosition = -20; f.DelayParticle = 0.5f;
+			f.InteractiveIcon = Make("icon"); f.ParticleCloud = Prefab("dustCloud");
+		}
 		return go;
 	}
 }
