@@ -17,7 +17,7 @@ public class CatTypeTests
 		Host.Step();
 		Assert.True(civil.SetupLoveCatSim.IsLoveCat);
 		Assert.NotNull(civil.SetupLoveCatSim.InstArrowLoveCat);
-		Assert.True(Until(() => civil.Stats.Infected, 4));
+		Assert.True(Scene.Until(() => civil.Stats.Infected, 4));
 		Assert.Equal(D.RIGHT, civil.Stats.Direction);
 		Host.Run(0.5f);
 		Assert.True(civil.transform.position.x > 130);
@@ -35,7 +35,7 @@ public class CatTypeTests
 		var bomb = (BombCatController)Scene.FallingCat(0, 100, 600, Scene.Cat<BombCatController>(0, 0, false).gameObject);
 		bomb.distanceExplosion = 150;
 
-		Assert.True(Until(() => bomb.currentState == (int)FSM_State.IDLE, 3));
+		Assert.True(Scene.Until(() => bomb.currentState == (int)FSM_State.IDLE, 3));
 		Host.Run(0.4f);
 		Assert.Equal((int)FSM_State.IDLE, bomb.currentState);
 		Host.Run(0.2f);
@@ -63,11 +63,11 @@ public class CatTypeTests
 		var left = Scene.Person(-120, 100, S.C_IDLE);
 		var right = Scene.Person(240, 100, S.C_IDLE);
 
-		Assert.True(Until(() => Object.FindObjectOfType<DuplicatedCatController>() != null, 1));
+		Assert.True(Scene.Until(() => Object.FindObjectOfType<DuplicatedCatController>() != null, 1));
 		Assert.Equal(S.INFECT_CAT, first.Stats.CurrentState);
 		var copies = Object.FindObjectsOfType(typeof(DuplicatedCatController)).Cast<DuplicatedCatController>().ToList();
 		Assert.Equal(new[] { -1, 1 }, copies.Select(c => c.dir));
-		Assert.True(Until(() => left.Stats.CurrentState == S.INFECT_CAT && right.Stats.CurrentState == S.INFECT_CAT, 2));
+		Assert.True(Scene.Until(() => left.Stats.CurrentState == S.INFECT_CAT && right.Stats.CurrentState == S.INFECT_CAT, 2));
 		Assert.Same(copies[0].gameObject, left.GetComponent<CatAttacher>().cat);
 		Assert.Same(copies[1].gameObject, right.GetComponent<CatAttacher>().cat);
 	}
@@ -79,19 +79,9 @@ public class CatTypeTests
 		Scene.Cat<SpeedCatController>(0, 100);
 		var sim = Scene.Person(60, 100, S.C_IDLE, D.LEFT);
 
-		Assert.True(Until(() => sim.Stats.Infected, 5));
+		Assert.True(Scene.Until(() => sim.Stats.Infected, 5));
 		Assert.Equal(S.Z_HUNT, sim.Stats.CurrentState);
 		Assert.Equal(110, sim.Stats.SpeedMovement);
 		Assert.Equal(185, sim.Settings.Z_Chase_Speed);
-	}
-
-	static bool Until(System.Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds; t += 0.02f)
-		{
-			Host.Step();
-			if (done()) return true;
-		}
-		return false;
 	}
 }

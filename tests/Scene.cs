@@ -396,6 +396,17 @@ public static class Scene
 		return new TutorialManager.EventNode { typeEventNode = type, target = target, typePutCatHelper = putCat };
 	}
 
+	/// <summary>Runs frames until the condition holds (true) or that much time has passed (false).</summary>
+	public static bool Until(Func<bool> done, float seconds = 5)
+	{
+		for (float t = 0; t < seconds; t += 0.02f)
+		{
+			Host.Step();
+			if (done()) return true;
+		}
+		return false;
+	}
+
 	/// <summary>A prefab (outside the scene, for Instantiate) with these components, under the parent prefab if one is given.</summary>
 	public static GameObject Prefab(string name, Transform parent = null, params Type[] components)
 	{

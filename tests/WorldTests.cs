@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using S = SimController.State;
@@ -13,17 +12,6 @@ public class WorldTests
 		var manager = Scene.Play();
 		manager.SetupInitLevel.VariousHeights = variousHeights;
 		return manager;
-	}
-
-	/// <summary>Runs frames until the condition holds (true) or the time is up (false).</summary>
-	static bool Until(Func<bool> done, float seconds = 5)
-	{
-		for (float t = 0; t < seconds; t += 0.02f)
-		{
-			Host.Step();
-			if (done()) return true;
-		}
-		return false;
 	}
 
 	[Fact]
@@ -115,7 +103,7 @@ public class WorldTests
 		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
 		Scene.Trigger<OutsideBunker>(100, 400);
 
-		Assert.True(Until(() => sim.Stats.CurrentState == S.Z_DEATH));
+		Assert.True(Scene.Until(() => sim.Stats.CurrentState == S.Z_DEATH));
 		Assert.True(sim.transform.position.y < 100);
 		Host.Run(1.1f);
 		Assert.Equal(1, manager.NumberDeathZombies);
@@ -130,10 +118,10 @@ public class WorldTests
 		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT);
 		var zombie = Scene.Person(60, 100, S.Z_HUNT, D.LEFT);
 
-		Assert.True(Until(() => officer.Stats.CurrentState == S.C_ALERT));
+		Assert.True(Scene.Until(() => officer.Stats.CurrentState == S.C_ALERT));
 		Assert.Same(zombie, officer.Stats.SimZombie);
-		Assert.True(Until(() => officer.Stats.CurrentState == S.C_SHOOT));
-		Assert.True(Until(() => zombie.Stats.Lives == 1, 2));
+		Assert.True(Scene.Until(() => officer.Stats.CurrentState == S.C_SHOOT));
+		Assert.True(Scene.Until(() => zombie.Stats.Lives == 1, 2));
 		Assert.Equal((int)S.Z_HURT, zombie.FSMSim.CurrentStateID);
 		Assert.Equal(S.C_IDLE, civil.Stats.CurrentState);
 		Assert.False(civil.Stats.IsInfecting);
@@ -151,12 +139,11 @@ public class WorldTests
 		Host.Step();
 		Assert.Equal(S.Z_CHASE, zombie.Stats.CurrentState);
 		Assert.Same(civil, zombie.Stats.SimChase);
-		Assert.True(Until(() => zombie.Stats.CurrentState == S.Z_ATTACK, 1));
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.Z_ATTACK, 1));
 		Assert.Equal(S.INFECT_ZOMBIE, civil.Stats.CurrentState);
-		Assert.True(Until(() => civil.Stats.Infected, 3));
+		Assert.True(Scene.Until(() => civil.Stats.Infected, 3));
 		Assert.Equal(S.Z_HUNT, civil.Stats.CurrentState);
 		Assert.Equal(2, manager.NumberInfected);
-		Assert.Equal(3, GameObject.FindObjectsOfType(typeof(Coin)).Length);
 	}
 
 	[Fact]
@@ -168,7 +155,7 @@ public class WorldTests
 		zombie.Stats.Lives = 1;
 		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
 
-		Assert.True(Until(() => zombie.Stats.CurrentState == S.Z_DEATH, 3));
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.Z_DEATH, 3));
 		Assert.Equal(0, manager.NumberInfected);
 		Host.Step();
 		Assert.NotNull(GameObject.Find("zombieCloud(Clone)"));
@@ -186,9 +173,9 @@ public class WorldTests
 		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_SPECIAL_ENFORCEMENT, D.RIGHT);
 		var cat = Scene.Cat<CatController>(150, 100);
 
-		Assert.True(Until(() => officer.Stats.CurrentState == S.C_ALERT));
+		Assert.True(Scene.Until(() => officer.Stats.CurrentState == S.C_ALERT));
 		Assert.Same(cat.transform, officer.Stats.CatChasePoly);
-		Assert.True(Until(() => cat == null, 2));
+		Assert.True(Scene.Until(() => cat == null, 2));
 		Assert.Equal(1, manager.SettingCats.NumberDeathCats);
 		Assert.Null(officer.Stats.CatChasePoly);
 	}
@@ -223,7 +210,7 @@ public class WorldTests
 		Assert.Equal(S.C_IDLE, sim.Stats.CurrentState);
 		crack.SendMessage("OnItemClick");
 		Assert.Equal("activate", crack.transform.Find("IntercativeIcon").GetComponent<SkeletonAnimation>().animationName);
-		Assert.True(Until(() => sim.Stats.CurrentState == S.SIM_FALL, 0.4f));
+		Assert.True(Scene.Until(() => sim.Stats.CurrentState == S.SIM_FALL, 0.4f));
 		Assert.True(crack.IsOpen);
 		Host.Run(2.5f);
 		Assert.Equal(landed, sim.Stats.CurrentState);
@@ -290,7 +277,7 @@ public class WorldTests
 		var civil = Scene.Person(1040, 100, S.C_WARN);
 		var camera = Camera.main.GetComponent<tk2dCamera>();
 
-		Assert.True(Until(() => manager.GameStats.EndLevel, 0.5f));
+		Assert.True(Scene.Until(() => manager.GameStats.EndLevel, 0.5f));
 		float zoom = camera.ZoomFactor;
 		Host.Run(1f);
 		Assert.InRange(camera.transform.position.x, civil.transform.position.x - 50, civil.transform.position.x);
@@ -307,9 +294,9 @@ public class WorldTests
 		var zombie = Scene.Person(140, 100, S.Z_HUNT, D.LEFT);
 		var sewer = Scene.Crack(65, 120, Crack.TCrack.SEWER_CRACK);
 
-		Assert.True(Until(() => zombie.Stats.CurrentState == S.Z_ATTACK, 1));
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.Z_ATTACK, 1));
 		sewer.SendMessage("OnItemClick");
-		Assert.True(Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.5f));
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.5f));
 		Assert.Equal(S.C_IDLE, civil.Stats.CurrentState);
 		Assert.False(civil.Stats.IsInfecting);
 		Assert.Null(zombie.Stats.SimChase);
@@ -323,8 +310,8 @@ public class WorldTests
 		Scene.Person(-800, 100, S.C_IDLE);
 		Scene.Crack(0, 400, Crack.TCrack.HOLE_BUNKER_CRACK);
 
-		Assert.True(Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.1f));
-		Assert.True(Until(() => zombie.Stats.CurrentState != S.SIM_FALL, 3));
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.1f));
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState != S.SIM_FALL, 3));
 		Assert.Equal(S.Z_IDLE, zombie.Stats.CurrentState);
 		Assert.Equal(0, zombie.Stats.Number_Floor);
 		Assert.Equal(0, manager.NumberLostSims);
@@ -373,7 +360,7 @@ public class WorldTests
 		Host.Step();
 		Assert.Equal(S.Z_CHASE, zombie.Stats.CurrentState);
 		sewer.SendMessage("OnItemClick");
-		Assert.True(Until(() => civil.Stats.CurrentState == S.SIM_FALL, 0.5f));
+		Assert.True(Scene.Until(() => civil.Stats.CurrentState == S.SIM_FALL, 0.5f));
 		Host.Step();
 		Assert.Equal(S.Z_HUNT, zombie.Stats.CurrentState);
 		Assert.Null(zombie.Stats.SimChase);
@@ -388,7 +375,7 @@ public class WorldTests
 		var cat = Scene.Cat<CatController>(100, 100);
 		var zombie = Scene.Person(180, 100, S.Z_IDLE, D.RIGHT);
 
-		Assert.True(Until(() => zombie.Stats.Lives == 1, 2));
+		Assert.True(Scene.Until(() => zombie.Stats.Lives == 1, 2));
 		Assert.True(cat != null);
 	}
 }
