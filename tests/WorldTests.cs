@@ -67,8 +67,6 @@ public class WorldTests
 		var sim = Scene.Person(0, 100, state);
 		sim.SetupSimPatrol.DistancePatrol = 300;
 		sim.SetupSimPatrol.TimeWaitPatrol = 0.2f;
-		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
-		Scene.Person(-900, 100, S.C_IDLE, D.LEFT);
 		Scene.Trigger<wall>(100, 100);
 
 		Host.Run(1.5f);
@@ -100,7 +98,6 @@ public class WorldTests
 		var manager = Street(variousHeights: true);
 		var sim = Scene.Person(0, 400, S.C_PATROL_DISTANCE);
 		sim.SetupSimPatrol.DistancePatrol = 400;
-		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
 		Scene.Trigger<OutsideBunker>(100, 400);
 
 		Assert.True(Scene.Until(() => sim.Stats.CurrentState == S.Z_DEATH));
@@ -108,7 +105,6 @@ public class WorldTests
 		Host.Run(1.1f);
 		Assert.Equal(1, manager.NumberDeathZombies);
 	}
-
 
 	[Fact]
 	public void AnOfficerSpotsAZombieAndShootsItOffItsVictim()
@@ -134,7 +130,6 @@ public class WorldTests
 		var manager = Street();
 		var civil = Scene.Person(0, 100, S.C_IDLE, D.LEFT);
 		var zombie = Scene.Person(140, 100, S.Z_HUNT, D.LEFT);
-		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
 
 		Host.Step();
 		Assert.Equal(S.Z_CHASE, zombie.Stats.CurrentState);
@@ -153,7 +148,6 @@ public class WorldTests
 		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
 		var zombie = Scene.Person(150, 100, S.Z_IDLE, D.RIGHT);
 		zombie.Stats.Lives = 1;
-		Scene.Person(-800, 100, S.C_IDLE, D.LEFT);
 
 		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.Z_DEATH, 3));
 		Assert.Equal(0, manager.NumberInfected);
@@ -164,7 +158,6 @@ public class WorldTests
 		Assert.Equal(1, manager.NumberDeathZombies);
 		Assert.Equal(S.C_IDLE, officer.Stats.CurrentState);
 	}
-
 
 	[Fact]
 	public void ASpecialOfficerShootsACatDead()
@@ -307,7 +300,6 @@ public class WorldTests
 	{
 		var manager = Street(variousHeights: true);
 		var zombie = Scene.Person(0, 400, S.Z_IDLE);
-		Scene.Person(-800, 100, S.C_IDLE);
 		Scene.Crack(0, 400, Crack.TCrack.HOLE_BUNKER_CRACK);
 
 		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.SIM_FALL, 0.1f));
