@@ -20,8 +20,7 @@ namespace UnityEngine
 		/// <summary>A clean engine: no objects, prefs, time, input or pending load; the loaded level is named so.</summary>
 		public static void Reset(string levelName = "")
 		{
-			foreach (var go in GameObject.scene.Concat(GameObject.prefabs)) foreach (var o in go.components.Prepend<Object>(go)) o.destroyed = true;
-			GameObject.scene.Clear(); GameObject.prefabs.Clear();
+			foreach (var go in GameObject.scene.Concat(GameObject.prefabs).Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
 			destroyQueue.Clear(); timers.Clear(); touching.Clear();
 			PlayerPrefs.values.Clear();
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
