@@ -25,7 +25,7 @@ namespace UnityEngine
 			PlayerPrefs.values.Clear();
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0; Time.timeScale = 1f;
-			Input.keys.Clear(); Input.keysDown.Clear(); Input.keysUp.Clear(); Input.axes.Clear();
+			Input.keysDown.Clear(); Input.keysUp.Clear(); Input.axes.Clear();
 			Array.Clear(Input.buttons, 0, 3); Array.Clear(Input.buttonsDown, 0, 3); Array.Clear(Input.buttonsUp, 0, 3);
 			Input.mousePosition = Vector3.zero; Input.touches = new Touch[0];
 			Screen.width = 1024; Screen.height = 768;
@@ -52,8 +52,8 @@ namespace UnityEngine
 		/// <summary>An object outside the scene (a prefab) that Instantiate copies.</summary>
 		public static GameObject Prefab(string name) { return new GameObject(name, true); }
 
-		public static void KeyDown(KeyCode key) { Input.keysDown.Add(key); Input.keys.Add(key); }
-		public static void KeyUp(KeyCode key) { Input.keysUp.Add(key); Input.keys.Remove(key); }
+		public static void KeyDown(KeyCode key) { Input.keysDown.Add(key); }
+		public static void KeyUp(KeyCode key) { Input.keysUp.Add(key); }
 		public static void Mouse(Vector3 position) { Input.mousePosition = position; }
 		public static void MouseButton(int button, bool held)
 		{
@@ -180,7 +180,7 @@ namespace UnityEngine
 		{
 			string name = Application.pendingLevel;
 			Application.pendingLevel = null;
-			foreach (var go in GameObject.scene.Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(go);
+			foreach (var go in GameObject.scene.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
 			timers.Clear();
 			touching.Clear();
 			Application.loadedLevelName = name;

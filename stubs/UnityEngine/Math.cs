@@ -199,10 +199,6 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
-		public float xMax { get { return x + width; } }
-		public float yMax { get { return y + height; } }
 	}
 
 	public struct Bounds
@@ -217,8 +213,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Rad2Deg = 180f / PI;
-		public const float Deg2Rad = PI / 180f;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
@@ -239,6 +233,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
 		public static float value { get { return (float)source.NextDouble(); } }
-		public static int seed { set { source = new System.Random(value); } }
 	}
 }

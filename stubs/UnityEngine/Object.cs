@@ -59,13 +59,6 @@ namespace UnityEngine
 			o.destroyPending = true;
 			Host.destroyQueue.Add(o);
 		}
-		public static void DestroyImmediate(Object o) { Host.DestroyNow(o); }
-
-		public static void DontDestroyOnLoad(Object o)
-		{
-			GameObject go = o is GameObject g ? g : ((Component)o).gameObject;
-			go.transform.root.gameObject.keepOnLoad = true;
-		}
 
 		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -82,7 +75,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<GameObject> prefabs = new List<GameObject>();
 		internal readonly List<Component> components = new List<Component>();
-		internal bool active = true, keepOnLoad, isPrefab;
+		internal bool active = true, isPrefab;
 
 		public string tag = "Untagged";
 		public int layer;
@@ -190,7 +183,6 @@ namespace UnityEngine
 			return scene.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return scene.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
@@ -365,13 +357,8 @@ namespace UnityEngine
 			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-		public void StopCoroutine(string methodName) { coroutines.RemoveAll(r => r.body.GetType().Name.Contains("<" + methodName + ">")); }
-		public void StopAllCoroutines() { coroutines.Clear(); }
 
 		public void Invoke(string methodName, float time) { Host.Later(time, () => { if (this) Call(methodName); }); }
-		public void CancelInvoke() { }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Coroutine { internal bool done; }

@@ -59,7 +59,6 @@ namespace UnityEngine
 			set { localRot = (Quaternion.Inverse(ParentRotation) * value.Normalized()).Normalized(); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
