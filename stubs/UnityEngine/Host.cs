@@ -23,7 +23,7 @@ namespace UnityEngine
 			foreach (var go in GameObject.scene.Concat(GameObject.prefabs).Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
 			destroyQueue.Clear(); timers.Clear(); touching.Clear();
 			PlayerPrefs.values.Clear();
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+			Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0f;
 			Time.frameCount = 0; Time.timeScale = 1f;
 			Input.keysDown.Clear(); Input.keysUp.Clear(); Input.axes.Clear();
 			Array.Clear(Input.buttons, 0, 3); Array.Clear(Input.buttonsDown, 0, 3); Array.Clear(Input.buttonsUp, 0, 3);
@@ -76,7 +76,6 @@ namespace UnityEngine
 			if (loading) EndScene();
 			Time.frameCount++;
 			Time.unscaledDeltaTime = dt;
-			Time.realtimeSinceStartup += dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 

@@ -166,7 +166,6 @@ namespace UnityEngine
 			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{
@@ -182,7 +181,6 @@ namespace UnityEngine
 			}
 			return scene.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return scene.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
@@ -296,7 +294,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return go.CompareTag(t); }
 
 		internal virtual void Wake() { awakened = true; }
 	}
