@@ -112,7 +112,7 @@ public class ExtrasTests
 	}
 
 	[Fact]
-	public void NinjaPowerupSpendsCoinsStopsTheTimerBlocksDragsAndTheShurikenTakesTheShield()
+	public void NinjaPowerupSpendsCoinsStopsTheTimerAndDragsUntilItsShurikenTakesTheShield()
 	{
 		var manager = Scene.Level();
 		PlayerPrefs.SetInt(GameSettings.NamePrefTotalCoins, 250);
@@ -129,21 +129,41 @@ public class ExtrasTests
 
 		powerups.buttonNinja.SendMessage("UseNinjaPowerup");
 		float timer = manager.GameStats.UpdateTimer;
-		Host.Run(1f);
-		Assert.Equal((50, true, 1f, timer), (PlayerPrefsManager.GetTotalCoins(), PowerUpNinja.powerUpNinjaActived, Time.timeScale, manager.GameStats.UpdateTimer));
+		Host.Run(0.5f);
+		Assert.Equal((50, true, 1f, timer, true), (PlayerPrefsManager.GetTotalCoins(), PowerUpNinja.powerUpNinjaActived, Time.timeScale, manager.GameStats.UpdateTimer, sim.Stats.HasShield));
 		Assert.False(Scene.DragPointCat(machine).collider.enabled);
+		Assert.NotNull(GameObject.Find("ninjaCat(Clone)"));
 		manager.PauseGame = true;
 		Host.Step();
 		Assert.False(powerups.powerupPanel.activeSelf);
 		manager.PauseGame = false;
 
-		var shuriken = Scene.Add<PU_ninjaCat_shuriken>("shuriken");
-		shuriken.targetSim = sim;
-		shuriken.fx_shuriken = Host.Prefab("fxShuriken");
-		Host.Run(0.8f);
+		Assert.True(Scene.Until(() => !PowerUpNinja.powerUpNinjaActived));
 		Assert.False(sim.Stats.HasShield);
 		Assert.NotNull(GameObject.Find("fxShuriken(Clone)"));
-		Assert.Null(GameObject.Find("shuriken"));
+		Assert.Null(GameObject.Find("shuriken(Clone)"));
+		Host.Step();
+		Assert.Null(GameObject.Find("ninjaCat(Clone)"));
+		Assert.NotEqual(timer, manager.GameStats.UpdateTimer);
+		Assert.True(Scene.DragPointCat(machine).collider.enabled);
+	}
+
+	[Fact]
+	public void ARetryAfterTheNinjaPurchaseStartsWithThePowerUpOff()
+	{
+		Scene.Level(cats: 1);
+		PlayerPrefs.SetInt(GameSettings.NamePrefTotalCoins, 250);
+		Scene.Infectable(0).Stats.HasShield = true;
+		Scene.LevelGui();
+		SimController reloaded = null;
+		Host.sceneLoader = name => { Scene.LevelObjects(cats: 1); reloaded = Scene.Infectable(0); reloaded.Stats.HasShield = true; Scene.LevelGui(); };
+		Host.Run(0.5f);
+		Object.FindObjectOfType<PowerupPanelController>().buttonNinja.SendMessage("UseNinjaPowerup");
+		Object.FindObjectOfType<RetryButton>().SendMessage("OnClick");
+		Host.Step();
+		Assert.True(PowerUpNinja.powerUpNinjaActived);
+		Host.Run(1.5f);
+		Assert.Equal((false, true), (PowerUpNinja.powerUpNinjaActived, reloaded.Stats.HasShield));
 	}
 
 	[Fact]

@@ -11,7 +11,6 @@ public static class Scene
 	public static void Clean(string level = "Test")
 	{
 		Host.Reset(level);
-		PowerUpNinja.powerUpNinjaActived = false;
 		DroppableBaseCat.IS_DRAGGING = false;
 		GameSettings.MuteMusic = false;
 		GameSettings.isMuteSoundEffects = false;
@@ -37,8 +36,8 @@ public static class Scene
 
 	/// <summary>
 	/// A level scene as its file would hold it, named like "0_5_level": the GUI camera with the win,
-	/// lose and pause panels, the main camera, the green floor, and the GameManager object (GameManager,
-	/// SoundManager, LoadScene), with that many cats in the machine's slots. The objects wake when the
+	/// lose and pause panels, the main camera, the green floor, the GameManager object (GameManager,
+	/// SoundManager, LoadScene) and the ninja power-up with its cat and shuriken prefabs, with that many cats in the machine's slots. The objects wake when the
 	/// first frame runs (or at Host.EndScene).
 	/// </summary>
 	public static GameManager Level(string name = "0_5_level", int bronze = 1, int silver = 2, int gold = 3, int cats = 0)
@@ -82,6 +81,10 @@ public static class Scene
 		manager.SetupInitLevel.NumberGoldInfected = gold;
 		manager.SetupInitLevel.MusicLevel = new AudioClip();
 		for (int i = 0; i < cats; i++) manager.SettingCats.CatCampaingLevel[i] = GameManager.Cats.TypeCat.BASE_CAT;
+		var ninja = Add<PowerUpNinja>("PowerUpNinja");
+		ninja.catPrefab = Prefab("ninjaCat");
+		ninja.shurikenPrefab = Prefab("shuriken", null, typeof(PU_ninjaCat_shuriken));
+		ninja.shurikenPrefab.GetComponent<PU_ninjaCat_shuriken>().fx_shuriken = Prefab("fxShuriken");
 		return manager;
 	}
 
@@ -241,7 +244,7 @@ public static class Scene
 
 		var powerups = gui.AddComponent<PowerupPanelController>();
 		powerups.powerupPanel = Make("powerupButtons", anchor);
-		powerups.buttonNinja = Make("ninjaButton", powerups.powerupPanel.transform, typeof(BoxCollider));
+		powerups.buttonNinja = Make("ninjaButton", powerups.powerupPanel.transform, typeof(BoxCollider), typeof(PowerupButton));
 		Add<tk2dSlicedSprite>("sprite", powerups.buttonNinja.transform);
 		powerups.currentCoinsText = Add<tk2dTextMesh>("coins", powerups.powerupPanel.transform);
 		var panels = gui.AddComponent<PausePanelController>();
