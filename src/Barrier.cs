@@ -43,8 +43,8 @@ public class Barrier : MonoBehaviour
 			if ( sim != null ) 
 			{
 				// Each sim is routed only once while this flag stays set, so repeated trigger hits
-				// do not reset its crossing.
-				if ( !sim.SetupBarrierSim.IsSimCrossBar ) 
+				// do not reset its crossing. A barrier missing a target lets sims walk on.
+				if ( !sim.SetupBarrierSim.IsSimCrossBar && TargetLeft != null && TargetRight != null ) 
 				{
 					
 					sim.SetupBarrierSim.IsSimCrossBar = true;
@@ -52,8 +52,6 @@ public class Barrier : MonoBehaviour
 					//You can add optional targets to adjust a character well over the fence.
 					if ( sim.transform.position.x < this.transform.position.x )
 					{
-						// Both targets must be assigned by now, even though Start allows them to
-						// be missing.
 						sim.SetupBarrierSim.FirstTargetBar = TargetLeft.transform.position;
 						TargetBLeft.FistTarget = true;
 						sim.SetupBarrierSim.SecondTargetBar = TargetRight.transform.position;

@@ -60,7 +60,7 @@ public class C_AlertState : SimStates
 
     private void setTarget()
     {
-        if (simController.Stats.CatChasePoly != null)
+        if (simController.Stats.SimZombie == null)
         {
             // Stands on the near side of the target, offset by its controller radius, and faces
             // it. Example: sim at x=2, target at x=5 with radius 0.5 gives a target x of 4.5,

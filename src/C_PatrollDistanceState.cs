@@ -27,14 +27,13 @@ public class C_PatrollDistanceState : SimStates
     {
         onlyChangeDirection = false;
         wait = false;
-        // When idle is requested here, the code below still runs, so onlyChangeDirection stays
-        // false and patrol setup runs with the zero distance.
         if (simController.SetupSimPatrol.DistancePatrol == 0)
         {
             if (simController.SetupSimPatrol.TimeWaitPatrol <= 0f)
             {
                 //nothing to do you just need to be in idle state
                 simController.ChangeState(SimController.State.C_IDLE);
+                return;
             }
             else
             {
@@ -121,7 +120,7 @@ public class C_PatrollDistanceState : SimStates
                     {
                         // On hitting a wall, the next leg after turning is the remaining distance.
                         // Example: a 5-unit patrol stopped at 2 walks 3 units back.
-                        totalDistance = Mathf.Abs(simController.SetupSimPatrol.DistancePatrol - currentDistance);
+                        totalDistance = Mathf.Abs(simController.SetupSimPatrol.DistancePatrol) - currentDistance;
                         wait = true;
                         setAnimation(SimController.State.C_IDLE);
                         simController.Stats.Idle = true;

@@ -215,8 +215,12 @@ public class CameraController : MonoBehaviour
                 bool condition_2 = 0 < distanceTouchAB && 
                     cameraScript.ScreenExtents.width < (Mathf.Abs(minScreenX) + Mathf.Abs(maxScreenX) + offsetLimitCamera);
 
-                // This handler never zooms; it only locks dragging when the input would zoom out
-                // while the view is already wider than the level.
+                if (condition_1 || condition_2)
+                {
+                    Zoom(distanceTouchAB);
+                }
+                // Dragging locks when the input would zoom out while the view is already wider
+                // than the level.
                 if (!(condition_1 || condition_2) && 0 < distanceTouchAB)
                 {
                     isDragLocked = true;
@@ -235,6 +239,10 @@ public class CameraController : MonoBehaviour
             bool condition_2 = 0 < pinfo.magnitude && 
                 cameraScript.ScreenExtents.width < (Mathf.Abs(minScreenX) + Mathf.Abs(maxScreenX) + offsetLimitCamera);
 
+            if (condition_1 || condition_2)
+            {
+                Zoom(pinfo.magnitude);
+            }
             if (!(condition_1 || condition_2) && 0 < pinfo.magnitude)
             {
                 isDragLocked = true;

@@ -264,8 +264,8 @@ public class CatController : MonoBehaviour
     {
         int randomCurrentRareIdle;
 
-        // Values 0 to 4 are drawn until the value differs from the current mode; PATROL is never
-        // picked because 1 maps to IDLE and 2 to 4 map to SIT.
+        // Values 0 to 4 are drawn until the value differs from the current mode; 0 maps to IDLE,
+        // 1 to PATROL and 2 to 4 to SIT.
         do
         {
             randomCurrentRareIdle = Random.Range(0, 5);
@@ -277,7 +277,7 @@ public class CatController : MonoBehaviour
         }
         else if (randomCurrentRareIdle == 1)
         {
-            currentRareIdle = RareIdle.IDLE;
+            currentRareIdle = RareIdle.PATROL;
         }
         else
         {

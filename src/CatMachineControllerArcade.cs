@@ -104,6 +104,9 @@ public class CatMachineControllerArcade : CatMachineController {
 			case CatTypeID.TripleCat:
 				textCountCatList[i].text = ""+GameManager.Instance.SettingCats.CurrentTripleCat;
 				break;
+			case CatTypeID.DuplicatorCat:
+				textCountCatList[i].text = ""+GameManager.Instance.SettingCats.CurrentDuplicatorCat;
+				break;
 			}
 		}
 		

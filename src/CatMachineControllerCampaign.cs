@@ -122,7 +122,7 @@ public class CatMachineControllerCampaign : CatMachineController {
 		{
 			dragPoint.parent.animation.Stop();
 		}
-		else if(!dragPoint.animation.isPlaying)
+		else if(!dragPoint.parent.animation.isPlaying)
 		{
 			// Idle animation resumes only while a cat remains; it reaches -1 once the last cat has
 			// left.

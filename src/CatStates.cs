@@ -207,11 +207,8 @@ public abstract class CatStates : FSMState
                     {
                         listCats[i].GetComponent<CatController>().DestroyCat();
                         listCats.RemoveAt(i);
-                        // Steps the index back after RemoveAt so the next cat is not skipped. At i
-                        // == 0 it cannot step back, so the cat that moves into slot 0 is never
-                        // tested.
-                        if (0 < i)
-                            i--;
+                        // Steps the index back after RemoveAt so the next cat is not skipped.
+                        i--;
                     }
                 }
             }

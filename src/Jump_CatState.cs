@@ -16,6 +16,7 @@ public class Jump_CatState : CatStates
     public override void Enter()
     {
         SetAnimation(CatController.Animations.jump);
+        phase1 = true;
         if (entity.transform.position.x < catController.targetSim.transform.position.x)
             catController.dir = 1;
         else
@@ -38,8 +39,7 @@ public class Jump_CatState : CatStates
             direction = Vector3.Normalize(direction);
             cc.Move(direction * catController.jumpSpeed * Time.deltaTime * 2);
             float dist = catController.GetDistance2D(target1, entity.transform.position);
-            // Phase 2 begins within 10 units of the peak. phase1 is never reset, so a second jump
-            // starts straight at phase 2.
+            // Phase 2 begins within 10 units of the peak.
             if (dist < 10)
             {
                 phase1 = false;

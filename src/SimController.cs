@@ -1515,7 +1515,7 @@ public class SimController : MonoBehaviour {
 		RemoveStarsStunned();
 		if(txtStateDebug != null)
 		{
-			Destroy (txtStateDebug);
+			Destroy (txtStateDebug.gameObject);
 		}
 		
 		RemoveCat();

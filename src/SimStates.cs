@@ -39,7 +39,7 @@ public abstract class SimStates : FSMState {
 
     /// <summary>
     /// Faces the sprite by rotation only. Any other Direction value leaves the rotation as it is.
-    /// The quaternions are built raw, not from Euler angles.
+    /// The right-facing quaternion is built raw, not from Euler angles.
     /// </summary>
     public void setDirection()
     {
@@ -49,7 +49,7 @@ public abstract class SimStates : FSMState {
         }
         if (simController.Stats.Direction == SimController.DirectionType.LEFT)
         {
-            charController.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 0.0f);
+            charController.transform.rotation = Quaternion.identity;
         }
     }
 

@@ -45,15 +45,14 @@ public class SkinPanelController : MonoBehaviour {
 			firstTime = false;
 			arrowSkin.position = new Vector3(arrowSkin.position.x,targetY,arrowSkin.position.z);
 		}
-		// The 5-unit dead zone stops the arrow jittering back and forth across the target. It
-		// moves 500 units a second, or about 8 per frame at 60 fps, so it halts within that band
-		// rather than exactly on target.
+		// The arrow moves 500 units a second and never steps past the target, so it stops within
+		// the 5-unit dead zone whatever the frame rate.
 		if(5.0f < Mathf.Abs(targetY - arrowSkin.position.y))
 		{
 			if(targetY < arrowSkin.position.y)
-				arrowSkin.position += Vector3.down *Time.unscaledDeltaTime * 500;
+				arrowSkin.position += Vector3.down *Mathf.Min(Time.unscaledDeltaTime * 500, arrowSkin.position.y - targetY);
 			else
-				arrowSkin.position += Vector3.up*Time.unscaledDeltaTime * 500;
+				arrowSkin.position += Vector3.up*Mathf.Min(Time.unscaledDeltaTime * 500, targetY - arrowSkin.position.y);
 		}
 	}
 	public void UpdateSkinButton(int newIndex)

@@ -11,8 +11,7 @@ public class TimerController : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// Seconds are not zero-padded, so 1:05 shows as "1:5".
-		timerLable.text = GameManager.Instance.GameStats.MinutesLeft +":"+ GameManager.Instance.GameStats.SecondsLeft ;
+		timerLable.text = GameManager.Instance.GameStats.MinutesLeft +":"+ GameManager.Instance.GameStats.SecondsLeft.ToString("00") ;
 		// Red is set once at ten seconds or less and is never reset here.
 		if(GameManager.Instance.GameStats.MinutesLeft == 0 && GameManager.Instance.GameStats.SecondsLeft <= 10)
 		{

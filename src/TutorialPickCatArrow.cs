@@ -60,8 +60,10 @@ public class TutorialPickCatArrow : MonoBehaviour
 
     public void ActiveArrow()
     {
-        // Alpha is reset to 1 below, so an arrow that already faded can be shown again.
+        // The fade is cleared and alpha reset to 1 below, so an arrow that already faded can be
+        // shown again for lifeTime.
         transform.position = CatMachineControllerCampaign.Instance.dragPoint.position;
+        faceOut = false;
 
         borderArrowSprite.color = new Color(borderArrowSprite.color.r, borderArrowSprite.color.g, 
             borderArrowSprite.color.b, 1f);
@@ -75,10 +77,6 @@ public class TutorialPickCatArrow : MonoBehaviour
         StartCoroutine(LifeTimer());
     }
 
-    /// <summary>
-    /// faceOut is never reset, so a later ActiveArrow after the first fade begins fading again on
-    /// the next frame.
-    /// </summary>
     private IEnumerator LifeTimer()
     {
         yield return new WaitForSeconds(lifeTime);

@@ -12,6 +12,7 @@ public class Z_HurtState: SimStates {
 	
 	public override void Enter(){
 		
+		timeUpdateHurt = 0f;
 		// At zero lives the hit is ignored; the update below then moves straight to death after
 		// the wait.
 		if(simController.Stats.Lives > 0){

@@ -16,6 +16,7 @@ public class depre_Pause_DuplicatorCat : MonoBehaviour
         skeletonAnimation.Initialize();
         // Float Random.Range, so the +1 widens the wait to 3–9 seconds.
         randomTime = Random.Range(minTimeChangeRareIdle, maxTimeChangeRareIdle + 1);
+        StartCoroutine(NextRareIdle());
     }
     void Update()
     {
@@ -43,6 +44,6 @@ public class depre_Pause_DuplicatorCat : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(minTimeChangeRareIdle, maxTimeChangeRareIdle + 1));
         // Integer Random.Range excludes 3, giving 0, 1 or 2, one per switch case.
         currentAnimation = Random.Range(0, 3);
-        NextRareIdle();
+        StartCoroutine(NextRareIdle());
     }
 }

@@ -83,7 +83,7 @@ public class tk2dUILayoutContainerSizer : tk2dUILayoutContainer
 			
 			// This maps the child's own bounds into the container's local space, so a non-expanded
 			// child keeps its current cross-axis extent.
-			Matrix4x4 layoutTransform = layoutItem.gameObj.transform.localToWorldMatrix * transform.worldToLocalMatrix;
+			Matrix4x4 layoutTransform = transform.worldToLocalMatrix * layoutItem.gameObj.transform.localToWorldMatrix;
 			
 			
 			if (horizontal) {

@@ -30,6 +30,8 @@ public class CatTypeTests
 		var crack = Scene.Crack(100, 100, Crack.TCrack.CRACK_CRACK);
 		var civil = Scene.Person(-100, 100, S.C_IDLE);
 		var cat = Scene.Cat<CatController>(-20, 100);
+		var next = Scene.Cat<CatController>(40, 100);
+		cat.delayBetweenRareIdle = next.delayBetweenRareIdle = 100;
 		var camera = Camera.main.transform;
 		Host.Step();
 		var bomb = (BombCatController)Scene.FallingCat(0, 100, 600, Scene.Cat<BombCatController>(0, 0, false).gameObject);
@@ -45,7 +47,7 @@ public class CatTypeTests
 		Assert.Equal(S.C_IDLE, civil.Stats.CurrentState);
 		float still = camera.position.x;
 		Host.Run(0.2f);
-		Assert.True(bomb == null && cat == null);
+		Assert.True(bomb == null && cat == null && next == null);
 		Assert.Equal(S.STUNNED, civil.Stats.CurrentState);
 		Assert.NotEqual(still, camera.position.x);
 		Assert.Empty(manager.SettingCats.ListCatsFloor);

@@ -62,10 +62,29 @@ public class ExtrasTests
 	}
 
 	[Fact]
+	public void TheArrowOfASecondHandAndArrowNodeStaysForItsWholeLifeTime()
+	{
+		var manager = Scene.Level();
+		Scene.Sim(-300);
+		Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
+		var target = Scene.Make("target");
+		target.transform.position = new Vector3(200, 0, 0);
+		var tutorial = Scene.Tutorial(Scene.Node(HAND_AND_ARROW, target), Scene.Node(HAND_AND_ARROW, target));
+		tutorial.pickCatArrow.lifeTime = 1;
+		var arrow = tutorial.pickCatArrow.gameObject;
+
+		Assert.True(Scene.Until(() => arrow.activeSelf, 2));
+		Assert.True(Scene.Until(() => !arrow.activeSelf, 3));
+		Assert.True(Scene.Until(() => arrow.activeSelf, 10));
+		Host.Run(0.8f);
+		Assert.True(arrow.activeSelf);
+	}
+
+	[Fact]
 	public void TheIdleHandShowsAfterThreeSecondsWithoutADragAndEveryFiveUntilTheFirstOne()
 	{
 		var manager = Scene.Level();
-		Scene.Sim(300);
+		Scene.Sim(-300);
 		var machine = Scene.CatMachine(manager, 2, Scene.CatPrefab("cat"));
 		var hand = Scene.Make("idleHand", null, typeof(MeshRenderer), typeof(Animation), typeof(tk2dSprite), typeof(HelperHandAfk));
 		hand.GetComponent<MeshRenderer>().enabled = false;
@@ -101,8 +120,9 @@ public class ExtrasTests
 		manager.PauseGame = true;
 		Host.Step();
 		Assert.Equal(new[] { true, true, true, false }, panel.skinButton.Select(b => b.gameObject.activeSelf));
+		Host.Step();
 		panel.skinButton[2].SendMessage("OnSkinButtonClick");
-		Host.Run(0.5f);
+		Host.Run(0.5f, 0.032f);
 		Assert.Equal((int)CatSkinController.SkinType.MAGIC_CAT, PlayerPrefsManager.GetSkinActive("baseCat"));
 		Assert.InRange(panel.arrowSkin.position.y, panel.skinButton[2].transform.position.y - 5, panel.skinButton[2].transform.position.y + 5);
 

@@ -38,12 +38,13 @@ public class PlayTests
 		var manager = Scene.Play();
 		manager.SettingCats.BaseCat = 1;
 		manager.SettingCats.LoveCat = 3;
+		manager.SettingCats.DuplicatorCat = 2;
 		var machine = Scene.ArcadeMachine();
 		Host.Run(1f);
 		var baseCat = machine.catList[0].GetComponentInChildren<DroppableBaseCat>();
 		var loveCat = machine.catList[1].GetComponentInChildren<DroppableLoveCat>();
 		Assert.IsType<DroppableBaseCat>(baseCat);
-		Assert.Equal(new[] { "1", "3" }, machine.textCountCatList.Take(2).Select(t => t.text));
+		Assert.Equal(new[] { "1", "3", "2" }, machine.textCountCatList.Take(3).Select(t => t.text));
 		Assert.Equal(new[] { true, true, false }, machine.catListForniture.Skip(4).Take(3).Select(p => p.activeSelf));
 		Assert.False(machine.catListForniture[0].activeSelf);
 
@@ -119,6 +120,16 @@ public class PlayTests
 		Assert.True(node.renderer.enabled);
 		Assert.True(dots.hitSim);
 		Assert.Equal("tutorial_hit", node.GetComponent<tk2dSprite>().spriteName);
+	}
+
+	[Fact]
+	public void ACatWithNoSimInReachTakesTurnsToIdleSitAndPatrol()
+	{
+		Scene.Play();
+		var cat = Scene.Cat<CatController>(-300, 100);
+		cat.delayBetweenRareIdle = 0.2f;
+
+		Assert.True(Scene.Until(() => Mathf.Abs(cat.transform.position.x + 300) > 100, 30));
 	}
 
 	[Fact]

@@ -513,6 +513,7 @@ public static class Scene
 		machine.catTypePrefab.loveCat = DroppablePrefab<DroppableLoveCat>();
 		machine.catTypePrefab.bombCat = DroppablePrefab<DroppableBombCat>();
 		machine.catTypePrefab.speedCat = DroppablePrefab<DroppableSpeedCat>();
+		machine.catTypePrefab.duplicatorCat = DroppablePrefab<DroppableBaseCat>();
 		machine.catTypePrefab.tripleCat = DroppablePrefab<DroppableDropTripleCat>(TripleCatPrefab());
 		machine.dragCatIconHelper = Make("dragCatIconHelper", go.transform);
 		machine.dragCatIconHelper.SetActive(false);

@@ -75,6 +75,37 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void APatrolStartingLeftThatHitsAWallWalksBackOnlyTheRestOfItsLeg()
+	{
+		Street();
+		var sim = Scene.Person(0, 100, S.C_PATROL_DISTANCE);
+		sim.SetupSimPatrol.DistancePatrol = -100;
+		sim.SetupSimPatrol.TimeWaitPatrol = 0.2f;
+		Scene.Trigger<wall>(-60, 100);
+
+		float right = 0;
+		for (int i = 0; i < 150; i++) { Host.Step(); right = Mathf.Max(right, sim.transform.position.x); }
+		Assert.InRange(right, 20, 60);
+	}
+
+	[Fact]
+	public void APatrolWithNoDistanceAndNoWaitStandsIdle()
+	{
+		Street();
+		var sim = Scene.Person(0, 100, S.C_IDLE);
+		sim.SetupSimPatrol.DistancePatrol = 0;
+		sim.SetupSimPatrol.TimeWaitPatrol = 0;
+		Host.Step();
+
+		sim.ChangeState(S.C_PATROL_DISTANCE);
+		Host.Step();
+		Assert.Equal((int)S.C_IDLE, sim.FSMSim.CurrentStateID);
+		Assert.True(sim.Stats.Idle);
+		Assert.Equal(0, sim.Stats.SpeedMovement);
+		Assert.Equal("idle", sim.GetComponent<SkeletonAnimation>().animationName);
+	}
+
+	[Fact]
 	public void ABarrierSendsASimOverItThroughBothTargets()
 	{
 		Street();
@@ -90,6 +121,21 @@ public class WorldTests
 		Assert.True(sim.SetupBarrierSim.IsReachSecondTargetBar);
 		Assert.False(sim.SetupBarrierSim.IsSimCrossBar);
 		Assert.True(sim.transform.position.y > 150);
+	}
+
+	[Fact]
+	public void ABarrierMissingATargetLetsASimWalkOn()
+	{
+		Street();
+		var sim = Scene.Person(0, 100, S.C_PATROL_DISTANCE);
+		sim.SetupSimPatrol.DistancePatrol = 400;
+		var barrier = Scene.Trigger<Barrier>(100, 100, 80);
+		barrier.TargetLeft = Scene.Trigger<TargetBarrier>(90, 160, 10, 10).gameObject;
+		barrier.TargetLeft.AddComponent<MeshRenderer>();
+
+		Host.Run(3f);
+		Assert.False(sim.SetupBarrierSim.IsSimCrossBar);
+		Assert.True(sim.transform.position.x > 150);
 	}
 
 	[Fact]
@@ -146,10 +192,14 @@ public class WorldTests
 	{
 		var manager = Street();
 		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_COMMON, D.RIGHT);
+		officer.SetupPolyEnforce.DistanceSearch = 400;
 		var zombie = Scene.Person(150, 100, S.Z_IDLE, D.RIGHT);
-		zombie.Stats.Lives = 1;
+		zombie.Stats.Lives = 2;
 
-		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.Z_DEATH, 3));
+		Assert.True(Scene.Until(() => zombie.Stats.Lives == 0, 5));
+		Host.Step();
+		Assert.Equal((int)S.Z_HURT, zombie.FSMSim.CurrentStateID);
+		Assert.True(Scene.Until(() => zombie.Stats.CurrentState == S.Z_DEATH, 1));
 		Assert.Equal(0, manager.NumberInfected);
 		Host.Step();
 		Assert.NotNull(GameObject.Find("zombieCloud(Clone)"));
@@ -171,6 +221,21 @@ public class WorldTests
 		Assert.True(Scene.Until(() => cat == null, 2));
 		Assert.Equal(1, manager.SettingCats.NumberDeathCats);
 		Assert.Null(officer.Stats.CatChasePoly);
+	}
+
+	[Fact]
+	public void AnOfficerAlertedToBothAZombieAndACatFacesTheZombie()
+	{
+		Street();
+		var officer = Scene.Officer(0, 100, SimController.TOfficer.OFFICER_SPECIAL_ENFORCEMENT, D.LEFT);
+		var zombie = Scene.Person(300, 100, S.Z_IDLE, D.RIGHT);
+		var cat = Scene.Cat<CatController>(-300, 100);
+		Host.Step();
+
+		officer.Stats.SimZombie = zombie;
+		officer.Stats.CatChasePoly = cat.transform;
+		officer.ChangeState(S.C_ALERT);
+		Assert.Equal(D.RIGHT, officer.Stats.Direction);
 	}
 
 	[Fact]
@@ -261,6 +326,41 @@ public class WorldTests
 		Assert.True(x - half <= -1000 && 1000 <= x + half);
 		Assert.Equal(1000 - 33 - 33 + 100, x + half, 2);
 		Assert.Equal(CameraController.Instance.minZoom, camera.ZoomFactor);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ScrollingOrPinchingZoomsTheCameraInAndUnlocksDragging(bool pinch)
+	{
+		Street();
+		var camera = Camera.main.GetComponent<tk2dCamera>();
+		Host.Step();
+		float zoom = camera.ZoomFactor;
+		if (pinch)
+		{
+			foreach (var (phase, apart) in new[] { (TouchPhase.Began, 100), (TouchPhase.Moved, 25), (TouchPhase.Ended, 25) })
+			{
+				Host.Touches(new Touch { position = new Vector2(500 - apart, 300), phase = phase }, new Touch { position = new Vector2(500 + apart, 300), phase = phase });
+				Host.Step();
+			}
+			Host.Touches();
+		}
+		else
+		{
+			Host.Axis("Mouse ScrollWheel", 1.5f);
+			Host.Step();
+			Host.Axis("Mouse ScrollWheel", 0);
+		}
+		Assert.True(camera.ZoomFactor > zoom + 0.15f);
+
+		float x = camera.transform.position.x;
+		Host.Mouse(new Vector3(500, 300, 0));
+		Host.MouseButton(0, true);
+		Host.Step();
+		Host.Mouse(new Vector3(450, 300, 0));
+		Host.Step();
+		Assert.Equal(x + 50, camera.transform.position.x, 1);
 	}
 
 	[Fact]
