@@ -105,26 +105,10 @@ public class WorldTests
 		Assert.Equal("idle", sim.GetComponent<SkeletonAnimation>().animationName);
 	}
 
-	[Fact]
-	public void ABarrierSendsASimOverItThroughBothTargets()
-	{
-		Street();
-		var sim = Scene.Person(0, 100, S.C_PATROL_DISTANCE);
-		sim.SetupSimPatrol.DistancePatrol = 400;
-		var barrier = Scene.Trigger<Barrier>(100, 100, 80);
-		barrier.TargetLeft = Scene.Trigger<TargetBarrier>(90, 160, 10, 10).gameObject;
-		barrier.TargetRight = Scene.Trigger<TargetBarrier>(150, 160, 10, 10).gameObject;
-		barrier.TargetLeft.AddComponent<MeshRenderer>();
-		barrier.TargetRight.AddComponent<MeshRenderer>();
-
-		Host.Run(3f);
-		Assert.True(sim.SetupBarrierSim.IsReachSecondTargetBar);
-		Assert.False(sim.SetupBarrierSim.IsSimCrossBar);
-		Assert.True(sim.transform.position.y > 150);
-	}
-
-	[Fact]
-	public void ABarrierMissingATargetLetsASimWalkOn()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ABarrierSendsASimOverItThroughBothTargetsOrLetsItWalkOnWhenOneIsMissing(bool bothTargets)
 	{
 		Street();
 		var sim = Scene.Person(0, 100, S.C_PATROL_DISTANCE);
@@ -132,10 +116,16 @@ public class WorldTests
 		var barrier = Scene.Trigger<Barrier>(100, 100, 80);
 		barrier.TargetLeft = Scene.Trigger<TargetBarrier>(90, 160, 10, 10).gameObject;
 		barrier.TargetLeft.AddComponent<MeshRenderer>();
+		if (bothTargets)
+		{
+			barrier.TargetRight = Scene.Trigger<TargetBarrier>(150, 160, 10, 10).gameObject;
+			barrier.TargetRight.AddComponent<MeshRenderer>();
+		}
 
 		Host.Run(3f);
+		Assert.Equal(bothTargets, sim.SetupBarrierSim.IsReachSecondTargetBar);
 		Assert.False(sim.SetupBarrierSim.IsSimCrossBar);
-		Assert.True(sim.transform.position.x > 150);
+		Assert.True(bothTargets ? sim.transform.position.y > 150 : sim.transform.position.x > 150);
 	}
 
 	[Fact]
