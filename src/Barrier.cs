@@ -17,12 +17,12 @@ public class Barrier : MonoBehaviour
 		if ( TargetLeft != null ) {
 			// Target markers are hidden during play; they only supply positions.
 			TargetLeft.transform.GetComponent<MeshRenderer>().enabled = false;
-			TargetBLeft = TargetLeft.transform.GetComponent<TargetBarrier>() as TargetBarrier;
+			TargetBLeft = TargetLeft.transform.GetComponent<TargetBarrier>();
 		}
 		
 		if ( TargetRight != null ) {
 			TargetRight.transform.GetComponent<MeshRenderer>().enabled = false;
-			TargetBRight = TargetRight.transform.GetComponent<TargetBarrier>() as TargetBarrier;
+			TargetBRight = TargetRight.transform.GetComponent<TargetBarrier>();
 		}
 		
 		
@@ -38,7 +38,7 @@ public class Barrier : MonoBehaviour
 	{
 		 if ( other.tag == "Sim" )
 		 {
-			SimController sim = other.transform.GetComponent<SimController>() as SimController;	
+			SimController sim = other.transform.GetComponent<SimController>();	
 			
 			if ( sim != null ) 
 			{

@@ -11,7 +11,7 @@ public class Bin : MonoBehaviour
 	void Start ()
 	{
 		trigger = transform.GetComponent<BoxCollider>();
-		sklAnim = transform.GetComponentInChildren<SkeletonAnimation> () as SkeletonAnimation;
+		sklAnim = transform.GetComponentInChildren<SkeletonAnimation> ();
 	}
 	
 	// Update is called once per frame
@@ -26,7 +26,7 @@ public class Bin : MonoBehaviour
 	
 		if ( other.tag == "Sim" )
 		{
-			SimController sim = other.transform.GetComponent<SimController>() as SimController;	
+			SimController sim = other.transform.GetComponent<SimController>();	
 			
 			if ( sim != null ) 
 			{

@@ -165,8 +165,7 @@ public static class PlayerPrefsManager
 		string value = PlayerPrefs.GetString(keyName);
 		if (!PlayerPrefs.HasKey(keyName))
 		{
-			string value2 = keyName + "_" + 0 + "_" + 0;
-			value = value2;
+			value = keyName + "_" + 0 + "_" + 0;
 			levelStat.WorldLevel = indexWorld;
 			levelStat.NumberLevel = indexLevel;
             levelStat.Stars = -1;
@@ -236,10 +235,7 @@ public static class PlayerPrefsManager
 	
 	public static int SetPlayerPrefs(TypeAction action, TypePrefs pref)
 	{
-		int _return = 0;
-		_return = SetPlayerPrefs(action,pref,0);
-		
-		return _return;
+		return SetPlayerPrefs(action,pref,0);
 	}
 	
 	/// <summary>
