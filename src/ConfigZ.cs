@@ -44,9 +44,9 @@ public class ConfigZ : MonoBehaviour {
 		float resultY = posY;
 		// Column 0 is the lower bound and column 1 the upper for Mathf.Clamp, so column 0 must not
 		// exceed column 1.
-		float top = GameManager.Instance.SimSetupSettings.ListFloorLimit[numberFloor,0];
-		float bottom = GameManager.Instance.SimSetupSettings.ListFloorLimit[numberFloor,1];
-		resultY = Mathf.Clamp(resultY,top,bottom);
+		float minY = GameManager.Instance.SimSetupSettings.ListFloorLimit[numberFloor,0];
+		float maxY = GameManager.Instance.SimSetupSettings.ListFloorLimit[numberFloor,1];
+		resultY = Mathf.Clamp(resultY,minY,maxY);
 		return resultY;
 	}
 

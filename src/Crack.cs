@@ -248,8 +248,8 @@ public class Crack : MonoBehaviour {
 								
 							// Snaps the character onto the crack's x and just in front of it in z
 							// so the fall lines up with the opening.
-							float forceOneDemRay = (transform.position.z) - 0.05f;
-							other.transform.position = new Vector3(transform.position.x,other.transform.position.y,forceOneDemRay);
+							float frontZ = (transform.position.z) - 0.05f;
+							other.transform.position = new Vector3(transform.position.x,other.transform.position.y,frontZ);
 							
 							auxSim.SetupSimFall.DistanceFall = distanceFall;
 							// The fall starts from the character's current floor; the crack's own

@@ -184,16 +184,16 @@ public class DroppableBaseCat : MonoBehaviour {
 	/// </summary>
 	public Vector3 ClampPosition()
 	{
-		Vector3 worldPos = GUICamera.instanceCamera.camera.WorldToScreenPoint(transform.position);
+		Vector3 screenPos = GUICamera.instanceCamera.camera.WorldToScreenPoint(transform.position);
 		Vector3 tempVector = Vector3.zero;
 		tempVector.z = transform.position.z;
 
-		if(Camera.main.ScreenToWorldPoint(worldPos).x < CameraController.minX + 15.0f)
+		if(Camera.main.ScreenToWorldPoint(screenPos).x < CameraController.minX + 15.0f)
 		{
 			Vector3 pos = Camera.main.WorldToScreenPoint(Vector3.right * CameraController.minX);
 			tempVector.x = GUICamera.instanceCamera.camera.ScreenToWorldPoint(pos).x + 15.0f;
 		}
-		else if(Camera.main.ScreenToWorldPoint(worldPos).x > CameraController.maxX - 15.0f)
+		else if(Camera.main.ScreenToWorldPoint(screenPos).x > CameraController.maxX - 15.0f)
 		{
 			Vector3 pos = Camera.main.WorldToScreenPoint(Vector3.right * CameraController.maxX);
 			tempVector.x = GUICamera.instanceCamera.camera.ScreenToWorldPoint(pos).x - 15.0f;
@@ -203,12 +203,12 @@ public class DroppableBaseCat : MonoBehaviour {
 			tempVector.x = transform.position.x;
 		}
 
-		if(Camera.main.ScreenToWorldPoint(worldPos).y < greenFloor.transform.position.y + 20.0f)
+		if(Camera.main.ScreenToWorldPoint(screenPos).y < greenFloor.transform.position.y + 20.0f)
 		{
 			Vector3 pos = Camera.main.WorldToScreenPoint(greenFloor.transform.position);
 			tempVector.y = GUICamera.instanceCamera.camera.ScreenToWorldPoint(pos).y + 20.0f;
 		}
-		else if(Camera.main.ScreenToWorldPoint(worldPos).y > heightFloor + greenFloor.transform.position.y + 10.0f)
+		else if(Camera.main.ScreenToWorldPoint(screenPos).y > heightFloor + greenFloor.transform.position.y + 10.0f)
 		{
 			Vector3 pos = Camera.main.WorldToScreenPoint(Vector3.up * (heightFloor + greenFloor.transform.position.y));
 			tempVector.y = GUICamera.instanceCamera.camera.ScreenToWorldPoint(pos).y + 10.0f;

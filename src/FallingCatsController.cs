@@ -19,13 +19,13 @@ public class FallingCatsController : MonoBehaviour
 		if (startTimeDelayFallingCat < 0)
 		{
 			startTimeDelayFallingCat	=	Time.time;
-			float randomY				=	Random.Range(-distance, distance);
+			float randomX				=	Random.Range(-distance, distance);
 			// randOrder 0 to 2 places a cat further back: lower sorting order, 75 less speed per
 			// step, and scale of 1, 0.75 or 0.5.
 			int randOrder				=	Random.Range(0, 3);
 			GameObject temCatPre		=	(GameObject) Instantiate(fallingCatPrefab, 
 														transform.position 
-														+ Vector3.right * randomY 
+														+ Vector3.right * randomX 
 														+ Vector3.forward, Quaternion.identity);
 
 			temCatPre.GetComponent<tk2dSprite>().SortingOrder	-=	randOrder;

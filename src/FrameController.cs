@@ -10,7 +10,7 @@ public class FrameController : MonoBehaviour
 	public int positionScreen = 0; 
 	public int IndexWorld = 0;
 	public bool	canBeLocked = false;
-	private int currentStarsNeeded = 0;
+	private int currentStars = 0;
 	public int totalStarsNeeded = 0;
 	public bool isLock = true;
 	public GameObject lockContainter;
@@ -21,12 +21,11 @@ public class FrameController : MonoBehaviour
 	{
 		if(canBeLocked)
 		{
-			// Despite the name, this holds the stars the player has earned so far, and it is shown
-			// against the total needed.
-			currentStarsNeeded = PlayerPrefsManager.GetTotalStars();
-			if(currentStarsNeeded < totalStarsNeeded)
+			// The stars the player has earned so far are shown against the total needed.
+			currentStars = PlayerPrefsManager.GetTotalStars();
+			if(currentStars < totalStarsNeeded)
 			{
-				currentStarsText.text = ""+currentStarsNeeded;
+				currentStarsText.text = ""+currentStars;
 			}
 			else{
 				lockContainter.SetActive(false);

@@ -1073,7 +1073,7 @@ public class SimController : MonoBehaviour {
 		FSMSim.ChangeState((int)newState);
 		// Stats.CurrentState is kept in step with the FSM right away, so the checks later in this
 		// frame see the new state.
-		Stats.CurrentState										= (State)newState;
+		Stats.CurrentState										= newState;
 	}
 
 	#region update
@@ -1721,9 +1721,9 @@ public class SimController : MonoBehaviour {
 						{
 							if(findSim.Stats.SimHunted == null)
 							{
-								float distanceFindSimToZombie	= Vector2.Distance(transform.position, Stats.SimChase.transform.position);
+								float distanceChaseSimToZombie	= Vector2.Distance(transform.position, Stats.SimChase.transform.position);
 								float distanceNewSimToZombie	= Vector2.Distance(transform.position, findSim.transform.position);
-								if(distanceFindSimToZombie > distanceNewSimToZombie)
+								if(distanceChaseSimToZombie > distanceNewSimToZombie)
 								{
 									Stats.SimChase.Stats.SimHunted			= null;
 									Stats.SimChase							= findSim;
@@ -1962,8 +1962,8 @@ public class SimController : MonoBehaviour {
 		for(int i = 0; i < SetupCoinsSim.NumInstanceCoins; i++)
 		{
 			Vector3 posCoin												= new Vector3(posx, transform.position.y+10.0f, transform.position.z-5.0f);
-			GameObject coinPrefab										= Instantiate(SetupCoinsSim.PrefabCoin,posCoin, Quaternion.identity) as GameObject;
-			Coin coin													= coinPrefab.GetComponent<Coin>();
+			GameObject coinObject										= Instantiate(SetupCoinsSim.PrefabCoin,posCoin, Quaternion.identity) as GameObject;
+			Coin coin													= coinObject.GetComponent<Coin>();
 			coin.GetComponent<ConfigZ>().Number_Floor					= Stats.Number_Floor;
 			posx														= posx + 30.0f;
 
