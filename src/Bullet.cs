@@ -101,14 +101,12 @@ public class Bullet : MonoBehaviour {
 
 	private void setDirRotationBullet(Vector2 vCurrent, Vector2 vTarget){
 
-		// The names dx and dy are swapped, but Atan2 still gets (y, x), so the angle is correct:
-		// target 10 right and 10 up gives 45 degrees.
-		float dx = vTarget.y - vCurrent.y;
-		float dy = vTarget.x - vCurrent.x;
+		float dy = vTarget.y - vCurrent.y;
+		float dx = vTarget.x - vCurrent.x;
 
-		float theta = Mathf.Atan2(dx, dy);
+		float theta = Mathf.Atan2(dy, dx);
 
-		float thetaD = theta * 180f / 3.1415927f;
+		float thetaD = theta * 180f / Mathf.PI;
 
 		transform.rotation = Quaternion.AngleAxis(thetaD, Vector3.forward);
 
@@ -238,8 +236,8 @@ public class Bullet : MonoBehaviour {
 						break;
 					}
 				}
-				// State 12 is forced on the zombie even when it was not attacking.
-				simImpact.FSMSim.ForceChangeState(12);
+				// Z_HURT is forced on the zombie even when it was not attacking.
+				simImpact.FSMSim.ForceChangeState((int)SimController.State.Z_HURT);
 				//Quitamos el Sim al current
 				currentSim.Stats.SimZombie = null;
 				if(currentSim.Stats.CurrentState != SimController.State.INFECT_ZOMBIE && currentSim.Stats.CurrentState != SimController.State.INFECT_CAT){

@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Drives a cat through its FSM states; the integer state IDs match the State enum order (IDLE 0,
-/// FALL 1, LAND 2, JUMP 3, ZOMBIE 4, PATROL 6, SIT 7).
+/// Drives a cat through its FSM states, registered under the State enum's ids.
 /// </summary>
 public class CatController : MonoBehaviour
 {
@@ -129,19 +128,19 @@ public class CatController : MonoBehaviour
         // Cats that start in game have no Fall state and show the helper circle.
         if (!startInGame)
         {
-            fsm.AddState(new Fall_CatState(this.gameObject, 1));
+            fsm.AddState(new Fall_CatState(this.gameObject, (int)State.FALL));
         }
         else
         {
             helperCircle.SetActive(true);
         }
 
-        fsm.AddState(new Idle_CatState(this.gameObject, 0));
-        fsm.AddState(new Zombie_CatState(this.gameObject, 4));
-        fsm.AddState(new Land_CatState(this.gameObject, 2));
-        fsm.AddState(new Jump_CatState(this.gameObject, 3));
-        fsm.AddState(new Patrol_CatState(this.gameObject, 6));
-        fsm.AddState(new SitIdle_CatState(this.gameObject, 7));
+        fsm.AddState(new Idle_CatState(this.gameObject, (int)State.IDLE));
+        fsm.AddState(new Zombie_CatState(this.gameObject, (int)State.ZOMBIE));
+        fsm.AddState(new Land_CatState(this.gameObject, (int)State.LAND));
+        fsm.AddState(new Jump_CatState(this.gameObject, (int)State.JUMP));
+        fsm.AddState(new Patrol_CatState(this.gameObject, (int)State.PATROL));
+        fsm.AddState(new SitIdle_CatState(this.gameObject, (int)State.SIT));
     } 
 
 	// Update is called once per frame
@@ -153,26 +152,26 @@ public class CatController : MonoBehaviour
 	    {
 	        if (isZombie)
 	        {
-	            fsm.ChangeState(4);
+	            fsm.ChangeState((int)State.ZOMBIE);
 	        }
 	        else
 	        {
-	            fsm.ChangeState(3);
+	            fsm.ChangeState((int)State.JUMP);
 	        }
 	    }
         else
 	    {
             // While falling or landing within 10 units of targetPosition, Land starts once and
             // Idle follows after timeLanding seconds.
-            if ((fsm.CurrentStateID == 2 || 
-                fsm.CurrentStateID == 1) && 
+            if ((fsm.CurrentStateID == (int)State.LAND || 
+                fsm.CurrentStateID == (int)State.FALL) && 
                 Vector2.Distance(targetPosition, transform.position) < 10f)
             {
                 // startTimeAnimation is never reset, so the landing sequence runs only once per
                 // cat.
                 if (startTimeAnimation < 0F)
                 {
-                    fsm.ChangeState(2);
+                    fsm.ChangeState((int)State.LAND);
                     startTimeAnimation = Time.time;
                 }
 
@@ -180,15 +179,15 @@ public class CatController : MonoBehaviour
                 {
                     //jump between initial idle or basic idle
                     currentRareIdle = RareIdle.IDLE;
-                    fsm.ChangeState(0);
+                    fsm.ChangeState((int)State.IDLE);
                 }
             }
-            else if (fsm.CurrentStateID != 1 && fsm.CurrentStateID != 2)
+            else if (fsm.CurrentStateID != (int)State.FALL && fsm.CurrentStateID != (int)State.LAND)
             {
                 switch (currentRareIdle)
                 {
                     case RareIdle.IDLE:
-                        fsm.ChangeState(0);
+                        fsm.ChangeState((int)State.IDLE);
 
                         // Only one rare-idle timer runs at a time; the flag is cleared when the
                         // timer fires.
@@ -200,19 +199,19 @@ public class CatController : MonoBehaviour
                         }
                         break;
                     case RareIdle.PATROL:
-                        fsm.ChangeState(6);
+                        fsm.ChangeState((int)State.PATROL);
 
                         // Patrol ends within 10 units of destinationPatrol, measured in X and Y
                         // only.
                         if (GetDistance2D(this.transform.position, destinationPatrol) < 10f)
                         {
-                            fsm.ChangeState(0);
+                            fsm.ChangeState((int)State.IDLE);
 
                             InitializeRareIdle();
                         }
                         break;
                     case RareIdle.SIT:
-                        fsm.ChangeState(7);
+                        fsm.ChangeState((int)State.SIT);
 
                         if (!timerRareIdleStarted)
                         {

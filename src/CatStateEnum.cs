@@ -1,7 +1,7 @@
 /// <summary>
 /// State ids of the cats that run CatController.Update (LoveCatController, DuplicatorCatController,
-/// SpeedCatController). They match the literal ids that CatController.Update changes to; the
-/// patrol state is registered as Stun.
+/// SpeedCatController). They match the CatController.State ids that CatController.Update changes
+/// to; the patrol state is registered as Stun.
 /// </summary>
 public enum CatStateEnum
 {
